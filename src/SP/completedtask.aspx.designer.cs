@@ -1,0 +1,7 @@
+namespace Cosmetics.SP
+{
+    public partial class completedtask
+    {
+        protected global::System.Web.UI.WebControls.ListView lvactask;
+    }
+}

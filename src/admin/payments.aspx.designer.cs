@@ -1,0 +1,7 @@
+namespace Cosmetics.admin
+{
+    public partial class payments
+    {
+        protected global::System.Web.UI.WebControls.ListView lvacpackages;
+    }
+}

@@ -1,0 +1,15 @@
+namespace Cosmetics.admin
+{
+    public partial class pintopackage
+    {
+        protected global::System.Web.UI.WebControls.DropDownList drppackage;
+        protected global::System.Web.UI.WebControls.DropDownList drppincode;
+        protected global::System.Web.UI.WebControls.HiddenField hfpackageid;
+        protected global::System.Web.UI.WebControls.TextBox txtremark;
+        protected global::System.Web.UI.WebControls.Button Button2;
+        protected global::System.Web.UI.WebControls.Button Button3;
+        protected global::System.Web.UI.WebControls.Button Button4;
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divlistview;
+        protected global::System.Web.UI.WebControls.ListView lvacpin;
+    }
+}

@@ -1,0 +1,21 @@
+namespace Cosmetics.admin
+{
+    public partial class services
+    {
+        protected global::System.Web.UI.WebControls.TextBox txtservice;
+
+        protected global::System.Web.UI.WebControls.DropDownList drpstatus;
+
+        protected global::System.Web.UI.WebControls.TextBox txtremark;
+
+        protected global::System.Web.UI.WebControls.Button Button2;
+
+        protected global::System.Web.UI.WebControls.Button Button3;
+
+        protected global::System.Web.UI.WebControls.Button Button4;
+
+        protected global::System.Web.UI.HtmlControls.HtmlGenericControl divlistview;
+
+        protected global::System.Web.UI.WebControls.ListView lvacservices;
+    }
+}

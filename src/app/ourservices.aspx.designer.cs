@@ -1,0 +1,7 @@
+namespace Cosmetics.app
+{
+    public partial class ourservices
+    {
+        protected global::System.Web.UI.WebControls.ListView lvacservice;
+    }
+}

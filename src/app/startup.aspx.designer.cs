@@ -1,0 +1,9 @@
+namespace Cosmetics.app
+{
+    public partial class startup
+    {
+        protected global::System.Web.UI.HtmlControls.HtmlForm form1;
+        protected global::System.Web.UI.WebControls.TextBox txtmob;
+        protected global::System.Web.UI.WebControls.Button Button1;
+    }
+}

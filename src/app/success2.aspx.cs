@@ -1,0 +1,17 @@
+using System;
+using System.Web;
+using System.Web.UI;
+using System.Web.UI.WebControls;
+using System.Data.SqlClient;
+using Cosmetics.admin;
+
+namespace Cosmetics.app
+{
+    public partial class success2 : System.Web.UI.Page
+    {
+        protected void Page_Load(object sender, EventArgs e)
+        {
+            sms.userpanelcookies();
+        }
+    }
+}
