@@ -21,7 +21,7 @@ namespace Cosmetics.admin
 
         protected void Page_Load(object sender, EventArgs e)
         {
-            Cosmetics.sms.chkcookies();
+            Cosmetics.admin.sms.chkcookies();
             getspname();
             if (!IsPostBack)
             {
@@ -147,7 +147,7 @@ namespace Cosmetics.admin
             com.ExecuteNonQuery();
             
             con.Close();
-            Cosmetics.sms.sendwamsg("+91" + Convert.ToString(Request.QueryString["spmob"]), " Dear Service Provider " + spna.Trim() + " , Your Payment is successfully Sent to You By Admin Section , Your total amount of bill ₹" + lblamount.Text.Trim());
+            Cosmetics.admin.sms.sendwamsg("+91" + Convert.ToString(Request.QueryString["spmob"]), " Dear Service Provider " + spna.Trim() + " , Your Payment is successfully Sent to You By Admin Section , Your total amount of bill ₹" + lblamount.Text.Trim());
             Response.Redirect("paybilltosp.aspx");
         }
                protected void opc2(object sender, PagePropertiesChangingEventArgs e)

@@ -18,7 +18,7 @@ namespace Cosmetics.admin
         protected void Page_Load(object sender, EventArgs e)
         {
 
-            Cosmetics.sms.chkcookies();
+            Cosmetics.admin.sms.chkcookies();
             if (!IsPostBack)
             {
               

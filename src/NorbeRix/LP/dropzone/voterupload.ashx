@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="voterupload.ashx.cs" Class="NorbeRix.LP.dropzone.voterupload" %>

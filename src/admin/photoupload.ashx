@@ -1,0 +1,1 @@
+<%@ WebHandler Language="C#" CodeBehind="photoupload.ashx.cs" Class="Cosmetics.admin.photoupload" %>

@@ -1,0 +1,9 @@
+namespace Cosmetics.app
+{
+    public partial class subspay
+    {
+        protected global::System.Web.UI.WebControls.Label lblpackagena;
+
+        protected global::System.Web.UI.WebControls.Label lblamount;
+    }
+}

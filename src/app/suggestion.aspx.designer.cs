@@ -1,0 +1,7 @@
+namespace Cosmetics.app
+{
+    public partial class suggestion
+    {
+        protected global::System.Web.UI.WebControls.TextBox txtdesc;
+    }
+}

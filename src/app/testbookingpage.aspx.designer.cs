@@ -1,0 +1,13 @@
+namespace Cosmetics.app
+{
+    public partial class testbookingpage
+    {
+        protected global::System.Web.UI.WebControls.Label lbllabname;
+
+        protected global::System.Web.UI.WebControls.Label lbladdress;
+
+        protected global::System.Web.UI.WebControls.Label lblclinicdescription;
+
+        protected global::System.Web.UI.WebControls.ListView lvacservice;
+    }
+}

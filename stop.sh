@@ -1,0 +1,9 @@
+#!/usr/bin/env bash
+# Stops what start.sh started, by pid.
+ROOT=$(cd "$(dirname "$0")" && pwd)
+RUN=$ROOT/.run
+for name in nginx site webapis sqlserver; do
+  if [ -f "$RUN/$name.pid" ]; then kill -- -"$(cat "$RUN/$name.pid")" 2>/dev/null; rm -f "$RUN/$name.pid"; fi
+done
+[ -f "$RUN/pgdata/postmaster.pid" ] && su postgres -c "/usr/lib/postgresql/15/bin/pg_ctl -D '$RUN/pgdata' -m fast stop" >/dev/null
+exit 0

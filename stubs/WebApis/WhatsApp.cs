@@ -1,0 +1,38 @@
+// Stand-in for the WhatsApp messaging API: takes the form the site posts
+// (secret, recipient, message, account, type, shortener), keeps every message,
+// and answers the last message sent to a number at /wa/last?recipient=NUMBER.
+using System.Collections.Concurrent;
+using System.Web;
+
+public class WhatsApp
+{
+    readonly ConcurrentDictionary<string, string> last = new ConcurrentDictionary<string, string>();
+
+    public string Send(string form)
+    {
+        // the site does not encode the form's values: split on the field names it sends, in its order
+        var fields = new Dictionary<string, string>();
+        foreach (var part in form.Split('&'))
+        {
+            int eq = part.IndexOf('=');
+            if (eq > 0 && new[] { "secret", "recipient", "message", "account", "type", "shortener" }.Contains(part[..eq]))
+                fields[part[..eq]] = part[(eq + 1)..];
+            else if (fields.ContainsKey("message"))
+                fields["message"] += "&" + part;
+        }
+        var recipient = fields.GetValueOrDefault("recipient", "").Trim();
+        var message = fields.GetValueOrDefault("message", "");
+        last[Normalize(recipient)] = message;
+        Console.WriteLine("whatsapp to " + recipient + ": " + message);
+        return "{\"status\":200,\"message\":\"WhatsApp message has been queued for sending!\"}";
+    }
+
+    public string Last(string recipient) => last.GetValueOrDefault(Normalize(recipient), "");
+
+    // "+91 98765 43210", "919876543210" and "9876543210" name the same phone
+    static string Normalize(string number)
+    {
+        var digits = new string(number.Where(char.IsDigit).ToArray());
+        return digits.Length > 10 ? digits[^10..] : digits;
+    }
+}
