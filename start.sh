@@ -37,13 +37,15 @@ bg() { # name command...: runs in the background, pid in .run/name.pid, output i
   echo $! > "$RUN/$name.pid"
 }
 
-# PostgreSQL refuses to run as root: it runs as the postgres user, its data in .run/pgdata
-chmod o+x "$RUN"
-if [ ! -f "$RUN/pgdata/PG_VERSION" ]; then
-  install -d -o postgres "$RUN/pgdata"
-  su postgres -c "$PGBIN/initdb -D '$RUN/pgdata' -A trust -U postgres" >/dev/null
+# PostgreSQL refuses to run as root: it runs as the postgres user, its data in a folder it can reach
+PGDATA=$(cat "$RUN/pgdata.path" 2>/dev/null || true)
+if [ -z "$PGDATA" ] || [ ! -f "$PGDATA/PG_VERSION" ]; then
+  PGDATA=$(mktemp -d /var/tmp/cosmetics-pg.XXXXXX)
+  chown postgres "$PGDATA"
+  su postgres -c "$PGBIN/initdb -D '$PGDATA' -A trust -U postgres" >/dev/null
+  echo "$PGDATA" > "$RUN/pgdata.path"
 fi
-su postgres -c "$PGBIN/pg_ctl -D '$RUN/pgdata' -l '$RUN/pgdata/log' -w -o \"-p $PGPORT -k '$RUN/pgdata' -c listen_addresses=127.0.0.1\" start" >/dev/null
+su postgres -c "$PGBIN/pg_ctl -D '$PGDATA' -l '$PGDATA/log' -w -o \"-p $PGPORT -k '$PGDATA' -c listen_addresses=127.0.0.1\" start" >/dev/null
 PSQL="psql -h 127.0.0.1 -p $PGPORT -U postgres -q -v ON_ERROR_STOP=1"
 for db in cs inst; do
   if [ "${RESET_DB:-0}" = 1 ]; then $PSQL -d postgres -c "drop database if exists $db"; fi
@@ -65,6 +67,7 @@ bg site fastcgi-mono-server4 /applications=/:"$ROOT/src" /socket=tcp:127.0.0.1:9
 mkdir -p "$RUN/nginx"
 cat > "$RUN/nginx/nginx.conf" <<CONF
 daemon off;
+user root;
 pid $RUN/nginx/nginx.pid;
 error_log $RUN/nginx/error.log;
 events { worker_connections 256; }

@@ -5,5 +5,6 @@ RUN=$ROOT/.run
 for name in nginx site webapis sqlserver; do
   if [ -f "$RUN/$name.pid" ]; then kill -- -"$(cat "$RUN/$name.pid")" 2>/dev/null; rm -f "$RUN/$name.pid"; fi
 done
-[ -f "$RUN/pgdata/postmaster.pid" ] && su postgres -c "/usr/lib/postgresql/15/bin/pg_ctl -D '$RUN/pgdata' -m fast stop" >/dev/null
+PGDATA=$(cat "$RUN/pgdata.path" 2>/dev/null)
+[ -n "$PGDATA" ] && [ -f "$PGDATA/postmaster.pid" ] && su postgres -c "/usr/lib/postgresql/15/bin/pg_ctl -D '$PGDATA' -m fast stop" >/dev/null
 exit 0
