@@ -29,10 +29,10 @@ namespace Cosmetics.app
         {
             Cosmetics.admin.sms.userpanelcookies();
             txtdate.Attributes["min"] = DateTime.Now.ToString("yyyy-MM-dd");
-            txtdate.Text = DateTime.Now.ToString("yyyy-MM-dd");
             userdtls();
             if (!IsPostBack)
             {
+                txtdate.Text = DateTime.Now.ToString("yyyy-MM-dd");
                 package();
             }
         }

@@ -33,7 +33,7 @@ namespace Cosmetics.app
         public string GetPostalCode()
         {
             string postalCode = "";
-            string url = "https://maps.googleapis.com/maps/api/geocode/xml?latlng=" + hflang.Value.Trim() + "," + hflong.Value.Trim() + "&sensor=true&key=YOUR_GOOGLE_MAPS_API_KEY";
+            string url = ConfigurationManager.AppSettings["geocodeurl"] + "?latlng=" + hflang.Value.Trim() + "," + hflong.Value.Trim() + "&sensor=true&key=YOUR_GOOGLE_MAPS_API_KEY";
             XmlDocument doc = new XmlDocument();
             doc.Load(url);
             XmlNodeList node = doc.SelectNodes("/GeocodeResponse/result");

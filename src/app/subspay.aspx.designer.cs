@@ -5,5 +5,6 @@ namespace Cosmetics.app
         protected global::System.Web.UI.WebControls.Label lblpackagena;
 
         protected global::System.Web.UI.WebControls.Label lblamount;
+        protected global::System.Web.UI.WebControls.Button Button1;
     }
 }

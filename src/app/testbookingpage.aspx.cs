@@ -77,12 +77,30 @@ namespace Cosmetics.app
 
         protected void btnsearchname_Click(object sender, EventArgs e)
         {
-            
+            searchtests("select * from clinictest where clinicid=@id and upper(testname) like upper(@search) order by testshort asc", txtsearchname.Text);
         }
 
         protected void btnsearch_Click(object sender, EventArgs e)
         {
-            
+            searchtests("select * from clinictest where clinicid=@id and upper(testshort) like upper(@search) order by testshort asc", txtsearchshort.Text);
+        }
+
+        private void searchtests(string sql, string search)
+        {
+            dbconn();
+            using (SqlCommand com = new SqlCommand(sql, con))
+            {
+                com.Parameters.AddWithValue("@id", Convert.ToString(Request.QueryString["id"]));
+                com.Parameters.AddWithValue("@search", "%" + search.Trim() + "%");
+                using (SqlDataAdapter sda = new SqlDataAdapter(com))
+                {
+                    DataTable dt = new DataTable();
+                    sda.Fill(dt);
+                    lvacservice.DataSource = dt;
+                    lvacservice.DataBind();
+                }
+            }
+            con.Close();
         }
     }
 }

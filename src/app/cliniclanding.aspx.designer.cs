@@ -1,0 +1,6 @@
+namespace Cosmetics.app
+{
+    public partial class cliniclanding
+    {
+    }
+}
