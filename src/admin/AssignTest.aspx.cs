@@ -313,7 +313,7 @@ namespace Cosmetics.admin
                     // The pattern puts a space on each side of the term, so "x" matches only where
                     // it stands between spaces inside testname; an exact testshort match is the
                     // other way to match.
-                    cmd.CommandText = "SELECT * from testmaster where testshort=@search or  testname like '% ' + @search + ' %'  order by sl desc ";
+                    cmd.CommandText = "SELECT * from clinictest where testshort=@search or  testname like '% ' + @search + ' %'  order by sl desc ";
                     cmd.Parameters.AddWithValue("@search", txtsearchtest.Text);
                     cmd.Connection = con;
                     using (SqlDataAdapter sda = new SqlDataAdapter(cmd))

@@ -248,7 +248,7 @@ namespace Cosmetics.admin
             cmp.Parameters.AddWithValue("@userstatus ", Convert.ToString(drpuserstatus.SelectedValue).Trim());
             cmp.Parameters.AddWithValue("@pass ", Convert.ToString(txtpass.Text).Trim());
             cmp.Parameters.AddWithValue("@uadd ", Convert.ToString(txtadd.Text).Trim());
-            cmp.Parameters.AddWithValue("@pincode ", Convert.ToString(drppincode.SelectedValue).Trim());
+            cmp.Parameters.AddWithValue("@pincode ", Convert.ToString(drppincode.SelectedItem.Text).Trim());
             cmp.Parameters.AddWithValue("@lat ", Convert.ToString(Session["lat"]).Trim());
             cmp.Parameters.AddWithValue("@long ", Convert.ToString(Session["long"]).Trim());
             cmp.Parameters.AddWithValue("@exetype ", "update");
