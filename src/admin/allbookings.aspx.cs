@@ -24,10 +24,10 @@ namespace Cosmetics.admin
 
             sms.chkcookies();
             txtdate.Attributes["min"] = DateTime.Now.ToString("yyyy-MM-dd");
-            txtdate.Text = DateTime.Now.ToString("yyyy-MM-dd");
             hfcurrmonth.Value = DateTime.Now.Month.ToString();
             if (!IsPostBack)
             {
+                txtdate.Text = DateTime.Now.ToString("yyyy-MM-dd");
 
                 loadpackages();
                 modalclose(); loadusername();

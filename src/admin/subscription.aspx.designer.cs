@@ -2,6 +2,7 @@ namespace Cosmetics.admin
 {
     public partial class subscription
     {
+        protected global::System.Web.UI.ScriptManager ScriptManager1;
         protected global::System.Web.UI.WebControls.HiddenField hfdboymob;
         protected global::System.Web.UI.WebControls.Button Button1;
         protected global::System.Web.UI.HtmlControls.HtmlGenericControl divlistview;

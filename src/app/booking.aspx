@@ -14,7 +14,7 @@
     </p>
     <p>Mobile <asp:TextBox ID="txtmob" runat="server" ReadOnly="true" /></p>
     <p>Mail <asp:TextBox ID="txtmail" runat="server" /></p>
-    <p>Date <asp:TextBox ID="txtdate" runat="server" TextMode="Date" /></p>
+    <p>Date <asp:TextBox ID="txtdate" runat="server" placeholder="yyyy-mm-dd" /></p>
     <p>Pincode <asp:TextBox ID="txtpin" runat="server" ReadOnly="true" /></p>
     <p>Address <asp:TextBox ID="txtadd" runat="server" TextMode="MultiLine" ReadOnly="true" /></p>
     <asp:Button ID="Button1" runat="server" Text="Send OTP" OnClick="Button1_Click" />

@@ -18,7 +18,7 @@
             </asp:DropDownList>
         </p>
         <p>Mobile <asp:TextBox ID="txtmob" runat="server" MaxLength="10" /></p>
-        <p>Date of birth <asp:TextBox ID="txtdob" runat="server" TextMode="Date" /></p>
+        <p>Date of birth <asp:TextBox ID="txtdob" runat="server" placeholder="yyyy-mm-dd" /></p>
         <p>Age group
             <asp:DropDownList ID="drpagegroup" runat="server">
                 <asp:ListItem Text="Select Age Group" Value="0" />
