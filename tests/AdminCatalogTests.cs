@@ -24,9 +24,6 @@ public class AdminCatalogTests
         var e => e?.TextContent.Trim()
     };
 
-    /// Clicks a button of the page (inside the master its name carries the container's prefix).
-    static Browser Click(Browser b, string button, Dictionary<string, string> values = null) => b.Post(b.Name(button), values);
-
     static object One(string sql, params (string, object)[] a) => Db.Scalar(sql, a);
 
     // Add, edit and delete through a page whose form is text fields + drpstatus (pincodes, categories, services).
@@ -36,7 +33,7 @@ public class AdminCatalogTests
         var b = new Browser().Get("/admin/" + page);
         var add = new Dictionary<string, string> { [nameBox] = name, ["drpstatus"] = "Active" };
         if (remark) add["txtremark"] = "first";
-        Click(b, "Button2", add);
+        b.Post("Button2", add);
         Assert.Contains(name, b.Html);
         var id = (string)One($"select {idCol} from {table} where {nameCol}=@n", ("n", name));
         Assert.Equal("Active", One($"select {statusCol} from {table} where {idCol}=@i", ("i", id)));
@@ -45,13 +42,13 @@ public class AdminCatalogTests
         Assert.Equal(name, Field(b, nameBox));
         var upd = new Dictionary<string, string> { [nameBox] = name + "x", ["drpstatus"] = "Deactive" };
         if (remark) upd["txtremark"] = "second";
-        Click(b, "Button3", upd);
+        b.Post("Button3", upd);
         Assert.Equal("Deactive", One($"select {statusCol} from {table} where {idCol}=@i and {nameCol}=@n", ("i", id), ("n", name + "x")));
         if (remark) Assert.Equal("second", One($"select remark from {table} where {idCol}=@i", ("i", id)));
 
         b.Get(Link(b, name + "x", "Delete"));
         Assert.Equal("Deactive", Field(b, "drpstatus"));
-        Click(b, "Button4");
+        b.Post("Button4");
         Assert.Equal(0L, One($"select count(*) from {table} where {idCol}=@i", ("i", id)));
         Assert.DoesNotContain(name + "x", b.Html);
     }
@@ -83,20 +80,20 @@ public class AdminCatalogTests
         var desc = "<p>Hair <b>and</b> skin</p>";
         var b = new Browser().Get("/admin/package.aspx");
         Assert.Null(b.Doc.QuerySelector("[id$='_txtpackagename']"));
-        Click(b, "Button1");
-        Click(b, "Button2", new() { ["txtpackagename"] = name, ["txtamount"] = "499", ["drpstatus"] = "Active", ["txtdesc"] = desc });
+        b.Post("Button1");
+        b.Post("Button2", new() { ["txtpackagename"] = name, ["txtamount"] = "499", ["drpstatus"] = "Active", ["txtdesc"] = desc });
         Assert.Contains("<b>and</b>", b.Html);
         var id = (string)One("select packageid from packages where packagename=@n and packagestatus='Active' and amount=499", ("n", name));
         Assert.Equal(desc, One("select packagedesc from packages where packageid=@i", ("i", id)));
 
         b.Get(Link(b, name, "Edit"));
         Assert.Equal(desc, Field(b, "txtdesc"));
-        Click(b, "Button3", new() { ["txtamount"] = "599", ["txtdesc"] = desc + "<i>new</i>" });
+        b.Post("Button3", new() { ["txtamount"] = "599", ["txtdesc"] = desc + "<i>new</i>" });
         Assert.Equal(599m, One("select amount from packages where packageid=@i", ("i", id)));
         Assert.Equal(desc + "<i>new</i>", One("select packagedesc from packages where packageid=@i", ("i", id)));
 
         b.Get(Link(b, name, "Delete"));
-        Click(b, "Button4");
+        b.Post("Button4");
         Assert.Equal(0L, One("select count(*) from packages where packageid=@i", ("i", id)));
     }
 
@@ -140,18 +137,18 @@ public class AdminCatalogTests
         var b = new Browser().Get("/admin/package.aspx");
         b.Get(Link(b, pname, "Services"));
         Assert.Equal(pname, b.Text("lblpackage"));
-        Click(b, "btnsave", new() { ["drpservice"] = sid1, ["txtremark"] = "r1" });
+        b.Post("btnsave", new() { ["drpservice"] = sid1, ["txtremark"] = "r1" });
         Assert.Contains(s1, b.Html);
         var ptosid = (string)One("select ptosid from packagetoservice where packageid=@p and serviceid=@s and servicename=@n and packagename=@pn and remark='r1'",
             ("p", pid), ("s", sid1), ("n", s1), ("pn", pname));
 
         b.Get(Link(b, s1, "Edit"));
         Assert.Equal("r1", Field(b, "txtremark"));
-        Click(b, "btnupd", new() { ["drpservice"] = sid2, ["txtremark"] = "r2" });
+        b.Post("btnupd", new() { ["drpservice"] = sid2, ["txtremark"] = "r2" });
         Assert.Equal(s2, One("select servicename from packagetoservice where ptosid=@i and serviceid=@s and remark='r2'", ("i", ptosid), ("s", sid2)));
 
         b.Get(Link(b, s2, "Remove"));
-        Click(b, "btndel");
+        b.Post("btndel");
         Assert.Equal(0L, One("select count(*) from packagetoservice where ptosid=@i", ("i", ptosid)));
         Assert.Contains("No services in this package", b.Html);
     }
@@ -164,16 +161,16 @@ public class AdminCatalogTests
         var pin = NewPincode();
 
         var b = new Browser().Get("/admin/pintopackage.aspx");
-        Click(b, "Button2", new() { ["drppackage"] = pid, ["drppincode"] = pin, ["txtremark"] = "r1" });
+        b.Post("Button2", new() { ["drppackage"] = pid, ["drppincode"] = pin, ["txtremark"] = "r1" });
         Assert.Contains(pname, b.Html);
         var id = (string)One("select ptopid from pintopackage where packageid=@p and packagename=@n and pincode=@c", ("p", pid), ("n", pname), ("c", pin));
 
         b.Get(Link(b, pname, "Edit"));
-        Click(b, "Button3", new() { ["txtremark"] = "r2" });
+        b.Post("Button3", new() { ["txtremark"] = "r2" });
         Assert.Equal(1L, One("select count(*) from pintopackage where ptopid=@i and packageid=@p and pincode=@c and remark='r2'", ("i", id), ("p", pid), ("c", pin)));
 
         b.Get(Link(b, pname, "Delete"));
-        Click(b, "Button4");
+        b.Post("Button4");
         Assert.Equal(0L, One("select count(*) from pintopackage where ptopid=@i", ("i", id)));
     }
 
@@ -184,16 +181,16 @@ public class AdminCatalogTests
         var pin = NewPincode();
 
         var b = new Browser().Get("/admin/pintosp.aspx");
-        Click(b, "Button2", new() { ["drpsp"] = sp.id, ["drppincode"] = pin, ["txtremark"] = "r1" });
+        b.Post("Button2", new() { ["drpsp"] = sp.id, ["drppincode"] = pin, ["txtremark"] = "r1" });
         Assert.Contains(sp.name, b.Html);
         var id = (string)One("select ptospid from pintosp where spid=@s and spname=@n and spmob=@m and pincode=@c", ("s", sp.id), ("n", sp.name), ("m", sp.mob), ("c", pin));
 
         b.Get(Link(b, sp.name, "Edit"));
-        Click(b, "Button3", new() { ["txtremark"] = "r2" });
+        b.Post("Button3", new() { ["txtremark"] = "r2" });
         Assert.Equal(1L, One("select count(*) from pintosp where ptospid=@i and spmob=@m and pincode=@c and remark='r2'", ("i", id), ("m", sp.mob), ("c", pin)));
 
         b.Get(Link(b, sp.name, "Delete"));
-        Click(b, "Button4");
+        b.Post("Button4");
         Assert.Equal(0L, One("select count(*) from pintosp where ptospid=@i", ("i", id)));
     }
 
@@ -205,17 +202,17 @@ public class AdminCatalogTests
         var sid = NewService(sname);
 
         var b = new Browser().Get("/admin/servicetosp.aspx");
-        Click(b, "Button2", new() { ["drpsp"] = sp.mob, ["drpservice"] = sid, ["drpstatus"] = "Active", ["txtremark"] = "r1" });
+        b.Post("Button2", new() { ["drpsp"] = sp.mob, ["drpservice"] = sid, ["drpstatus"] = "Active", ["txtremark"] = "r1" });
         Assert.Contains(sname, b.Html);
         var id = (string)One("select stospid from servicetosp where spid=@m and spname=@n and serviceid=@s and servicename=@sn and sstatus='Active'",
             ("m", sp.mob), ("n", sp.name), ("s", sid), ("sn", sname));
 
         b.Get(Link(b, sname, "Edit"));
-        Click(b, "Button3", new() { ["drpstatus"] = "Deactive" });
+        b.Post("Button3", new() { ["drpstatus"] = "Deactive" });
         Assert.Equal(1L, One("select count(*) from servicetosp where stospid=@i and spid=@m and serviceid=@s and sstatus='Deactive'", ("i", id), ("m", sp.mob), ("s", sid)));
 
         b.Get(Link(b, sname, "Delete"));
-        Click(b, "Button4");
+        b.Post("Button4");
         Assert.Equal(0L, One("select count(*) from servicetosp where stospid=@i", ("i", id)));
     }
 
@@ -245,7 +242,7 @@ public class AdminCatalogTests
     {
         var name = Word("Clinic");
         var b = new Browser().Get("/admin/createClinic.aspx");
-        Click(b, "btnSubmit", new() { ["txtClinicName"] = name, ["txtPincode"] = Num(6), ["txtRegistrationDate"] = "2026-01-01" });
+        b.Post("btnSubmit", new() { ["txtClinicName"] = name, ["txtPincode"] = Num(6), ["txtRegistrationDate"] = "2026-01-01" });
         try
         {
             Assert.Contains(name + " ,  Clinic Succesfully Added", b.Text("lblsmsg"));

@@ -59,7 +59,9 @@ public class Browser
         }
         if (button != null)
         {
-            var b = Doc.QuerySelectorAll("input[type=submit]").FirstOrDefault(x => x.Id == button || x.GetAttribute("name") == button || (x.Id ?? "").EndsWith("_" + button))
+            var buttons = Doc.QuerySelectorAll("input[type=submit]");
+            var b = buttons.FirstOrDefault(x => x.Id == button || x.GetAttribute("name") == button)
+                ?? buttons.FirstOrDefault(x => (x.Id ?? "").EndsWith("_" + button))
                 ?? throw new InvalidOperationException("no button " + button + " on " + Url + "\n" + Html);
             fields.Add(new(b.GetAttribute("name"), b.GetAttribute("value") ?? ""));
         }

@@ -63,10 +63,6 @@ public class SpTests
     static string[] Links(Browser b, string page) =>
         b.Doc.QuerySelectorAll("a").Select(a => a.GetAttribute("href")).Where(h => h != null && h.StartsWith(page + "?")).ToArray();
 
-    // the rendered id of a content page's button (the master names it ctl00_ContentPlaceHolder1_...)
-    static Browser Click(Browser b, string id, Dictionary<string, string> values = null) =>
-        b.Post(b.Doc.QuerySelector("[id$='_" + id + "']")?.Id ?? id, values);
-
     static string Q(string bid, Customer c) => "bookid=" + bid + "&userid=" + c.UserId + "&packageid=" + c.PackageId;
 
     [Fact]
@@ -150,7 +146,7 @@ public class SpTests
         var sp = NewSp();
         var b = SignIn(sp);
         Assert.Null(b.Doc.QuerySelector("[id$='txtpasscode']"));
-        Click(b.Get("dashboard.aspx?exe=pass"), "Button1", new() { ["txtpasscode"] = "4321" });
+        b.Get("dashboard.aspx?exe=pass").Post("Button1", new() { ["txtpasscode"] = "4321" });
         Assert.EndsWith("/SP/dashboard.aspx", b.Url);
         Assert.Equal("4321", Db.Scalar("select passcode from serviceprovider where spmob=@m", ("m", sp.Mob)));
         SignIn(sp with { Pass = "4321" });
@@ -174,7 +170,7 @@ public class SpTests
         var sp = NewSp();
         var c = NewCustomer(sp, "Admin add", "Admin add");
         var bid = Book(sp, c);
-        var b = Click(SignIn(sp).Get("taskdetails.aspx?" + Q(bid, c)), "Button3");
+        var b = SignIn(sp).Get("taskdetails.aspx?" + Q(bid, c)).Post("Button3");
         Assert.NotNull(b.Doc.QuerySelector("a[href='tel:+91" + c.Mob + "']"));
         Assert.Null(b.Doc.QuerySelector("[id$='btdirection']"));
     }
@@ -197,7 +193,7 @@ public class SpTests
         Assert.Null(b.Doc.QuerySelector("a[href^='tel:']"));
 
         // start: Processing, the SP named on the booking, its bill Waiting, the customer told
-        Click(b, "Button3");
+        b.Post("Button3");
         Assert.EndsWith("taskdetails.aspx?" + Q(bid, c), b.Url);
         Assert.Equal("Processing", Db.Scalar("select bookingstatus from bookedpackage where bookid=@b", ("b", bid)));
         Assert.Equal(sp.Mob + "|" + sp.Name, Db.Scalar("select dboymob||'|'||dboyname from bookedpackage where bookid=@b", ("b", bid)));
@@ -212,17 +208,17 @@ public class SpTests
         Assert.Equal(new[] { "taskdetails.aspx?" + Q(bid, c) }, Links(b.Get("runningtask.aspx"), "taskdetails.aspx"));
 
         // complete
-        Click(b.Get("taskdetails.aspx?" + Q(bid, c)), "Button4");
+        b.Get("taskdetails.aspx?" + Q(bid, c)).Post("Button4");
         Assert.Equal("Complete", Db.Scalar("select bookingstatus from bookedpackage where bookid=@b", ("b", bid)));
         Assert.Contains("Completed", WhatsApp.Last(c.Mob));
         Assert.Null(b.Doc.QuerySelector("[id$='Button4']"));
 
         // deliver, then the bill
-        Click(b, "Button5");
+        b.Post("Button5");
         Assert.EndsWith("success.aspx?" + Q(bid, c), b.Url);
         Assert.Equal("Delivered", Db.Scalar("select bookingstatus from bookedpackage where bookid=@b", ("b", bid)));
         Assert.Contains("Delivered", WhatsApp.Last(c.Mob));
-        Click(b, "Button2", new() { ["txtamount"] = "500" });
+        b.Post("Button2", new() { ["txtamount"] = "500" });
         Assert.Null(b.Doc.QuerySelector("[id$='txtamount']"));
         Assert.Contains("500", WhatsApp.Last(c.Mob));
         Assert.Equal("Pending|500.00", Db.Scalar("select amtstatus||'|'||amount from spbilltoadmin where bookid=@b and userid=@u", ("b", bid), ("u", c.UserId)));
