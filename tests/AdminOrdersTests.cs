@@ -379,9 +379,8 @@ public class AdminOrdersTests
     public void SuggestionsFilterByStatus()
     {
         var solved = Suggestion("Solved");
-        // Page_Load binds the Pending list before the filter rebinds it; Mono's ListView loses the
-        // rows of a second binding that follows an empty one, so keep the Pending list non-empty.
-        Suggestion("Pending");
+        // with no Pending suggestion the first list is empty (Mono's ListView once lost the rows bound after it)
+        Db.Exec("update suggestion set suggstatus='Processing' where suggstatus='Pending'");
         var b = new Browser().Get("/admin/suggestion.aspx");
         Assert.DoesNotContain("Idea " + solved, b.Html);
         Assert.Equal(new[] { "Processing", "Pending", "Solved" }, Options(b, "drpsearch").Skip(1).Select(o => o.text));

@@ -16,11 +16,10 @@ namespace Cosmetics.admin
         protected void Page_Load(object sender, EventArgs e)
         {
             sms.chkcookies();
-            // Runs on every request, postbacks included, so the list is bound before any event
-            // handler; after a status search the handler rebinds it with the chosen status.
-            loadsugge();
+            // Bound on the first request; every postback handler rebinds the list or redirects.
             if (!IsPostBack)
             {
+                loadsugge();
                 showdata();
             }
      
