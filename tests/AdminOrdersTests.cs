@@ -355,8 +355,8 @@ public class AdminOrdersTests
             ("b", spbillid), ("w", waiting), ("p", pid), ("m", spmob));
         var b = new Browser().Get("/admin/paybilltosp.aspx");
         var link = $"paybilltosp.aspx?exe=edit&packageid={pid}&spmob={spmob}&amount=640.00&spbillid={spbillid}";
-        Assert.Contains(link, b.Html);
-        Assert.Contains(waiting, b.Doc.GetElementById("ctl00_ContentPlaceHolder1_div1").TextContent);
+        Assert.True(b.FindInList("lvacbill", x => x.Html.Contains(link)));
+        Assert.True(new Browser().Get("/admin/paybilltosp.aspx").FindInList("lvacnexttopay", x => x.Doc.GetElementById("ctl00_ContentPlaceHolder1_div1").TextContent.Contains(waiting)));
         b.Get("/admin/" + link);
         Assert.Equal("Prov" + spmob, b.Text("lblspna"));
         b.Post(P + "Button2", new() { ["txttransid"] = "UTR" + spbillid, ["txtremark"] = "neft" });

@@ -59,9 +59,7 @@ public class Browser
         }
         if (button != null)
         {
-            var buttons = Doc.QuerySelectorAll("input[type=submit]");
-            var b = buttons.FirstOrDefault(x => x.Id == button || x.GetAttribute("name") == button)
-                ?? buttons.FirstOrDefault(x => (x.Id ?? "").EndsWith("_" + button))
+            var b = Element(button) ?? Doc.QuerySelector("input[name='" + button + "']")
                 ?? throw new InvalidOperationException("no button " + button + " on " + Url + "\n" + Html);
             fields.Add(new(b.GetAttribute("name"), b.GetAttribute("value") ?? ""));
         }
@@ -79,13 +77,24 @@ public class Browser
     }
 
     /// The name of the control whose id (or name) is given, as the page renders it.
-    public string Name(string idOrName)
-    {
-        var el = Doc.GetElementById(idOrName) ?? Doc.QuerySelectorAll("[id$='_" + idOrName + "']").FirstOrDefault();
-        return el?.GetAttribute("name") ?? idOrName;
-    }
+    public string Name(string idOrName) => Element(idOrName)?.GetAttribute("name") ?? idOrName;
 
-    public string Text(string id) => (Doc.GetElementById(id) ?? Doc.QuerySelectorAll("[id$='_" + id + "']").FirstOrDefault())?.TextContent.Trim();
+    public string Text(string id) => Element(id)?.TextContent.Trim();
+
+    /// The element whose id is given, or whose rendered id ends with it (inside a master: ctl00_ContentPlaceHolder1_id).
+    AngleSharp.Dom.IElement Element(string id) => Doc.GetElementById(id) ?? Doc.QuerySelectorAll("[id$='_" + id + "']").FirstOrDefault();
+
+    /// Pages through the list whose id is given (its DataPager's links) until found holds; false when no page has it.
+    public bool FindInList(string list, Func<Browser, bool> found)
+    {
+        for (int page = 2; !found(this); page++)
+        {
+            var next = Doc.QuerySelectorAll("a").FirstOrDefault(a => a.TextContent.Trim() == page.ToString() && (a.GetAttribute("href") ?? "").Contains("$" + list + "$"));
+            if (next == null) return false;
+            Post(null, eventTarget: next.GetAttribute("href").Split('\'')[1]);
+        }
+        return true;
+    }
 
     public string Cookie(string name) => Cookies.GetCookies(new Uri(Root)).FirstOrDefault(c => c.Name == name && !c.Expired)?.Value;
 

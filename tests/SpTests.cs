@@ -233,18 +233,12 @@ public class SpTests
         Assert.Equal(c.Name, b.Text("lbluserna"));
         Assert.Equal(c.Mob, b.Text("lblmob"));
 
-        // the back office's payouts list the bill as Pending (paging through its list)
-        if (!File.Exists(Path.Combine(AppContext.BaseDirectory, "../../../../src/admin/paybilltosp.aspx"))) return;
+        // the back office's payouts list the bill as Pending
         var billid = (string)Db.Scalar("select spbillid from spbilltoadmin where bookid=@b and userid=@u", ("b", bid), ("u", c.UserId));
         var admin = new Browser().Get("/admin/paybilltosp.aspx");
-        for (int page = 2; ; page++)
-        {
-            var row = admin.Doc.QuerySelectorAll("tr").FirstOrDefault(tr => tr.QuerySelector("a[href*='spbillid=" + billid + "']") != null);
-            if (row != null) { Assert.Contains("500", row.TextContent); Assert.Contains(sp.Name, row.TextContent); break; }
-            var next = admin.Doc.QuerySelectorAll("a").FirstOrDefault(a => a.TextContent.Trim() == page.ToString() && (a.GetAttribute("href") ?? "").Contains("lvacbill"));
-            Assert.True(next != null, "bill " + billid + " not among the admin's pending payouts");
-            var target = System.Text.RegularExpressions.Regex.Match(next.GetAttribute("href"), "__doPostBack\\('([^']+)'").Groups[1].Value;
-            admin.Post(null, eventTarget: target);
-        }
+        AngleSharp.Dom.IElement Row(Browser x) => x.Doc.QuerySelectorAll("tr").FirstOrDefault(tr => tr.QuerySelector("a[href*='spbillid=" + billid + "']") != null);
+        Assert.True(admin.FindInList("lvacbill", x => Row(x) != null), "bill " + billid + " not among the admin's pending payouts");
+        Assert.Contains("500", Row(admin).TextContent);
+        Assert.Contains(sp.Name, Row(admin).TextContent);
     }
 }
