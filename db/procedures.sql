@@ -335,8 +335,7 @@ $$;
 
 ------------------------------------------------------------------------------------------
 -- admin/serviceprovider. The SP's address is also kept in useraddress (userid = spid,
--- mob = spmob). A changed mobile or name is carried to the SP's pintosp rows (spmob) and
--- servicetosp rows (spid = the mobile), which the SP task lists match.
+-- mob = spmob).
 create or replace procedure prcserviceprovider(
     spid          varchar default null,
     catoid        varchar default null,
@@ -367,8 +366,7 @@ create or replace procedure prcserviceprovider(
 language plpgsql
 as $$
 declare
-    v_id     varchar;
-    v_oldmob varchar;
+    v_id varchar;
 begin
     case lower(trim(prcserviceprovider.exetype))
     when 'insert' then
@@ -394,8 +392,6 @@ begin
 
     when 'update' then
         v_id := trim(prcserviceprovider.spid);
-        select s.spmob into v_oldmob from serviceprovider s where s.spid = v_id
-         order by s.sl desc limit 1;
         update serviceprovider s
            set catoid = prcserviceprovider.catoid,
                catoname = prcserviceprovider.catoname,
@@ -428,21 +424,6 @@ begin
                    uadd = prcserviceprovider.spaddress,
                    pincode = prcserviceprovider.sppin
              where u.userid = v_id;
-            if not found then
-                insert into useraddress(userid, mob, uadd, pincode)
-                values (v_id, prcserviceprovider.spmob, prcserviceprovider.spaddress,
-                        prcserviceprovider.sppin);
-            end if;
-            update pintosp t
-               set spmob = prcserviceprovider.spmob,
-                   spname = prcserviceprovider.spname
-             where t.spid = v_id;
-            if v_oldmob is not null then
-                update servicetosp t
-                   set spid = prcserviceprovider.spmob,
-                       spname = prcserviceprovider.spname
-                 where t.spid = v_oldmob;
-            end if;
         end if;
 
     when 'delete' then
@@ -518,11 +499,6 @@ begin
                    lat = prcuserdtls.lat,
                    long = prcuserdtls.long
              where a.userid = v_id;
-            if not found then
-                insert into useraddress(userid, mob, uadd, pincode, lat, long)
-                values (v_id, prcuserdtls.mob, prcuserdtls.uadd, prcuserdtls.pincode,
-                        prcuserdtls.lat, prcuserdtls.long);
-            end if;
         end if;
 
     when 'delete' then
@@ -627,10 +603,10 @@ begin
                           and b.userid = trim(prcspbilltoadmin.userid)) then
             v_newid := cs_nextid('spbilltoadmin', 'spbillid');
             insert into spbilltoadmin(spbillid, bookid, userid, packageid, spmob, amount,
-                                      amtstatus, billdate)
+                                      amtstatus)
             values (v_newid, trim(prcspbilltoadmin.bookid),
                     trim(prcspbilltoadmin.userid), trim(prcspbilltoadmin.packageid),
-                    trim(prcspbilltoadmin.spmob), 0, 'Waiting', now());
+                    trim(prcspbilltoadmin.spmob), 0, 'Waiting');
         end if;
     end if;
 end;
@@ -640,8 +616,7 @@ $$;
 -- SP/success: the customer's bill, 'Pending' until the customer picks COD ('Processing')
 -- and admin records it ('Admin Collect'). totamount = the bill; amount = the SP's share
 -- after the admin's commission from serviceprovider (spmob = billby): commisiontype
--- containing '%' or starting with 'per' (Percent, Percentage, %) takes commision percent
--- of the bill; any other type takes commision as a flat amount.
+-- Percentage takes commision percent of the bill; Flat takes commision as an amount.
 create or replace procedure prcuserbilltoadmin(
     bookid    varchar default null,
     userid    varchar default null,
@@ -662,14 +637,14 @@ begin
         return;
     end if;
 
-    v_total := coalesce(prcuserbilltoadmin.amount, 0);
+    v_total := prcuserbilltoadmin.amount;
     select s.commisiontype, s.commision into v_type, v_com
       from serviceprovider s
      where s.spmob = trim(prcuserbilltoadmin.billby)
      order by s.sl desc
      limit 1;
     v_com := coalesce(v_com, 0);
-    if lower(coalesce(v_type, '')) like '%\%%' or lower(trim(coalesce(v_type, ''))) like 'per%' then
+    if v_type = 'Percentage' then
         v_share := round(v_total - v_total * v_com / 100, 2);
     else
         v_share := v_total - v_com;
@@ -706,9 +681,9 @@ declare
 begin
     if lower(trim(prcsuggestion.exetype)) = 'insert' then
         v_newid := cs_nextid('suggestion', 'sugid');
-        insert into suggestion(sugid, mob, username, sugdesc, suggstatus, sugdate)
+        insert into suggestion(sugid, mob, username, sugdesc, suggstatus)
         values (v_newid, prcsuggestion.mob, prcsuggestion.username,
-                prcsuggestion.sugdesc, 'Pending', now());
+                prcsuggestion.sugdesc, 'Pending');
     end if;
 end;
 $$;
@@ -741,12 +716,12 @@ begin
         v_newid := cs_nextid('subscription', 'subscriptionid');
         insert into subscription(subscriptionid, userid, username, mob, mail, packageid,
                                  packagename, duration, amount, remark, paytype, cool,
-                                 substatus, subdate)
+                                 substatus)
         values (v_newid, trim(prcsubscription.userid),
                 prcsubscription.username, prcsubscription.mob, prcsubscription.mail,
                 trim(prcsubscription.packageid), prcsubscription.packagename,
                 prcsubscription.duration, prcsubscription.amount, prcsubscription.remark,
-                prcsubscription.paytype, coalesce(prcsubscription.cool, 0), 'Pending', now());
+                prcsubscription.paytype, prcsubscription.cool, 'Pending');
     when 'update' then
         update subscription s
            set userid = trim(prcsubscription.userid),
@@ -758,8 +733,8 @@ begin
                duration = prcsubscription.duration,
                amount = prcsubscription.amount,
                remark = prcsubscription.remark,
-               paytype = coalesce(prcsubscription.paytype, s.paytype),
-               cool = coalesce(prcsubscription.cool, s.cool)
+               paytype = prcsubscription.paytype,
+               cool = prcsubscription.cool
          where s.subscriptionid = trim(prcsubscription.subscriptionid)
            and s.userid = trim(prcsubscription.prevuserid);
     when 'delete' then
@@ -773,8 +748,7 @@ end;
 $$;
 
 ------------------------------------------------------------------------------------------
--- admin/subscription (approve): sets the subscription's status from the drop-down
--- (any 'Approv...' value is stored as 'Approved', the status the admin lists show) and,
+-- admin/subscription (approve): sets the subscription's status from the drop-down and,
 -- when approved, makes the cash-collection row for the delivery person: cr = amount,
 -- amtstatus 'Pending'.
 create or replace procedure prcsubsapvassign(
@@ -803,9 +777,6 @@ begin
     end if;
 
     v_status := trim(prcsubsapvassign.apvstatus);
-    if lower(v_status) like 'approv%' then
-        v_status := 'Approved';
-    end if;
 
     update subscription s
        set substatus = v_status
@@ -816,14 +787,14 @@ begin
         v_newid := cs_nextid('subscriptioncollect', 'colid');
         insert into subscriptioncollect(colid, subscriptionid, userid, username, usermob,
                                         packageid, packagename, duration, dboyname, dboymob,
-                                        cr, dr, amtstatus, apvremark, apvdate)
+                                        cr, dr, amtstatus, apvremark)
         values (v_newid,
                 trim(prcsubsapvassign.subscriptionid), trim(prcsubsapvassign.userid),
                 prcsubsapvassign.username, trim(prcsubsapvassign.usermob),
                 trim(prcsubsapvassign.packageid), prcsubsapvassign.packagename,
                 prcsubsapvassign.duration, prcsubsapvassign.dboyname,
                 trim(prcsubsapvassign.dboymob), prcsubsapvassign.amount, 0, 'Pending',
-                prcsubsapvassign.apvremark, now());
+                prcsubsapvassign.apvremark);
     end if;
 end;
 $$;
@@ -840,7 +811,6 @@ create or replace procedure prcpayments(
 language plpgsql
 as $$
 declare
-    v_newid varchar;
     c   subscriptioncollect%rowtype;
     s   subscription%rowtype;
     v_start timestamp;
@@ -868,26 +838,24 @@ begin
      limit 1;
 
     update subscriptioncollect t
-       set amtstatus = 'Collected', dr = t.cr, coldate = now()
+       set amtstatus = 'Collected', dr = t.cr
      where t.sl = c.sl;
 
-    v_newid := cs_nextid('payments', 'payid');
-    insert into payments(payid, colid, subscriptionid, userid, username, mob, packageid,
+    insert into payments(colid, subscriptionid, userid, username, mob, packageid,
                          packagename, amount, paytype, paydate, dboyname, dboymob)
-    values (v_newid, c.colid, c.subscriptionid, c.userid, c.username,
-            coalesce(s.mob, c.usermob), c.packageid, c.packagename, c.cr,
-            coalesce(s.paytype, 'Cod'), now(), c.dboyname, c.dboymob);
+    values (c.colid, c.subscriptionid, c.userid, c.username, c.usermob, c.packageid,
+            c.packagename, c.cr, s.paytype, now(), c.dboyname, c.dboymob);
 
     insert into useraccount(mob, userid, cr, dr, trandate, remark, remark2)
-    values (coalesce(s.mob, c.usermob), c.userid, 0, round(coalesce(c.cr, 0), 2), now(),
-            'Subscription ' || coalesce(c.packagename, ''), c.subscriptionid);
+    values (c.usermob, c.userid, 0, round(c.cr, 2), now(),
+            'Subscription ' || c.packagename, c.subscriptionid);
 
     if s.sl is not null then
-        v_start := current_date + coalesce(s.cool, 0);
+        v_start := current_date + s.cool;
         update subscription t
            set substatus = 'Cooling',
                startdate = v_start,
-               enddate = v_start + make_interval(months => coalesce(t.duration, c.duration, 0))
+               enddate = v_start + make_interval(months => t.duration)
          where t.sl = s.sl;
     end if;
 end;
@@ -1039,7 +1007,6 @@ create or replace procedure sp_manage_testmaster(
 language plpgsql
 as $$
 declare
-    v_newid varchar;
     v_sl integer;
 begin
     case lower(trim(sp_manage_testmaster.exetype))

@@ -207,7 +207,6 @@ create table spbilltoadmin (
     spmob     varchar,
     amount    numeric(18,2),
     amtstatus varchar,
-    billdate  timestamp,
     transid   varchar,
     remark    varchar
 );
@@ -247,7 +246,6 @@ create table subscription (
     paytype        varchar,
     cool           integer,     -- cooling days before start
     substatus      varchar,
-    subdate        timestamp,
     startdate      timestamp,
     enddate        timestamp
 );
@@ -268,15 +266,12 @@ create table subscriptioncollect (
     cr             numeric(18,2),
     dr             numeric(18,2),
     amtstatus      varchar,
-    apvremark      varchar,
-    apvdate        timestamp,
-    coldate        timestamp
+    apvremark      varchar
 );
 
 -- Payments received (subscription cash collections).
 create table payments (
     sl             serial primary key,
-    payid          varchar,
     colid          varchar,
     subscriptionid varchar,
     userid         varchar,
@@ -310,8 +305,7 @@ create table suggestion (
     mob        varchar,
     username   varchar,
     sugdesc    text,
-    suggstatus varchar,
-    sugdate    timestamp
+    suggstatus varchar
 );
 
 -- Clinics (admin/createClinic, AllClinic; app/cliniclist). Keyed by SL.

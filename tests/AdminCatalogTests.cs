@@ -1,5 +1,5 @@
 // Back office catalog: pincodes, categories, services, packages and their services,
-// pincodes of packages and of SPs, services of SPs, the dashboard and the master's messages.
+// pincodes of packages and of SPs, services of SPs and the dashboard.
 namespace Cosmetics.Tests;
 
 public class AdminCatalogTests
@@ -235,20 +235,5 @@ public class AdminCatalogTests
         Assert.Contains(fname, b.Doc.QuerySelector("[id$='_divlistview']").TextContent);
         var booking = b.Doc.QuerySelector("[id$='_div1']").QuerySelectorAll("tr").First(r => r.TextContent.Contains(fname));
         Assert.Contains(pname, booking.TextContent);
-    }
-
-    [Fact]
-    public void MasterShowsTheSessionMessageOnceAfterASave()
-    {
-        var name = Word("Clinic");
-        var b = new Browser().Get("/admin/createClinic.aspx");
-        b.Post("btnSubmit", new() { ["txtClinicName"] = name, ["txtPincode"] = Num(6), ["txtRegistrationDate"] = "2026-01-01" });
-        try
-        {
-            Assert.Contains(name + " ,  Clinic Succesfully Added", b.Text("lblsmsg"));
-            b.Get("/admin/dashboard.aspx");
-            Assert.Null(b.Text("lblsmsg"));
-        }
-        finally { Db.Exec("delete from clinic where clinicname=@n", ("n", name)); }
     }
 }

@@ -4,7 +4,6 @@ namespace Cosmetics.Tests;
 
 public class AdminOrdersTests
 {
-    const string P = "ctl00_ContentPlaceHolder1_"; // rendered id prefix of controls in the master
     static readonly Random R = new();
     static string Mob() => "9" + R.NextInt64(100000000, 999999999);
     static string Id(string prefix) => prefix + R.Next(10000000, 99999999);
@@ -39,8 +38,8 @@ public class AdminOrdersTests
     static string Subscription(string uid, string mob, string pid, string status, decimal amount = 900, int months = 3)
     {
         var sid = Id("s");
-        Db.Exec("insert into subscription(subscriptionid, userid, username, mob, mail, packageid, packagename, duration, amount, paytype, cool, substatus, subdate) " +
-                "values (@s, @u, @un, @m, 'x@example.com', @p, @pn, @d, @a, 'Cod', 7, @st, now())",
+        Db.Exec("insert into subscription(subscriptionid, userid, username, mob, mail, packageid, packagename, duration, amount, paytype, cool, substatus) " +
+                "values (@s, @u, @un, @m, 'x@example.com', @p, @pn, @d, @a, 'Cod', 7, @st)",
             ("s", sid), ("u", uid), ("un", "Cust" + uid), ("m", mob), ("p", pid), ("pn", "Pack" + pid), ("d", months), ("a", amount), ("st", status));
         return sid;
     }
@@ -48,8 +47,8 @@ public class AdminOrdersTests
     static string Collection(string sid, string uid, string mob, string pid, string dboyMob, decimal amount = 900)
     {
         var colid = Id("c");
-        Db.Exec("insert into subscriptioncollect(colid, subscriptionid, userid, username, usermob, packageid, packagename, duration, dboyname, dboymob, cr, dr, amtstatus, apvdate) " +
-                "values (@c, @s, @u, @un, @m, @p, @pn, 3, 'Ravi Kumar', @dm, @a, 0, 'Pending', now())",
+        Db.Exec("insert into subscriptioncollect(colid, subscriptionid, userid, username, usermob, packageid, packagename, duration, dboyname, dboymob, cr, dr, amtstatus) " +
+                "values (@c, @s, @u, @un, @m, @p, @pn, 3, 'Ravi Kumar', @dm, @a, 0, 'Pending')",
             ("c", colid), ("s", sid), ("u", uid), ("un", "Cust" + uid), ("m", mob), ("p", pid), ("pn", "Pack" + pid), ("dm", dboyMob), ("a", amount));
         return colid;
     }
@@ -62,7 +61,7 @@ public class AdminOrdersTests
         var mob = Mob();
         var uid = User(mob, "711" + R.Next(100, 999), "22 Park Street");
         var pid = Package(500, "Facial" + uid);
-        var b = new Browser().Get("/admin/allbookings.aspx").Post(P + "Button1");
+        var b = new Browser().Get("/admin/allbookings.aspx").Post("Button1");
         b.Post(null, new() { ["drpuser"] = uid }, "drpuser");
         Assert.Equal("22 Park Street", b.Text("txtadd"));
         Assert.StartsWith("711", Val(b, "txtpin"));
@@ -70,7 +69,7 @@ public class AdminOrdersTests
 
         b.Post(null, new() { ["drppackage"] = pid }, "drppackage");
         var service = Options(b, "drpservice").Single(o => o.text == "Facial" + uid);
-        b.Post(P + "Button2", new() { ["drpservice"] = service.value, ["txtmob"] = mob, ["txtmail"] = "a@example.com" });
+        b.Post("Button2", new() { ["drpservice"] = service.value, ["txtmob"] = mob, ["txtmail"] = "a@example.com" });
 
         Assert.Equal("Pending", Q("select bookingstatus from bookedpackage where userid=@u and packageid=@p and serviceid=@s", ("u", uid), ("p", pid), ("s", service.value)));
         Assert.Equal("1", Q("select count(*) from taskstatus t join bookedpackage b on b.bookid=t.bookid where b.userid=@u", ("u", uid)));
@@ -99,7 +98,7 @@ public class AdminOrdersTests
         Assert.Equal("Old Road", b.Text("txtadd"));
         Assert.Equal("Pack" + pid, Options(b, "drppackage")[0].text);
         var date = DateTime.Today.AddDays(4).ToString("yyyy-MM-dd");
-        b.Post(P + "Button3", new() { ["txtadd"] = "New Road 5", ["txtdate"] = date });
+        b.Post("Button3", new() { ["txtadd"] = "New Road 5", ["txtdate"] = date });
         Assert.Equal("New Road 5", Q("select useradd from bookedpackage where bookid=@b", ("b", bid)));
         Assert.Equal(date, Q("select to_char(bookfor,'YYYY-MM-DD') from bookedpackage where bookid=@b", ("b", bid)));
         Assert.Equal(pid, Q("select packageid from bookedpackage where bookid=@b", ("b", bid)));
@@ -112,7 +111,7 @@ public class AdminOrdersTests
         var mob = Mob();
         var uid = User(mob);
         var bid = Booking(uid, mob, Package(400));
-        new Browser().Get($"/admin/allbookings.aspx?exe=delete&bookid={bid}&userid={uid}").Post(P + "Button4");
+        new Browser().Get($"/admin/allbookings.aspx?exe=delete&bookid={bid}&userid={uid}").Post("Button4");
         Assert.Equal("0", Q("select count(*) from bookedpackage where bookid=@b", ("b", bid)));
         Assert.Equal("0", Q("select count(*) from taskstatus where bookid=@b", ("b", bid)));
     }
@@ -126,7 +125,7 @@ public class AdminOrdersTests
         var subscribed = Package(200);
         Subscription(uid, mob, subscribed, "Active");
         for (int i = 0; i < 5; i++) Booking(uid, mob, other);
-        var b = new Browser().Get("/admin/allbookings.aspx").Post(P + "Button1");
+        var b = new Browser().Get("/admin/allbookings.aspx").Post("Button1");
         b.Post(null, new() { ["drpuser"] = uid }, "drpuser");
         Assert.Equal(new[] { "0", subscribed }, Options(b, "drppackage").Select(o => o.value));
     }
@@ -139,13 +138,13 @@ public class AdminOrdersTests
         var mob = Mob();
         var uid = User(mob);
         var pid = Package(250);
-        var b = new Browser().Get("/admin/subscription.aspx").Post(P + "Button1");
+        var b = new Browser().Get("/admin/subscription.aspx").Post("Button1");
         b.Post(null, new() { ["drpuser"] = uid }, "drpuser");
         Assert.Equal(mob, Val(b, "txtmob"));
         b.Post(null, new() { ["drppackage"] = pid }, "drppackage");
         b.Post(null, new() { ["drpduration"] = "3" }, "drpduration");
         Assert.Equal("750", Val(b, "txtamount"));
-        b.Post(P + "Button2", new() { ["txtremark"] = "by admin" });
+        b.Post("Button2", new() { ["txtremark"] = "by admin" });
         Assert.Equal("Pending|3|750.00", Q("select substatus || '|' || duration || '|' || amount from subscription where userid=@u and packageid=@p", ("u", uid), ("p", pid)));
         Assert.Contains("Your Subscription for package : Pack" + pid, WhatsApp.Last(mob));
     }
@@ -163,7 +162,7 @@ public class AdminOrdersTests
         Assert.Equal("300.00", Val(b, "txtamount"));
         b.Post(null, new() { ["drpduration"] = "6" }, "drpduration");
         Assert.Equal("1800", Val(b, "txtamount"));
-        b.Post(P + "Button3");
+        b.Post("Button3");
         Assert.Equal("6|1800.00|" + pid, Q("select duration || '|' || amount || '|' || packageid from subscription where subscriptionid=@s", ("s", sid)));
     }
 
@@ -173,7 +172,7 @@ public class AdminOrdersTests
         var mob = Mob();
         var uid = User(mob);
         var sid = Subscription(uid, mob, Package(300), "Pending");
-        new Browser().Get($"/admin/subscription.aspx?exe=delete&subscriptionid={sid}&userid={uid}").Post(P + "Button4");
+        new Browser().Get($"/admin/subscription.aspx?exe=delete&subscriptionid={sid}&userid={uid}").Post("Button4");
         Assert.Equal("0", Q("select count(*) from subscription where subscriptionid=@s", ("s", sid)));
     }
 
@@ -192,7 +191,7 @@ public class AdminOrdersTests
         b.Post(null, new() { ["txtdboy"] = dboy.first, ["hfdboymob"] = dboy.mob }, "txtdboy");
         Assert.Equal(dboy.first + "Kumar", Val(b, "txtdboy"));
         Assert.Equal(dboy.mob, Val(b, "txtdboymob"));
-        b.Post(P + "Button5", new() { ["drpstatus"] = "Approved", ["txtrmk"] = "ok" });
+        b.Post("Button5", new() { ["drpstatus"] = "Approved", ["txtrmk"] = "ok" });
     }
 
     [Fact]
@@ -201,7 +200,7 @@ public class AdminOrdersTests
         var dboy = DeliveryPerson();
         var page = new Browser().Get("/admin/subscription.aspx?exe=apv&subscriptionid=none&userid=none");
         Assert.Contains("PageMethods.getdboy", page.Html);
-        foreach (var prefix in new[] { dboy.first[..8], dboy.mob })
+        foreach (var prefix in new[] { dboy.first[..8].ToLower(), dboy.mob })
         {
             var body = new StringContent("{\"prefix\":\"" + prefix + "\"}", System.Text.Encoding.UTF8, "application/json");
             var json = new HttpClient().PostAsync(Browser.Root + "/admin/subscription.aspx/getdboy", body).Result.Content.ReadAsStringAsync().Result;
@@ -242,7 +241,7 @@ public class AdminOrdersTests
     }
 
     [Fact]
-    public void CashCollectedClosesCollectionAndRecordsPayment()
+    public void CashCollectedClosesCollectionRecordsPaymentAndCoolsTheSubscription()
     {
         var mob = Mob();
         var uid = User(mob);
@@ -254,50 +253,33 @@ public class AdminOrdersTests
         Assert.Contains($"subspaycol.aspx?exe=view&colid={colid}&dboymob={dboyMob}", b.Html);
         b.Get($"/admin/subspaycol.aspx?exe=view&colid={colid}&dboymob={dboyMob}");
         Assert.Equal("900.00", Val(b, "txtamount"));
-        b.Post(P + "Button2");
+        b.Post("Button2");
         Assert.Equal("Collected", Q("select amtstatus from subscriptioncollect where colid=@c", ("c", colid)));
         Assert.Equal("900.00", Q("select amount from payments where colid=@c", ("c", colid)));
         Assert.DoesNotContain($"colid={colid}&", b.Html);
+        Assert.Equal("Cooling|7|3", Q("select substatus || '|' || (startdate::date - current_date) || '|' || ((extract(year from age(enddate, startdate)) * 12 + extract(month from age(enddate, startdate)))::int) from subscription where subscriptionid=@s", ("s", sid)));
+        Assert.Equal("900.00", Q("select dr from useraccount where mob=@m and remark2=@s", ("m", mob), ("s", sid)));
     }
 
     [Fact]
-    public void CheckStartsCooledSubscriptions()
+    public void CheckStartsCooledSubscriptionsAndEndsPassedOnes()
     {
         var mob = Mob();
         var uid = User(mob);
         var sid = Subscription(uid, mob, Package(300), "Cooling");
-        Db.Exec("update subscription set startdate=now() - interval '1 day', enddate=now() + interval '3 months' where subscriptionid=@s", ("s", sid));
-        new Browser().Get("/admin/checksubscription.aspx").Post(P + "Button1");
-        Assert.Equal("Active", Q("select substatus from subscription where subscriptionid=@s", ("s", sid)));
-    }
-
-    [Fact]
-    public void SubscriptionGoesFromPendingThroughCollectionAndCheckToActiveAndDeactive()
-    {
-        var mob = Mob();
-        var uid = User(mob);
-        var sid = Subscription(uid, mob, Package(300), "Pending", 600, 2);
-        var dboy = DeliveryPerson();
+        Db.Exec("update subscription set startdate=now() + interval '7 days', enddate=now() + interval '3 months' where subscriptionid=@s", ("s", sid));
         string Status() => Q("select substatus from subscription where subscriptionid=@s", ("s", sid));
         var check = new Browser().Get("/admin/checksubscription.aspx");
 
-        Approve(sid, uid, dboy);
-        Assert.Equal("Approved", Status());
-        var colid = Q("select colid from subscriptioncollect where subscriptionid=@s", ("s", sid));
-        new Browser().Get($"/admin/subspaycol.aspx?exe=view&colid={colid}&dboymob={dboy.mob}").Post(P + "Button2");
-        Assert.Equal("Cooling", Status());
-        Assert.Equal("7|2", Q("select (startdate::date - current_date) || '|' || ((extract(year from age(enddate, startdate)) * 12 + extract(month from age(enddate, startdate)))::int) from subscription where subscriptionid=@s", ("s", sid)));
-        Assert.Equal("600.00", Q("select dr from useraccount where mob=@m and remark2=@s", ("m", mob), ("s", sid)));
-
-        check.Post(P + "Button1");
+        check.Post("Button1");
         Assert.Equal("Cooling", Status());
         Db.Exec("update subscription set startdate=now() - interval '1 hour' where subscriptionid=@s", ("s", sid));
-        check.Post(P + "Button1");
+        check.Post("Button1");
         Assert.Equal("Active", Status());
-        check.Post(P + "Button1");
+        check.Post("Button1");
         Assert.Equal("Active", Status());
         Db.Exec("update subscription set enddate=now() - interval '1 hour' where subscriptionid=@s", ("s", sid));
-        check.Post(P + "Button1");
+        check.Post("Button1");
         Assert.Equal("Deactive", Status());
     }
 
@@ -309,10 +291,9 @@ public class AdminOrdersTests
         var mob = Mob();
         var uid = User(mob);
         var pid = Package(300);
-        var payid = Id("pay");
-        Db.Exec("insert into payments(payid, userid, mob, packageid, amount, paytype, paydate) values (@i, @u, @m, @p, 321, 'Cod', now())",
-            ("i", payid), ("u", uid), ("m", mob), ("p", pid));
-        var row = new Browser().Get("/admin/payments.aspx").Doc.QuerySelectorAll("tr").FirstOrDefault(r => r.TextContent.Contains(payid));
+        Db.Exec("insert into payments(userid, mob, packageid, amount, paytype, paydate) values (@u, @m, @p, 321, 'Cod', now())",
+            ("u", uid), ("m", mob), ("p", pid));
+        var row = new Browser().Get("/admin/payments.aspx").Doc.QuerySelectorAll("tr").FirstOrDefault(r => r.TextContent.Contains(mob));
         Assert.NotNull(row);
         Assert.Contains("Cust" + uid, row.TextContent);
         Assert.Contains("Pack" + pid, row.TextContent);
@@ -334,7 +315,7 @@ public class AdminOrdersTests
         b.Get("/admin/" + link);
         Assert.Equal("1000.00", b.Text("lblamount"));
         Assert.Equal(mob, b.Text("lblmob"));
-        b.Post(P + "Button2", new() { ["txttransid"] = "TX" + ubillid, ["txtremark"] = "cash" });
+        b.Post("Button2", new() { ["txttransid"] = "TX" + ubillid, ["txtremark"] = "cash" });
         Assert.Equal("Admin Collect|TX" + ubillid, Q("select paystatus || '|' || transid from userbilltoadmin where ubillid=@b", ("b", ubillid)));
         Assert.Contains("successfully Received", WhatsApp.Last(mob));
 
@@ -351,15 +332,15 @@ public class AdminOrdersTests
         Db.Exec("insert into serviceprovider(spid, spname, spmob, spstatus) values (@i, @n, @m, 'Active')", ("i", Id("sp")), ("n", "Prov" + spmob), ("m", spmob));
         var spbillid = Id("sb");
         var waiting = Id("sb");
-        Db.Exec("insert into spbilltoadmin(spbillid, bookid, userid, packageid, spmob, amount, amtstatus, billdate) values (@b, 'bk', 'u', @p, @m, 640, 'Pending', now()), (@w, 'bk2', 'u', @p, @m, 0, 'Waiting', now())",
+        Db.Exec("insert into spbilltoadmin(spbillid, bookid, userid, packageid, spmob, amount, amtstatus) values (@b, 'bk', 'u', @p, @m, 640, 'Pending'), (@w, 'bk2', 'u', @p, @m, 0, 'Waiting')",
             ("b", spbillid), ("w", waiting), ("p", pid), ("m", spmob));
         var b = new Browser().Get("/admin/paybilltosp.aspx");
         var link = $"paybilltosp.aspx?exe=edit&packageid={pid}&spmob={spmob}&amount=640.00&spbillid={spbillid}";
         Assert.True(b.FindInList("lvacbill", x => x.Html.Contains(link)));
-        Assert.True(new Browser().Get("/admin/paybilltosp.aspx").FindInList("lvacnexttopay", x => x.Doc.GetElementById("ctl00_ContentPlaceHolder1_div1").TextContent.Contains(waiting)));
+        Assert.True(new Browser().Get("/admin/paybilltosp.aspx").FindInList("lvacnexttopay", x => x.Text("div1").Contains(waiting)));
         b.Get("/admin/" + link);
         Assert.Equal("Prov" + spmob, b.Text("lblspna"));
-        b.Post(P + "Button2", new() { ["txttransid"] = "UTR" + spbillid, ["txtremark"] = "neft" });
+        b.Post("Button2", new() { ["txttransid"] = "UTR" + spbillid, ["txtremark"] = "neft" });
         Assert.Equal("Done|UTR" + spbillid, Q("select amtstatus || '|' || transid from spbilltoadmin where spbillid=@b", ("b", spbillid)));
         Assert.Contains("Your total amount of bill ₹640.00", WhatsApp.Last(spmob));
         Assert.Equal(Convert.ToDecimal(Db.Scalar("select sum(amount) from spbilltoadmin where amtstatus='Done'")), Money(b.Text("lbltotamount")));
@@ -370,7 +351,7 @@ public class AdminOrdersTests
     static string Suggestion(string status)
     {
         var sugid = Id("g");
-        Db.Exec("insert into suggestion(sugid, mob, username, sugdesc, suggstatus, sugdate) values (@g, @m, 'Cust', @d, @s, now())",
+        Db.Exec("insert into suggestion(sugid, mob, username, sugdesc, suggstatus) values (@g, @m, 'Cust', @d, @s)",
             ("g", sugid), ("m", Mob()), ("d", "Idea " + sugid), ("s", status));
         return sugid;
     }
@@ -396,7 +377,7 @@ public class AdminOrdersTests
         Assert.Contains($"suggestion.aspx?exe=show&sugid={sugid}", b.Html);
         b.Get($"/admin/suggestion.aspx?exe=show&sugid={sugid}");
         Assert.Equal("Idea " + sugid, b.Text("txtshow"));
-        b.Post(P + "Button1", new() { ["drpstatus"] = "Solved" });
+        b.Post("Button1", new() { ["drpstatus"] = "Solved" });
         Assert.Equal("Solved", Q("select suggstatus from suggestion where sugid=@g", ("g", sugid)));
     }
 
@@ -404,7 +385,7 @@ public class AdminOrdersTests
     public void SuggestionDeleted()
     {
         var sugid = Suggestion("Pending");
-        new Browser().Get($"/admin/suggestion.aspx?exe=delete&sugid={sugid}").Post(P + "Button2");
+        new Browser().Get($"/admin/suggestion.aspx?exe=delete&sugid={sugid}").Post("Button2");
         Assert.Equal("0", Q("select count(*) from suggestion where sugid=@g", ("g", sugid)));
     }
 }

@@ -6,7 +6,6 @@ namespace Cosmetics.Tests;
 
 public class AdminPeopleClinicTests
 {
-    const string P = "ctl00_ContentPlaceHolder1_"; // buttons are found by their rendered id
     static readonly Random Rnd = new();
     static string Mob() => "9" + Rnd.Next(100000000, 999999999);
     static string Tag() => "t" + Rnd.Next(10000000, 99999999);
@@ -30,9 +29,9 @@ public class AdminPeopleClinicTests
 
     static Browser ProviderForm(string mob, string name, string pin, string catoid, string file)
     {
-        var b = new Browser().Get("/admin/serviceprovider.aspx").Post(P + "Button1");
-        return b.Post(P + "Button2", V("drpbusinesscato", catoid, "txtproviderna", name, "txtmob", mob, "txtmail", name + "@x.in",
-                "drppincode", pin, "txtadd", "1 Road", "txtpasscode", "4321", "drpcomtype", "Percentage", "txtcommission", "10"),
+        var b = new Browser().Get("/admin/serviceprovider.aspx").Post("Button1");
+        return b.Post("Button2", V("drpbusinesscato", catoid, "txtproviderna", name, "txtmob", mob, "txtmail", name + "@x.in",
+                "drppincode", pin, "txtadd", "1 Road", "txtpasscode", "4321", "drpcomtype", "Percentage", "txtcommission", "10", "drpuserstatus", "Active"),
             files: new() { ["upprovider"] = (file, new byte[] { 1, 2, 3 }) });
     }
 
@@ -45,14 +44,14 @@ public class AdminPeopleClinicTests
         string mob = Mob(), name = Tag(), file = "sp" + mob + ".jpg";
         var b = ProviderForm(mob, name, pin, catoid, file);
         Assert.NotNull(b.Doc.QuerySelector("[id$='Button5']"));
-        b.Post(P + "Button5", V("txtotp", Otp(mob)));
+        b.Post("Button5", V("txtotp", Otp(mob)));
 
         Assert.EndsWith("/admin/serviceprovider.aspx", b.Url);
         Assert.Equal(name, Str("select spname from serviceprovider where spmob=@m", ("m", mob)));
         Assert.Equal(cato, Str("select catoname from serviceprovider where spmob=@m", ("m", mob)));
         Assert.Equal(pin, Str("select sppin from serviceprovider where spmob=@m", ("m", mob)));
         Assert.Equal("Active", Str("select spstatus from serviceprovider where spmob=@m", ("m", mob)));
-        Assert.Equal("admin/photo/SP/Sppic/" + file, Str("select sphoto from serviceprovider where spmob=@m", ("m", mob)));
+        Assert.Equal("/admin/photo/SP/Sppic/" + file, Str("select sphoto from serviceprovider where spmob=@m", ("m", mob)));
         Assert.True(File.Exists(Web("admin/photo/SP/Sppic/" + file)));
         Assert.Equal(pin, Str("select a.pincode from useraddress a join serviceprovider s on s.spid=a.userid where s.spmob=@m", ("m", mob)));
         Assert.Contains("You are added as Service Provider", WhatsApp.Last("+91" + mob));
@@ -65,7 +64,7 @@ public class AdminPeopleClinicTests
         var (pin, catoid, _) = Setup();
         string mob = Mob();
         var b = ProviderForm(mob, Tag(), pin, catoid, "w" + mob + ".jpg");
-        b.Post(P + "Button5", V("txtotp", Otp(mob) == "1111" ? "2222" : "1111"));
+        b.Post("Button5", V("txtotp", Otp(mob) == "1111" ? "2222" : "1111"));
 
         Assert.Null(b.Doc.QuerySelector("[id$='Button5']"));
         Assert.Equal(0L, Db.Scalar("select count(*) from serviceprovider where spmob=@m", ("m", mob)));
@@ -76,22 +75,22 @@ public class AdminPeopleClinicTests
     {
         string spid = "sp" + Rnd.Next(10000000, 99999999);
         Db.Exec(@"insert into serviceprovider(spid, catoid, catoname, spname, spmob, spstatus, sphoto, sppin, spaddress,
-                  passcode, commisiontype, commision) values (@id, @c, @cn, 'Old', @m, 'Deactive', 'admin/photo/SP/Sppic/a.jpg', @p, 'Addr', '1111', 'Flat', 25)",
+                  passcode, commisiontype, commision) values (@id, @c, @cn, 'Old', @m, 'Deactive', '/admin/photo/SP/Sppic/a.jpg', @p, 'Addr', '1111', 'Flat', 25)",
             ("id", spid), ("c", catoid), ("cn", cato), ("m", mob), ("p", pin));
         Db.Exec("insert into useraddress(userid, mob, uadd, pincode) values (@id, @m, 'Addr', @p)", ("id", spid), ("m", mob), ("p", pin));
         return spid;
     }
 
     [Fact]
-    public void ProviderIsEditedKeepingWhatWasNotChanged()
+    public void ProviderIsEditedAndMadeActiveAgainKeepingTheRest()
     {
         var (pin, catoid, cato) = Setup();
         string mob = Mob(), spid = InsertProvider(mob, pin, catoid, cato);
         var b = new Browser().Get("/admin/serviceprovider.aspx?exe=edit&spid=" + spid);
-        b.Post(P + "Button3", V("txtproviderna", "New name"));
+        b.Post("Button3", V("txtproviderna", "New name", "drpuserstatus", "Active"));
 
         Assert.Equal("New name", Str("select spname from serviceprovider where spid=@id", ("id", spid)));
-        Assert.Equal(catoid + "|" + cato + "|Deactive|" + pin + "|Flat|25.00|admin/photo/SP/Sppic/a.jpg",
+        Assert.Equal(catoid + "|" + cato + "|Active|" + pin + "|Flat|25.00|/admin/photo/SP/Sppic/a.jpg",
             Str("select catoid||'|'||catoname||'|'||spstatus||'|'||sppin||'|'||commisiontype||'|'||commision||'|'||sphoto from serviceprovider where spid=@id", ("id", spid)));
         Assert.Equal(pin, Str("select pincode from useraddress where userid=@id", ("id", spid)));
     }
@@ -101,7 +100,7 @@ public class AdminPeopleClinicTests
     {
         var (pin, catoid, cato) = Setup();
         string spid = InsertProvider(Mob(), pin, catoid, cato);
-        new Browser().Get("/admin/serviceprovider.aspx?exe=delete&spid=" + spid).Post(P + "Button4");
+        new Browser().Get("/admin/serviceprovider.aspx?exe=delete&spid=" + spid).Post("Button4");
 
         Assert.Equal(0L, Db.Scalar("select count(*) from serviceprovider where spid=@id", ("id", spid)));
         Assert.Equal(0L, Db.Scalar("select count(*) from useraddress where userid=@id", ("id", spid)));
@@ -112,8 +111,8 @@ public class AdminPeopleClinicTests
     {
         var (pin, _, _) = Setup();
         string mob = Mob(), file = "u" + mob + ".png";
-        var b = new Browser().Get("/admin/alluser.aspx").Post(P + "Button1");
-        b.Post(P + "Button2", V("txtfname", "Asha", "txtlname", "Rao", "txtmob", mob, "txtmail", mob + "@x.in", "txtdob", "2000-01-02",
+        var b = new Browser().Get("/admin/alluser.aspx").Post("Button1");
+        b.Post("Button2", V("txtfname", "Asha", "txtlname", "Rao", "txtmob", mob, "txtmail", mob + "@x.in", "txtdob", "2000-01-02",
                 "drpgender", "Female", "drpbloodgroup", "O+", "drppincode", pin, "txtadd", "2 Street", "txtpass", "pw"),
             files: new() { ["AjaxFileUpload1"] = (file, new byte[] { 1, 2, 3 }) });
 
@@ -135,13 +134,13 @@ public class AdminPeopleClinicTests
     }
 
     [Fact]
-    public void UserIsEditedKeepingWhatWasNotChanged()
+    public void UserIsEditedToMaleKeepingTheRest()
     {
         var (pin, _, _) = Setup();
         string uid = InsertUser(Mob(), pin);
-        new Browser().Get("/admin/alluser.aspx?exe=edit&userid=" + uid).Post(P + "Button3", V("txtfname", "Newname"));
+        new Browser().Get("/admin/alluser.aspx?exe=edit&userid=" + uid).Post("Button3", V("txtfname", "Newname", "drpgender", "Male"));
 
-        Assert.Equal("Newname|Female|18-30|B+|/admin/photo/userpic/p.jpg",
+        Assert.Equal("Newname|Male|18-30|B+|/admin/photo/userpic/p.jpg",
             Str("select fname||'|'||gender||'|'||agegroup||'|'||trim(bloodgroups)||'|'||photo from userdtls where userid=@id", ("id", uid)));
         Assert.Equal(pin + "|12.9", Str("select pincode||'|'||trim(lat) from useraddress where userid=@id", ("id", uid)));
     }
@@ -151,43 +150,45 @@ public class AdminPeopleClinicTests
     {
         var (pin, _, _) = Setup();
         string uid = InsertUser(Mob(), pin);
-        new Browser().Get("/admin/alluser.aspx?exe=delete&userid=" + uid).Post(P + "Button4");
+        new Browser().Get("/admin/alluser.aspx?exe=delete&userid=" + uid).Post("Button4");
 
         Assert.Equal(0L, Db.Scalar("select count(*) from userdtls where userid=@id", ("id", uid)));
         Assert.Equal(0L, Db.Scalar("select count(*) from useraddress where userid=@id", ("id", uid)));
     }
 
     static int InsertClinic(string name, string status = "Active") => Convert.ToInt32(Db.Scalar(
-        "insert into clinic(clinicname, city, pincode, whatsapp, status) values (@n, 'Pune', '411001', '9000000000', @s) returning sl",
+        "insert into clinic(clinicname, city, pincode, whatsapp, nabl, status) values (@n, 'Pune', '411001', '9000000000', 'True', @s) returning sl",
         ("n", name), ("s", status)));
 
     [Fact]
-    public void ClinicIsCreated()
+    public void ClinicIsCreatedAndItsMessageShownOnce()
     {
         string name = Tag();
         var b = new Browser().Get("/admin/createClinic.aspx");
-        b.Post(P + "btnSubmit", V("txtClinicName", name, "txtPincode", "411001", "txtCity", "Pune", "txtWhatsapp", "9000000001",
-            "txtRegistrationDate", "2024-01-15", "ddstatus", "Active"));
+        b.Post("btnSubmit", V("txtClinicName", name, "txtPincode", "411001", "txtCity", "Pune", "txtWhatsapp", "9000000001",
+            "txtRegistrationDate", "2024-01-15", "ddstatus", "Active", "chkNABL", "on"));
 
         Assert.EndsWith("/admin/AllClinic.aspx", b.Url);
         Assert.Contains("Clinic Succesfully Added", b.Text("lblsmsg"));
-        Assert.Equal("411001|Pune|9000000001|2024-01-15|Active",
-            Str("select pincode||'|'||city||'|'||whatsapp||'|'||registrationdate||'|'||status from clinic where clinicname=@n", ("n", name)));
+        Assert.Equal("411001|Pune|9000000001|2024-01-15|True|Active",
+            Str("select pincode||'|'||city||'|'||whatsapp||'|'||registrationdate||'|'||nabl||'|'||status from clinic where clinicname=@n", ("n", name)));
         Assert.Contains(name, b.Html);
+        Assert.Null(b.Get("/admin/dashboard.aspx").Text("lblsmsg"));
     }
 
     [Fact]
-    public void ClinicIsEditedKeepingItsStatus()
+    public void ClinicIsEditedAndMadeActiveKeepingItsNabl()
     {
         string name = Tag();
         int sl = InsertClinic(name, "Inactive");
         var b = new Browser().Get("/admin/createClinic.aspx?exe=edit&id=" + sl);
         Assert.Equal(name, b.Doc.QuerySelector("[id$='txtClinicName']").GetAttribute("value"));
-        b.Post(P + "btnupdtdate", V("txtCity", "Mumbai"));
+        Assert.True(b.Doc.QuerySelector("[id$='chkNABL']").HasAttribute("checked"));
+        b.Post("btnupdtdate", V("txtCity", "Mumbai", "ddstatus", "Active"));
 
         Assert.Contains("Clinic Succesfully Updated", b.Text("lblsmsg"));
-        Assert.Equal(name + "|Mumbai|411001|Inactive",
-            Str("select clinicname||'|'||city||'|'||pincode||'|'||status from clinic where sl=@sl", ("sl", sl)));
+        Assert.Equal(name + "|Mumbai|411001|True|Active",
+            Str("select clinicname||'|'||city||'|'||pincode||'|'||nabl||'|'||status from clinic where sl=@sl", ("sl", sl)));
     }
 
     [Fact]
@@ -196,7 +197,7 @@ public class AdminPeopleClinicTests
         string tag = Tag(), other = Tag();
         InsertClinic("Lab " + tag + " Care");
         InsertClinic("Lab " + other);
-        var b = new Browser().Get("/admin/AllClinic.aspx").Post(P + "btnsearch", V("txtsearchname", tag));
+        var b = new Browser().Get("/admin/AllClinic.aspx").Post("btnsearch", V("txtsearchname", tag.ToUpper()));
 
         Assert.Contains("Lab " + tag + " Care", b.Html);
         Assert.DoesNotContain(other, b.Html);
@@ -206,7 +207,7 @@ public class AdminPeopleClinicTests
     public void ClinicIsDeletedAfterConfirming()
     {
         int sl = InsertClinic(Tag());
-        var b = new Browser().Get("/admin/AllClinic.aspx?exe=delete&id=" + sl).Post(P + "btnDelete");
+        var b = new Browser().Get("/admin/AllClinic.aspx?exe=delete&id=" + sl).Post("btnDelete");
 
         Assert.Equal(0L, Db.Scalar("select count(*) from clinic where sl=@sl", ("sl", sl)));
         Assert.Contains("Clinic Succesfully Deleted", b.Text("lblemsg"));
@@ -220,7 +221,7 @@ public class AdminPeopleClinicTests
     {
         string shortname = Tag();
         var b = new Browser().Get("/admin/testmaster.aspx")
-            .Post(P + "btnsuccess", V("txttestname", "Blood sugar", "txttestdescription", "fasting", "txttestshortname", shortname));
+            .Post("btnsuccess", V("txttestname", "Blood sugar", "txttestdescription", "fasting", "txttestshortname", shortname));
 
         Assert.Contains(shortname + " Sucessfully  Inserted", b.Text("lblsmsg"));
         Assert.Equal("Blood sugar|fasting|Active|true", Str("select testname||'|'||testdescription||'|'||status||'|'||(testid=sl) from testmaster where testshort=@s", ("s", shortname)));
@@ -233,7 +234,7 @@ public class AdminPeopleClinicTests
         int sl = InsertTest("Lipid", Tag());
         var b = new Browser().Get("/admin/testmaster.aspx?exe=edit&sl=" + sl);
         Assert.Equal("Lipid", b.Doc.QuerySelector("[id$='txttestname']").GetAttribute("value"));
-        b.Post(P + "btnupdate", V("txttestname", "Lipid profile"));
+        b.Post("btnupdate", V("txttestname", "Lipid profile"));
 
         Assert.Equal("Lipid profile|desc|Inactive", Str("select testname||'|'||testdescription||'|'||status from testmaster where sl=@sl", ("sl", sl)));
     }
@@ -242,7 +243,7 @@ public class AdminPeopleClinicTests
     public void TestMasterIsDeletedAfterConfirming()
     {
         int sl = InsertTest("Urine", Tag());
-        new Browser().Get("/admin/testmaster.aspx?exe=delete&sl=" + sl).Post(P + "btnDelete");
+        new Browser().Get("/admin/testmaster.aspx?exe=delete&sl=" + sl).Post("btnDelete");
         Assert.Equal(0L, Db.Scalar("select count(*) from testmaster where sl=@sl", ("sl", sl)));
     }
 
@@ -252,10 +253,10 @@ public class AdminPeopleClinicTests
         string a = Tag(), c = Tag(), word = Tag();
         InsertTest("Full " + word + " count", a);
         InsertTest("Other", c);
-        var b = new Browser().Get("/admin/testmaster.aspx").Post(P + "btnsearch", V("txtsearchtest", a));
+        var b = new Browser().Get("/admin/testmaster.aspx").Post("btnsearch", V("txtsearchtest", a));
         Assert.Contains(a, b.Html);
         Assert.DoesNotContain(c, b.Html);
-        b.Post(P + "btnsearch", V("txtsearchtest", word));
+        b.Post("btnsearch", V("txtsearchtest", word));
         Assert.Contains(a, b.Html);
         Assert.DoesNotContain(c, b.Html);
     }
@@ -269,7 +270,7 @@ public class AdminPeopleClinicTests
     {
         string clinic = Tag(), shortname = Tag();
         int csl = InsertClinic(clinic);
-        var b = new Browser().Get("/admin/AssignTest.aspx").Post(P + "btnsuccess", V("ddloadclinic", csl.ToString(),
+        var b = new Browser().Get("/admin/AssignTest.aspx").Post("btnsuccess", V("ddloadclinic", csl.ToString(),
             "txttest", "Thyroid", "txttestprice", "600", "txtofferprice", "450", "txttestdescription", "T3 T4", "txttestshortname", shortname));
 
         Assert.Contains(shortname + " Sucessfully  Inserted", b.Text("lblsmsg"));
@@ -285,7 +286,7 @@ public class AdminPeopleClinicTests
         int csl = InsertClinic(clinic), sl = InsertClinicTest(csl, "Vit D", Tag());
         var b = new Browser().Get("/admin/AssignTest.aspx?exe=edit&sl=" + sl);
         Assert.Equal(csl.ToString(), b.Doc.QuerySelector("[id$='ddloadclinic'] option[selected]").GetAttribute("value"));
-        b.Post(P + "btnupdate", V("txttest", "Vitamin D", "txttestprice", "900", "txtofferprice", "700", "txttestshortname", shortname));
+        b.Post("btnupdate", V("txttest", "Vitamin D", "txttestprice", "900", "txtofferprice", "700", "txttestshortname", shortname));
         Assert.Equal(csl + "|" + clinic + "|Vitamin D|900.00|700.00|desc",
             Str("select clinicid||'|'||clinicname||'|'||testname||'|'||testprice||'|'||discount||'|'||testdescription from clinictest where sl=@sl", ("sl", sl)));
     }
@@ -294,7 +295,7 @@ public class AdminPeopleClinicTests
     public void ClinicTestIsDeletedAfterConfirming()
     {
         int sl = InsertClinicTest(InsertClinic(Tag()), "Iron", Tag());
-        new Browser().Get("/admin/AssignTest.aspx?exe=delete&sl=" + sl).Post(P + "btnDelete");
+        new Browser().Get("/admin/AssignTest.aspx?exe=delete&sl=" + sl).Post("btnDelete");
         Assert.Equal(0L, Db.Scalar("select count(*) from clinictest where sl=@sl", ("sl", sl)));
     }
 
@@ -305,7 +306,7 @@ public class AdminPeopleClinicTests
         int csl = InsertClinic(Tag());
         int sl = InsertClinicTest(csl, "Iron", a);
         InsertClinicTest(csl, "Zinc", c);
-        var b = new Browser().Get("/admin/AssignTest.aspx").Post(P + "btnsearch", V("txtsearchtest", a));
+        var b = new Browser().Get("/admin/AssignTest.aspx").Post("btnsearch", V("txtsearchtest", a));
         Assert.Contains(a, b.Html);
         Assert.DoesNotContain(c, b.Html);
         Assert.NotNull(b.Doc.QuerySelector("a[href='AssignTest.aspx?exe=edit&sl=" + sl + "']"));

@@ -3,7 +3,6 @@ namespace Cosmetics.Tests;
 /// Customer app: own services, subscriptions, transactions, suggestions, clinics and their tests, info pages.
 public class AppRecordsTests
 {
-    const string C = "ctl00_ContentPlaceHolder1_";             // ids of content-page buttons
     static readonly Random Rnd = new();
     static string Mob() => "9" + Rnd.NextInt64(100000000, 999999999);
     static string Uniq(string p) => p + Guid.NewGuid().ToString("N")[..8];
@@ -90,7 +89,7 @@ public class AppRecordsTests
     {
         var (b, mob) = SignedIn();
         var text = Uniq("Please come earlier ");
-        b.Get("/app/suggestion.aspx").Post(C + "Button1", new() { ["txtdesc"] = text });
+        b.Get("/app/suggestion.aspx").Post("Button1", new() { ["txtdesc"] = text });
         Assert.Equal(1L, Db.Scalar("select count(*) from suggestion where mob=@m and sugdesc=@t and username='AshaRoy'", ("m", mob), ("t", text)));
     }
 
@@ -106,7 +105,7 @@ public class AppRecordsTests
         Assert.Contains(near, b.Html);
         Assert.Contains(far, b.Html);
 
-        b.Post(C + "btnsearch", new() { ["txtpincode"] = pin });
+        b.Post("btnsearch", new() { ["txtpincode"] = pin });
         Assert.Contains(near, b.Html);
         Assert.DoesNotContain(far, b.Html);
         b.Get(Link(b, "testbookingpage.aspx?id=" + id));
@@ -129,12 +128,12 @@ public class AppRecordsTests
         Assert.Contains(lipid, b.Html);
         Assert.DoesNotContain("Lipid other", b.Html);
 
-        b.Post(C + "btnsearchname", new() { ["txtsearchname"] = "lipid" });
+        b.Post("btnsearchname", new() { ["txtsearchname"] = "lipid" });
         Assert.Contains(lipid, b.Html);
         Assert.DoesNotContain(hb, b.Html);
         Assert.DoesNotContain("Lipid other", b.Html);
 
-        b.Post(C + "btnsearch", new() { ["txtsearchname"] = "", ["txtsearchshort"] = "hb" + tag });
+        b.Post("btnsearch", new() { ["txtsearchname"] = "", ["txtsearchshort"] = "hb" + tag });
         Assert.Contains(hb, b.Html);
         Assert.DoesNotContain(lipid, b.Html);
     }

@@ -46,7 +46,6 @@ public class AppTests
         return Regex.Match(msg, @"(?:needed : |OTP, )(\d{4})").Groups[1].Value;
     }
 
-    const string C = "ctl00_ContentPlaceHolder1_";             // ids of content-page controls
 
     static bool Shown(Browser b, string id) => b.Doc.GetElementById(id) != null || b.Doc.QuerySelector("[id$='_" + id + "']") != null;
 
@@ -60,6 +59,7 @@ public class AppTests
         var cookie = WebUtility.UrlDecode(b.Cookie("userinfo"));
         Assert.Contains("mob=" + mob, cookie);
         Assert.Contains("pin=" + pin, cookie);
+        Assert.Null(b.Get("/app/startup.aspx").Cookie("userinfo"));
     }
 
     [Fact]
@@ -151,7 +151,7 @@ public class AppTests
         Assert.Equal(p.name, b.Text("lblservicename"));
         Assert.Equal("199.00", b.Text("lblprice"));
         Assert.False(Shown(b, "btsubs"));
-        b.Post(C + "btbook");
+        b.Post("btbook");
         Assert.EndsWith("/app/booking.aspx", b.Url);
     }
 
@@ -167,11 +167,11 @@ public class AppTests
             ("s", Id("sub")), ("u", uid), ("m", mob), ("p", q.id), ("n", q.name));
         var b = SignIn(mob).Get("servicedetails.aspx?packageid=" + p.id);
         Assert.False(Shown(b, "btbook"));
-        b.Post(C + "btsubs");
+        b.Post("btsubs");
         Assert.EndsWith("/app/subscription.aspx", b.Url);
         b.Get("servicedetails.aspx?packageid=" + q.id);
         Assert.False(Shown(b, "btsubs"));
-        b.Post(C + "btbook");
+        b.Post("btbook");
         Assert.EndsWith("/app/booking.aspx", b.Url);
         var options = b.Doc.QuerySelectorAll("select[id$='drppackage'] option").Select(o => o.GetAttribute("value")).ToList();
         Assert.Equal(new[] { "0", q.id }, options);             // only the subscribed package
@@ -182,7 +182,7 @@ public class AppTests
         var b = SignIn(mob).Get("booking.aspx");
         Assert.Equal(mob, b.Doc.QuerySelector("[id$='txtmob']").GetAttribute("value"));
         b.Post(null, new() { ["drppackage"] = p.id }, "drppackage");
-        b.Post(C + "Button1", new() { ["drpservice"] = p.sid, ["txtdate"] = date });
+        b.Post("Button1", new() { ["drpservice"] = p.sid, ["txtdate"] = date });
         Assert.Contains("/app/serviceotp.aspx", b.Url);
         Assert.Equal(mob, b.Text("lblmobshow"));
         return b;
@@ -197,10 +197,10 @@ public class AppTests
         var date = DateTime.Today.AddDays(3).ToString("yyyy-MM-dd");
         var b = BookingToOtp(mob, pin, p, date);
         Assert.Contains(p.name, WebUtility.UrlDecode(WhatsApp.Last(mob)));
-        b.Post(C + "Button1", new() { ["txtotp"] = Otp(mob) });
+        b.Post("Button1", new() { ["txtotp"] = Otp(mob) });
         Assert.Contains("/app/servicepayment.aspx", b.Url);
         Assert.Equal(p.name, b.Text("lblservicena"));
-        b.Post(C + "Button2");
+        b.Post("Button2");
         Assert.EndsWith("/app/success2.aspx", b.Url);
         var row = Db.Scalar("select packageid||'|'||serviceid||'|'||servicename||'|'||to_char(bookfor,'YYYY-MM-DD')||'|'||bookingstatus||'|'||userid||'|'||pincode from bookedpackage where mob=@m", ("m", mob));
         Assert.Equal(string.Join("|", p.id, p.sid, "Haircut", date, "Pending", uid, pin), row);
@@ -216,7 +216,7 @@ public class AppTests
         var p = Package(pin);
         var b = BookingToOtp(mob, pin, p, DateTime.Today.ToString("yyyy-MM-dd"));
         var otp = Otp(mob);
-        b.Post(C + "Button1", new() { ["txtotp"] = otp == "1000" ? "1001" : "1000" });
+        b.Post("Button1", new() { ["txtotp"] = otp == "1000" ? "1001" : "1000" });
         Assert.EndsWith("/app/booking.aspx", b.Url);
         Assert.Equal(0L, Db.Scalar("select count(*) from bookedpackage where mob=@m", ("m", mob)));
     }
@@ -227,7 +227,7 @@ public class AppTests
         b.Post(null, new() { ["drppackage"] = p.id }, "drppackage");
         b.Post(null, new() { ["drpduration"] = "3" }, "drpduration");
         Assert.Equal("900", b.Doc.QuerySelector("[id$='txtamount']").GetAttribute("value"));
-        b.Post(C + "Button2", new() { ["txtremark"] = "mornings" });
+        b.Post("Button2", new() { ["txtremark"] = "mornings" });
         Assert.Contains("/app/subsotp.aspx", b.Url);
         Assert.Contains("OTP, ", WebUtility.UrlDecode(WhatsApp.Last(mob)));
         return b;
@@ -240,11 +240,11 @@ public class AppTests
         var uid = User(mob, pin);
         var p = Package(pin, 300);
         var b = SubscriptionToOtp(mob, p);
-        b.Post(C + "Button1", new() { ["txtotp"] = Otp(mob) });
+        b.Post("Button1", new() { ["txtotp"] = Otp(mob) });
         Assert.Contains("/app/subspay.aspx", b.Url);
         Assert.Equal("900", b.Text("lblamount"));
         Assert.Equal(p.name, b.Text("lblpackagena"));
-        b.Post(C + "Button1");
+        b.Post("Button1");
         Assert.EndsWith("/app/success.aspx", b.Url);
         var row = Db.Scalar("select packageid||'|'||duration||'|'||amount||'|'||remark||'|'||substatus||'|'||userid||'|'||cool from subscription where mob=@m", ("m", mob));
         Assert.Equal(string.Join("|", p.id, "3", "900.00", "mornings", "Pending", uid, "7"), row);
@@ -258,7 +258,7 @@ public class AppTests
         User(mob, pin);
         var b = SubscriptionToOtp(mob, Package(pin, 300));
         var otp = Otp(mob);
-        b.Post(C + "Button1", new() { ["txtotp"] = otp == "1000" ? "1001" : "1000" });
+        b.Post("Button1", new() { ["txtotp"] = otp == "1000" ? "1001" : "1000" });
         Assert.EndsWith("/app/subscription.aspx", b.Url);
         Assert.Equal(0L, Db.Scalar("select count(*) from subscription where mob=@m", ("m", mob)));
     }

@@ -26,6 +26,7 @@ public class HandlerTests
     [Fact]
     public void VoterUploadSavesUnderTheBookingsName()
     {
+        File.Delete(Web("LP/photos/voter/Adhaar77.png"));
         Assert.Equal("Adhaar77.png", Upload("/NorbeRix/LP/dropzone/voterupload.ashx?bid=77", "card.png"));
         Assert.True(File.Exists(Web("LP/photos/voter/Adhaar77.png")));
     }

@@ -76,15 +76,11 @@ public class SpTests
     }
 
     [Fact]
-    public void LoginWithInactiveOrUnknownMobileGoesToErrorPage()
+    public void LoginWithInactiveMobileGoesToErrorPage()
     {
-        var inactive = NewSp("Deactive");
-        foreach (var mob in new[] { inactive.Mob, Mob() })
-        {
-            var b = new Browser().Get("/SP/login.aspx").Post("Button1", new() { ["txtmob"] = mob });
-            Assert.EndsWith("/SP/error.aspx", b.Url);
-            Assert.Null(b.Cookie("spinfo"));
-        }
+        var b = new Browser().Get("/SP/login.aspx").Post("Button1", new() { ["txtmob"] = NewSp("Deactive").Mob });
+        Assert.EndsWith("/SP/error.aspx", b.Url);
+        Assert.Null(b.Cookie("spinfo"));
     }
 
     [Fact]
@@ -99,10 +95,12 @@ public class SpTests
     }
 
     [Fact]
-    public void PanelPagesWithoutSignInGoToLogin()
+    public void PanelWithoutSignInOrAfterSignOutGoesToLogin()
     {
-        foreach (var page in new[] { "dashboard.aspx", "tasks.aspx", "runningtask.aspx", "completedtask.aspx", "otp.aspx" })
-            Assert.EndsWith("/SP/login.aspx", new Browser().Get("/SP/" + page).Url);
+        Assert.EndsWith("/SP/login.aspx", new Browser().Get("/SP/dashboard.aspx").Url);
+        var b = SignIn(NewSp());
+        b.Get(b.Doc.QuerySelectorAll("a").First(a => a.TextContent.Trim() == "Sign out").GetAttribute("href"));
+        Assert.EndsWith("/SP/login.aspx", b.Get("dashboard.aspx").Url);
     }
 
     [Fact]

@@ -129,6 +129,7 @@ namespace Cosmetics.SP
         void clrcook()
         {
             spinfo.Expires = DateTime.Now.AddMilliseconds(1.0);
+            Response.Cookies.Add(spinfo);
         }
     }
 }

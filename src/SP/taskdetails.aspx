@@ -11,12 +11,7 @@
         <tr><td>Pincode</td><td><asp:Label ID="lblpin" runat="server" /></td></tr>
         <tr><td>Address</td><td><asp:Label ID="lbladd" runat="server" /></td></tr>
     </table>
-    <asp:Button ID="Button2" runat="server" Text="Task description" OnClientClick="document.getElementById('taskdesc').style.display='block';return false;" />
-    <div id="taskdesc" style="display:none">
-        <h4>Task description</h4>
-        <asp:Label ID="lbltaskdesc" runat="server" />
-        <asp:Button ID="Button1" runat="server" Text="Close" OnClientClick="document.getElementById('taskdesc').style.display='none';return false;" />
-    </div>
+    <p>Task description: <asp:Label ID="lbltaskdesc" runat="server" /></p>
     <div id="divstarttask" runat="server">
         <asp:Button ID="Button3" runat="server" Text="Start task" OnClick="Button3_Click" />
     </div>

@@ -62,6 +62,7 @@
         <p>Date of birth <asp:TextBox ID="txtdob" runat="server" /></p>
         <p>Gender
             <asp:DropDownList ID="drpgender" runat="server">
+                <asp:ListItem>Select Gender</asp:ListItem>
                 <asp:ListItem>Male</asp:ListItem>
                 <asp:ListItem>Female</asp:ListItem>
             </asp:DropDownList>

@@ -23,6 +23,7 @@
     <p>Registration number <asp:TextBox ID="txtRegNumber" runat="server" /></p>
     <p>Status
         <asp:DropDownList ID="ddstatus" runat="server">
+            <asp:ListItem>Select Status</asp:ListItem>
             <asp:ListItem>Active</asp:ListItem>
             <asp:ListItem>Inactive</asp:ListItem>
         </asp:DropDownList>

@@ -65,6 +65,7 @@ namespace Cosmetics.admin
                     txtCountry.Text = Convert.ToString(dr["country"]);
                     txtDistrict.Text = Convert.ToString(dr["District"]);
                     txtEmail.Text = Convert.ToString(dr["Email"]);
+                    chkNABL.Checked = Convert.ToString(dr["NABL"]) == bool.TrueString;
                     txtNABLNumber.Text = Convert.ToString(dr["NABLNumber"]);
                     txtOwnerName.Text = Convert.ToString(dr["OwnerName"]);
                     txtOwnerNumber.Text = Convert.ToString(dr["OwnerNumber"]);
@@ -115,9 +116,7 @@ namespace Cosmetics.admin
                     cmd.Parameters.AddWithValue("@OwnerNumber", txtOwnerNumber.Text);
                     cmd.Parameters.AddWithValue("@Whatsapp", txtWhatsapp.Text);
                     cmd.Parameters.AddWithValue("@RegistrationDate", txtRegistrationDate.Text);
-                    // CheckBox.Text is the caption, not the checked state, so @NABL gets the label
-                    // text.
-                    cmd.Parameters.AddWithValue("@NABL", chkNABL.Text);
+                    cmd.Parameters.AddWithValue("@NABL", chkNABL.Checked.ToString());
                     cmd.Parameters.AddWithValue("@NABLnumber", txtNABLNumber.Text);
                     cmd.Parameters.AddWithValue("@RegNumber", txtRegNumber.Text);
                     // DropDownList.Text is the selected value, not the item's display text.
@@ -159,7 +158,7 @@ namespace Cosmetics.admin
                     cmd.Parameters.AddWithValue("@OwnerNumber", txtOwnerNumber.Text);
                     cmd.Parameters.AddWithValue("@Whatsapp", txtWhatsapp.Text);
                     cmd.Parameters.AddWithValue("@RegistrationDate", txtRegistrationDate.Text);
-                    cmd.Parameters.AddWithValue("@NABL", chkNABL.Text);
+                    cmd.Parameters.AddWithValue("@NABL", chkNABL.Checked.ToString());
                     cmd.Parameters.AddWithValue("@NABLnumber", txtNABLNumber.Text);
                     cmd.Parameters.AddWithValue("@RegNumber", txtRegNumber.Text);
                     cmd.Parameters.AddWithValue("@Status", ddstatus.Text);

@@ -61,12 +61,12 @@
         <asp:ListView ID="lvacpayment" runat="server">
             <LayoutTemplate>
                 <table border="1">
-                    <tr><th>Payment</th><th>User</th><th>Package</th><th>Amount</th><th>Date</th></tr>
+                    <tr><th>User</th><th>Package</th><th>Amount</th><th>Date</th></tr>
                     <tr id="itemPlaceholder" runat="server"></tr>
                 </table>
             </LayoutTemplate>
             <ItemTemplate>
-                <tr><td><%# Eval("payid") %></td><td><%# getusername(Convert.ToString(Eval("userid"))) %></td><td><%# getpackagename(Convert.ToString(Eval("packageid"))) %></td><td><%# Eval("amount") %></td><td><%# Eval("paydate") %></td></tr>
+                <tr><td><%# getusername(Convert.ToString(Eval("userid"))) %></td><td><%# getpackagename(Convert.ToString(Eval("packageid"))) %></td><td><%# Eval("amount") %></td><td><%# Eval("paydate") %></td></tr>
             </ItemTemplate>
             <EmptyDataTemplate>None.</EmptyDataTemplate>
         </asp:ListView>

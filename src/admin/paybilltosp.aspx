@@ -21,7 +21,7 @@
         <asp:ListView ID="lvacbill" runat="server" OnPagePropertiesChanging="opc1">
             <LayoutTemplate>
                 <table border="1">
-                    <tr><th>Bill Id</th><th>Book Id</th><th>Service Provider</th><th>Mobile</th><th>Package</th><th>Amount</th><th>Date</th><th></th></tr>
+                    <tr><th>Bill Id</th><th>Book Id</th><th>Service Provider</th><th>Mobile</th><th>Package</th><th>Amount</th><th></th></tr>
                     <tr id="itemPlaceholder" runat="server"></tr>
                 </table>
                 <asp:DataPager ID="DataPager1" runat="server" PagedControlID="lvacbill" PageSize="10">
@@ -38,7 +38,6 @@
                     <td><%# Eval("spmob") %></td>
                     <td><%# getpackage(Convert.ToString(Eval("packageid"))) %></td>
                     <td><%# Eval("amount") %></td>
-                    <td><%# Eval("billdate", "{0:yyyy-MM-dd}") %></td>
                     <td><a href='paybilltosp.aspx?exe=edit&packageid=<%# Eval("packageid") %>&spmob=<%# Eval("spmob") %>&amount=<%# Eval("amount") %>&spbillid=<%# Eval("spbillid") %>'>Pay</a></td>
                 </tr>
             </ItemTemplate>
@@ -53,7 +52,7 @@
         <asp:ListView ID="lvacnexttopay" runat="server" OnPagePropertiesChanging="opc3">
             <LayoutTemplate>
                 <table border="1">
-                    <tr><th>Bill Id</th><th>Book Id</th><th>Service Provider</th><th>Mobile</th><th>Package</th><th>Date</th></tr>
+                    <tr><th>Bill Id</th><th>Book Id</th><th>Service Provider</th><th>Mobile</th><th>Package</th></tr>
                     <tr id="itemPlaceholder" runat="server"></tr>
                 </table>
                 <asp:DataPager ID="DataPager1" runat="server" PagedControlID="lvacnexttopay" PageSize="10">
@@ -69,7 +68,6 @@
                     <td><%# getsp(Convert.ToString(Eval("spmob"))) %></td>
                     <td><%# Eval("spmob") %></td>
                     <td><%# getpackage(Convert.ToString(Eval("packageid"))) %></td>
-                    <td><%# Eval("billdate", "{0:yyyy-MM-dd}") %></td>
                 </tr>
             </ItemTemplate>
             <EmptyDataTemplate>

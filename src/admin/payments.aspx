@@ -8,7 +8,7 @@
         <LayoutTemplate>
             <table border="1">
                 <tr>
-                    <th>Pay Id</th><th>User</th><th>Mobile</th><th>Package</th><th>Amount</th>
+                    <th>User</th><th>Mobile</th><th>Package</th><th>Amount</th>
                     <th>Pay Type</th><th>Date</th><th>Collected By</th>
                 </tr>
                 <tr id="itemPlaceholder" runat="server"></tr>
@@ -21,7 +21,6 @@
         </LayoutTemplate>
         <ItemTemplate>
             <tr>
-                <td><%# Eval("payid") %></td>
                 <td><%# getusername(Convert.ToString(Eval("userid"))) %></td>
                 <td><%# Eval("mob") %></td>
                 <td><%# getpackagename(Convert.ToString(Eval("packageid"))) %></td>

@@ -55,6 +55,7 @@
             <asp:HiddenField ID="hfcatoid" runat="server" /></p>
         <p>Status
             <asp:DropDownList ID="drpuserstatus" runat="server">
+                <asp:ListItem>Select Status</asp:ListItem>
                 <asp:ListItem>Active</asp:ListItem>
                 <asp:ListItem>Deactive</asp:ListItem>
             </asp:DropDownList>

@@ -16,7 +16,7 @@
                 <table border="1">
                     <tr>
                         <th>Id</th><th>User</th><th>Mobile</th><th>Package</th><th>Months</th>
-                        <th>Amount</th><th>Date</th><th>Status</th><th></th>
+                        <th>Amount</th><th>Status</th><th></th>
                     </tr>
                     <tr id="itemPlaceholder" runat="server"></tr>
                 </table>
@@ -34,7 +34,6 @@
                     <td><%# Eval("packagename") %></td>
                     <td><%# Eval("duration") %></td>
                     <td><%# Eval("amount") %></td>
-                    <td><%# Eval("subdate", "{0:yyyy-MM-dd}") %></td>
                     <td><%# Eval("substatus") %></td>
                     <td>
                         <a href='subscription.aspx?exe=apv&subscriptionid=<%# Eval("subscriptionid") %>&userid=<%# Eval("userid") %>'>Approve</a>

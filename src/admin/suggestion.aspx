@@ -30,7 +30,7 @@
     <asp:ListView ID="lvacsugg" runat="server" OnPagePropertiesChanging="opc1">
         <LayoutTemplate>
             <table border="1">
-                <tr><th>Id</th><th>User</th><th>Mobile</th><th>Suggestion</th><th>Date</th><th>Status</th><th></th></tr>
+                <tr><th>Id</th><th>User</th><th>Mobile</th><th>Suggestion</th><th>Status</th><th></th></tr>
                 <tr id="itemPlaceholder" runat="server"></tr>
             </table>
             <asp:DataPager ID="DataPager1" runat="server" PagedControlID="lvacsugg" PageSize="10">
@@ -45,7 +45,6 @@
                 <td><%# Eval("username") %></td>
                 <td><%# Eval("mob") %></td>
                 <td><%# Eval("sugdesc") %></td>
-                <td><%# Eval("sugdate", "{0:yyyy-MM-dd}") %></td>
                 <td><%# Eval("suggstatus") %></td>
                 <td>
                     <a href='suggestion.aspx?exe=show&sugid=<%# Eval("sugid") %>'>Show</a>

@@ -16,7 +16,7 @@ namespace Cosmetics.admin
         protected void Page_Load(object sender, EventArgs e)
         {
             sms.chkcookies();
-            // Bound on the first request; every postback handler rebinds the list or redirects.
+            // Bound on the first request only; on a postback the list shown stays until a handler rebinds it.
             if (!IsPostBack)
             {
                 loadsugge();

@@ -6,6 +6,5 @@
     <h2>Payment</h2>
     <p>Package: <asp:Label ID="lblservicena" runat="server" /></p>
     <p>Booked for: <asp:Label ID="lblbookfor" runat="server" /></p>
-    <asp:Button ID="Button1" runat="server" Text="Cancel" UseSubmitBehavior="false" OnClientClick="location.href='dashboard.aspx'; return false;" />
     <asp:Button ID="Button2" runat="server" Text="Cash on delivery" OnClick="Button2_Click" />
 </asp:Content>

@@ -75,6 +75,7 @@ namespace Cosmetics.app
         private void clrcook()
         {
             userinfo.Expires = DateTime.Now.AddMilliseconds(1);
+            Response.Cookies.Add(userinfo);
         }
     }
 }

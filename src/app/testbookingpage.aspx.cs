@@ -77,12 +77,12 @@ namespace Cosmetics.app
 
         protected void btnsearchname_Click(object sender, EventArgs e)
         {
-            searchtests("select * from clinictest where clinicid=@id and upper(testname) like upper(@search) order by testshort asc", txtsearchname.Text);
+            searchtests("select * from clinictest where clinicid=@id and testname like @search order by testshort asc", txtsearchname.Text);
         }
 
         protected void btnsearch_Click(object sender, EventArgs e)
         {
-            searchtests("select * from clinictest where clinicid=@id and upper(testshort) like upper(@search) order by testshort asc", txtsearchshort.Text);
+            searchtests("select * from clinictest where clinicid=@id and testshort like @search order by testshort asc", txtsearchshort.Text);
         }
 
         private void searchtests(string sql, string search)

@@ -1,6 +1,6 @@
 // Stand-in for SQL Server (TDS) handing statements to PostgreSQL: runs one statement text on Npgsql
 // with untyped parameters and writes its results as TDS tokens; T-SQL compatibility (compat script,
-// TOP n rewrite).
+// TOP n rewrite, LIKE without case).
 using System.Globalization;
 using System.Text.RegularExpressions;
 using Npgsql;
@@ -14,8 +14,6 @@ static class PgRunner
     const string CompatSql = """
         CREATE OR REPLACE FUNCTION isnull(anycompatible, anycompatible) RETURNS anycompatible
             LANGUAGE sql IMMUTABLE AS 'SELECT coalesce($1, $2)';
-        CREATE OR REPLACE FUNCTION getdate() RETURNS timestamp
-            LANGUAGE sql STABLE AS 'SELECT localtimestamp';
         DO $$ BEGIN
             IF NOT EXISTS (SELECT 1 FROM pg_operator
                            WHERE oprname = '+' AND oprleft = 'text'::regtype AND oprright = 'text'::regtype) THEN
@@ -25,8 +23,8 @@ static class PgRunner
         """;
 
     static readonly HashSet<string> compatDone = [];
-    static readonly Regex TopRx = new(@"^(\s*select\s+(?:distinct\s+)?)top\s*(?:\(\s*(\d+)\s*\)|(\d+))\s+(.*?)[\s;]*$",
-                                      RegexOptions.IgnoreCase | RegexOptions.Singleline);
+    static readonly Regex TopRx = new(@"^(\s*select\s+)top\s+(\d+)\s+(.*?)[\s;]*$", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+    static readonly Regex LikeRx = new(@"('(?:[^']|'')*')|\blike\b", RegexOptions.IgnoreCase);
     static readonly Regex EmptyIntRx = new(@"invalid input syntax for type (integer|bigint|smallint): """"");
 
     public static void EnsureCompat(NpgsqlConnection pg, string db, Action<string> log)
@@ -36,17 +34,17 @@ static class PgRunner
             if (compatDone.Contains(db)) return;
             using (var cmd = new NpgsqlCommand(CompatSql, pg)) cmd.ExecuteNonQuery();
             compatDone.Add(db);
-            log("compat script (isnull, getdate, text + text) applied");
+            log("compat script (isnull, text + text) applied");
         }
     }
 
-    /// <summary>SELECT [DISTINCT] TOP n ... → SELECT [DISTINCT] ... LIMIT n (LIMIT goes after ORDER BY).</summary>
+    /// <summary>SELECT TOP n ... → SELECT ... LIMIT n (LIMIT goes after ORDER BY); LIKE → ILIKE outside string
+    /// literals, as SQL Server's default collation ignores case.</summary>
     public static string Rewrite(string sql)
     {
         var m = TopRx.Match(sql);
-        if (!m.Success) return sql;
-        string n = m.Groups[2].Success ? m.Groups[2].Value : m.Groups[3].Value;
-        return $"{m.Groups[1].Value}{m.Groups[4].Value} LIMIT {n}";
+        if (m.Success) sql = $"{m.Groups[1].Value}{m.Groups[3].Value} LIMIT {m.Groups[2].Value}";
+        return LikeRx.Replace(sql, l => l.Groups[1].Success ? l.Value : "ILIKE");
     }
 
     /// <summary>"@pinid " → "pinid".</summary>
@@ -57,9 +55,6 @@ static class PgRunner
         s = Regex.Replace(s, @"\s+", " ").Trim();
         return s.Length > 400 ? s[..400] + "..." : s;
     }
-
-    public static string Describe(List<(string name, string value)> prms) =>
-        prms.Count == 0 ? "" : " | " + string.Join(", ", prms.Select(p => $"@{p.name}=" + (p.value == null ? "NULL" : "'" + (p.value.Length > 100 ? p.value[..100] + "..." : p.value) + "'")));
 
     /// <summary>Runs sql (one or more statements) and writes its results; errors become a TDS ERROR token.</summary>
     public static void Run(NpgsqlConnection pg, string sql, List<(string name, string value)> prms, TdsWriter w, bool inProc, bool last, Action<string> log)
@@ -154,8 +149,7 @@ static class PgRunner
     /// <summary>
     /// TDS column types from PostgreSQL's: int2/int4/int8 → INTN 2/4/8; numeric → DECIMALN(38, scale), the scale
     /// from the type modifier, else (unconstrained numeric, e.g. sum()) the largest scale among the values but at
-    /// least 2; float4/8 → FLTN; bool → BITN; date → DATEN; timestamp(tz) → DATETIME2N(7) (timestamptz in local
-    /// time); uuid → UNIQUEIDENTIFIER; bytea → VARBINARY(MAX); char(n)/varchar(n) with n ≤ 4000 → NVARCHAR(n)
+    /// least 2; timestamp → DATETIME2N(7); char(n)/varchar(n) with n ≤ 4000 → NVARCHAR(n)
     /// (values as PostgreSQL sends them, char(n) space-padded); text and everything else → NVARCHAR(MAX), as text.
     /// </summary>
     static Col[] Columns(NpgsqlDataReader r, List<object[]> rows)
@@ -168,13 +162,8 @@ static class PgRunner
             var mod = Regex.Match(r.GetDataTypeName(i), @"\((\d+)(?:,\s*(\d+))?\)");
             if (t == typeof(short)) { c.Kind = Kind.Int; c.Len = 2; }
             else if (t == typeof(int)) { c.Kind = Kind.Int; c.Len = 4; }
-            else if (t == typeof(long) || t == typeof(uint)) { c.Kind = Kind.Int; c.Len = 8; }
-            else if (t == typeof(double) || t == typeof(float)) { c.Kind = Kind.Float; c.Len = t == typeof(float) ? 4 : 8; }
-            else if (t == typeof(bool)) c.Kind = Kind.Bit;
-            else if (t == typeof(DateOnly)) c.Kind = Kind.Date;
+            else if (t == typeof(long)) { c.Kind = Kind.Int; c.Len = 8; }
             else if (t == typeof(DateTime)) c.Kind = Kind.DateTime2;
-            else if (t == typeof(Guid)) c.Kind = Kind.Guid;
-            else if (t == typeof(byte[])) c.Kind = Kind.VarBinary;
             else if (t == typeof(decimal))
             {
                 c.Kind = Kind.Dec;

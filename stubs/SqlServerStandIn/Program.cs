@@ -33,17 +33,18 @@ static class Program
     public static void Log(string s) => Console.WriteLine($"{DateTime.Now:HH:mm:ss.fff} {s}");
 }
 
-/// <summary>One client connection: TDS packets in, TDS tokens out, one NpgsqlConnection.</summary>
+/// <summary>One client connection: TDS packets in, TDS tokens out. A PostgreSQL connection is taken from Npgsql's
+/// pool for each request and given back, so that connections the site leaves open hold no PostgreSQL process.</summary>
 sealed class Session
 {
-    const byte PktBatch = 1, PktRpc = 3, PktReply = 4, PktAttention = 6, PktTransMgr = 14, PktLogin7 = 16, PktPrelogin = 18;
+    const byte PktBatch = 1, PktRpc = 3, PktReply = 4, PktLogin7 = 16, PktPrelogin = 18;
     readonly TcpClient client;
     readonly int id;
     Stream net;
     int packetSize = 4096;
     byte packetId = 1;
     string db = "";
-    NpgsqlConnection pg;
+    string pgConn;
 
     public Session(TcpClient client, int id) { this.client = client; this.id = id; }
 
@@ -57,23 +58,18 @@ sealed class Session
             net = client.GetStream();
             while (true)
             {
-                var (type, status, data) = ReadMessage();
+                var (type, data) = ReadMessage();
                 if (data == null) break;
-                if ((status & 0x18) != 0) Log("reset connection (pooled reuse)"); // RESETCONNECTION(SKIPTRAN): nothing to undo
                 switch (type)
                 {
                     case PktPrelogin: Send(Prelogin()); break;
                     case PktLogin7: Send(Login(data)); break;
                     case PktBatch: Send(Batch(data)); break;
                     case PktRpc: Send(Rpc(data)); break;
-                    case PktAttention:
-                        Log("attention");
-                        var w = new TdsWriter(); w.Done(TdsWriter.DoneTok, TdsWriter.DoneAttn, 0, 0); Send(w.ToArray());
-                        break;
                     default:
                         Log($"unsupported packet type {type}");
                         var e = new TdsWriter();
-                        e.Error(50000, 16, type == PktTransMgr ? "Transactions are not supported by the stand-in" : $"Unsupported TDS packet type {type}");
+                        e.Error(50000, 16, $"Unsupported TDS packet type {type}");
                         e.Done(TdsWriter.DoneTok, TdsWriter.DoneError, 0, 0);
                         Send(e.ToArray());
                         break;
@@ -82,11 +78,7 @@ sealed class Session
         }
         catch (Exception ex) when (ex is IOException or SocketException or ObjectDisposedException) { }
         catch (Exception ex) { Log("connection failed: " + ex); }
-        finally
-        {
-            try { pg?.Dispose(); } catch { }
-            client.Dispose();
-        }
+        finally { client.Dispose(); }
     }
 
     // ---- packets ----
@@ -103,22 +95,19 @@ sealed class Session
     }
 
     /// <summary>A whole message (packets up to EOM). data == null when the client has gone.</summary>
-    (byte type, byte status, byte[] data) ReadMessage()
+    (byte type, byte[] data) ReadMessage()
     {
         var ms = new MemoryStream();
         var hdr = new byte[8];
-        byte type = 0, firstStatus = 0;
-        bool first = true;
         while (true)
         {
-            if (!ReadExact(hdr, 0, 8)) return (0, 0, null);
+            if (!ReadExact(hdr, 0, 8)) return (0, null);
             int len = hdr[2] << 8 | hdr[3];
-            if (len < 8) return (0, 0, null);
+            if (len < 8) return (0, null);
             var body = new byte[len - 8];
-            if (!ReadExact(body, 0, body.Length)) return (0, 0, null);
-            if (first) { type = hdr[0]; firstStatus = hdr[1]; first = false; }
+            if (!ReadExact(body, 0, body.Length)) return (0, null);
             ms.Write(body);
-            if ((hdr[1] & 0x01) != 0) return (type, firstStatus, ms.ToArray());
+            if ((hdr[1] & 0x01) != 0) return (hdr[0], ms.ToArray());
         }
     }
 
@@ -169,8 +158,8 @@ sealed class Session
         {
             var csb = new NpgsqlConnectionStringBuilder(Program.PgBase);
             if (db.Length > 0) csb.Database = db;
-            pg = new NpgsqlConnection(csb.ConnectionString);
-            pg.Open();
+            pgConn = csb.ConnectionString;
+            using var pg = OpenPg();
             if (db.Length == 0) db = pg.Database;
             PgRunner.EnsureCompat(pg, db, Log);
         }
@@ -192,11 +181,11 @@ sealed class Session
         return w.ToArray();
     }
 
-    bool EnsurePg()
+    NpgsqlConnection OpenPg()
     {
-        if (pg.State == System.Data.ConnectionState.Open) return true;
-        try { pg.Close(); pg.Open(); return true; }
-        catch (Exception ex) { Log("reconnect to PostgreSQL failed: " + ex.Message); return false; }
+        var pg = new NpgsqlConnection(pgConn);
+        pg.Open();
+        return pg;
     }
 
     // ---- SQLBatch / RPC ----
@@ -214,8 +203,7 @@ sealed class Session
         string sql = Encoding.Unicode.GetString(d, p, d.Length - p);
         var w = new TdsWriter();
         Log("batch: " + PgRunner.Short(sql));
-        if (!EnsurePg()) { w.Error(50000, 16, "PostgreSQL connection lost"); w.Done(TdsWriter.DoneTok, TdsWriter.DoneError, 0, 0); }
-        else PgRunner.Run(pg, sql, [], w, inProc: false, last: true, Log);
+        using (var pg = OpenPg()) PgRunner.Run(pg, sql, [], w, inProc: false, last: true, Log);
         return w.ToArray();
     }
 
@@ -233,30 +221,20 @@ sealed class Session
             return e.ToArray();
         }
         var w = new TdsWriter();
+        using var pg = OpenPg();
         for (int i = 0; i < calls.Count; i++)
         {
             var (name, prms) = calls[i];
             bool last = i == calls.Count - 1;
             string bare = name.Replace("[", "").Replace("]", "");
             if (bare.StartsWith("dbo.", StringComparison.OrdinalIgnoreCase)) bare = bare[4..];
-            if (!EnsurePg())
-            {
-                w.Error(50000, 16, "PostgreSQL connection lost");
-                w.Done(TdsWriter.DoneProcTok, TdsWriter.DoneError | (last ? 0 : TdsWriter.DoneMore), 0, 0);
-            }
-            else if (bare.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
+            if (bare.Equals("sp_executesql", StringComparison.OrdinalIgnoreCase))
             {
                 // @stmt, @params (declarations: ignored, values go untyped), then the named values
                 string sql = prms.Count > 0 ? prms[0].value ?? "" : "";
                 var values = prms.Skip(2).Select(x => (PgRunner.ParamName(x.name), x.value)).ToList();
-                Log("rpc sp_executesql: " + PgRunner.Short(sql) + PgRunner.Describe(values));
+                Log("rpc sp_executesql: " + PgRunner.Short(sql));
                 PgRunner.Run(pg, sql, values, w, inProc: true, last, Log);
-            }
-            else if (bare.StartsWith('#'))
-            {
-                Log($"rpc unsupported proc id {bare}");
-                w.Error(50000, 16, $"Unsupported system procedure id {bare[1..]}");
-                w.Done(TdsWriter.DoneProcTok, TdsWriter.DoneError | (last ? 0 : TdsWriter.DoneMore), 0, 0);
             }
             else
             {
@@ -270,7 +248,7 @@ sealed class Session
                 }
                 string proc = System.Text.RegularExpressions.Regex.IsMatch(bare, @"^[A-Za-z_][A-Za-z0-9_.]*$") ? bare : "\"" + bare.Replace("\"", "\"\"") + "\"";
                 string call = $"CALL {proc}({string.Join(", ", args)})";
-                Log($"rpc {name}: {call}" + PgRunner.Describe(prms.Select(x => (PgRunner.ParamName(x.name), x.value)).ToList()));
+                Log($"rpc {name}: {call}");
                 PgRunner.Run(pg, call, values, w, inProc: true, last, Log);
             }
         }
@@ -283,7 +261,7 @@ sealed class Session
         {
             string name;
             int nameLen = r.U16();
-            if (nameLen == 0xFFFF) { int procId = r.U16(); name = procId == 10 ? "sp_executesql" : "#" + procId; }
+            if (nameLen == 0xFFFF) { r.U16(); name = "sp_executesql"; } // the only procedure SqlClient calls by id (10)
             else name = r.Utf16(nameLen);
             r.U16(); // option flags
             var prms = new List<(string, string)>();

@@ -8,20 +8,20 @@ using System.Text;
 namespace SqlServerStandIn;
 
 /// <summary>Kinds of result columns, each sent as one TDS type (see ColMetadata).</summary>
-enum Kind { Int, Bit, Float, Dec, Date, DateTime2, Guid, NVarChar, VarBinary }
+enum Kind { Int, Dec, DateTime2, NVarChar }
 
 sealed class Col
 {
     public string Name;
     public Kind Kind;
-    public int Len;      // Int/Float: bytes; NVarChar: max bytes, -1 = NVARCHAR(MAX)
+    public int Len;      // Int: bytes; NVarChar: max bytes, -1 = NVARCHAR(MAX)
     public byte Scale;   // Dec
 }
 
 sealed class TdsWriter
 {
     public const byte DoneTok = 0xFD, DoneProcTok = 0xFE, DoneInProcTok = 0xFF;
-    public const int DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10, DoneAttn = 0x20;
+    public const int DoneMore = 0x01, DoneError = 0x02, DoneCount = 0x10;
     public const int CmdSelect = 0xC1, CmdInsert = 0xC3, CmdDelete = 0xC4, CmdUpdate = 0xC5;
     /// <summary>SQL_Latin1_General_CP1_CI_AS: LCID 0x0409, ignore case/kana/width, sort id 52.</summary>
     public static readonly byte[] Collation = [0x09, 0x04, 0xD0, 0x00, 0x34];
@@ -74,14 +74,9 @@ sealed class TdsWriter
             switch (c.Kind)
             {
                 case Kind.Int: U8(0x26); U8(c.Len); break;
-                case Kind.Bit: U8(0x68); U8(1); break;
-                case Kind.Float: U8(0x6D); U8(c.Len); break;
                 case Kind.Dec: U8(0x6A); U8(17); U8(38); U8(c.Scale); break;
-                case Kind.Date: U8(0x28); break;
                 case Kind.DateTime2: U8(0x2A); U8(7); break;
-                case Kind.Guid: U8(0x24); U8(16); break;
                 case Kind.NVarChar: U8(0xE7); U16(c.Len < 0 ? 0xFFFF : c.Len); Bytes(Collation); break;
-                case Kind.VarBinary: U8(0xA5); U16(0xFFFF); break;
             }
             BVarchar(c.Name.Length > 128 ? c.Name[..128] : c.Name);
         }
@@ -101,7 +96,6 @@ sealed class TdsWriter
                     else if (v == null) U16(0xFFFF);
                     else { var b = Encoding.Unicode.GetBytes((string)v); U16(b.Length); Bytes(b); }
                     break;
-                case Kind.VarBinary: Plp((byte[])v); break;
                 default:
                     if (v == null) { U8(0); break; }
                     switch (c.Kind)
@@ -111,22 +105,14 @@ sealed class TdsWriter
                             U8(c.Len);
                             if (c.Len == 2) U16((int)l); else if (c.Len == 4) I32((int)l); else I64(l);
                             break;
-                        case Kind.Bit: U8(1); U8((bool)v ? 1 : 0); break;
-                        case Kind.Float:
-                            if (c.Len == 4) { U8(4); I32(BitConverter.SingleToInt32Bits((float)v)); }
-                            else { U8(8); I64(BitConverter.DoubleToInt64Bits(Convert.ToDouble(v))); }
-                            break;
                         case Kind.Dec: Decimal((decimal)v, c.Scale); break;
-                        case Kind.Date: U8(3); Days(((DateOnly)v).DayNumber); break;
                         case Kind.DateTime2:
                             var dt = (DateTime)v;
-                            if (dt.Kind == DateTimeKind.Utc) dt = dt.ToLocalTime();
                             U8(8);
                             long t = dt.TimeOfDay.Ticks;  // 100 ns units = scale 7
                             for (int k = 0; k < 5; k++) U8((int)(t >> (8 * k)));
                             Days((int)(dt.Date.Ticks / TimeSpan.TicksPerDay));
                             break;
-                        case Kind.Guid: U8(16); Bytes(((Guid)v).ToByteArray()); break;
                     }
                     break;
             }
@@ -172,43 +158,23 @@ sealed class TdsReader(byte[] d, int p)
     long I64() { long v = BinaryPrimitives.ReadInt64LittleEndian(d.AsSpan(p)); p += 8; return v; }
     byte[] Take(int n) { var b = d.AsSpan(p, n).ToArray(); p += n; return b; }
     public string Utf16(int chars) { var s = Encoding.Unicode.GetString(d, p, chars * 2); p += chars * 2; return s; }
-    static ulong LE(byte[] b) { ulong v = 0; for (int i = b.Length - 1; i >= 0; i--) v = v << 8 | b[i]; return v; }
 
-    /// <summary>TYPE_INFO then the value of one parameter.</summary>
+    /// <summary>TYPE_INFO then the value of one parameter: the site sends INTN, NUMERICN and NVARCHAR.</summary>
     public string Value()
     {
         int type = U8();
         switch (type)
         {
-            // fixed-length types
-            case 0x30: return U8().ToString(Inv);
-            case 0x32: return U8() != 0 ? "1" : "0";
-            case 0x34: return ((short)U16()).ToString(Inv);
-            case 0x38: return I32().ToString(Inv);
-            case 0x7F: return I64().ToString(Inv);
-            case 0x3B: return FloatText(4, Take(4));
-            case 0x3E: return FloatText(8, Take(8));
-            case 0x3A: case 0x3D: { int n = type == 0x3A ? 4 : 8; return DateTimeText(Take(n)); }
-            case 0x3C: case 0x7A: { int n = type == 0x7A ? 4 : 8; return MoneyText(Take(n)); }
-            // nullable fixed types: max length, then length (0 = NULL) and value
-            case 0x26: case 0x68: case 0x6D: case 0x6E: case 0x6F: case 0x24:
+            case 0x26: // INTN: max length, then length (0 = NULL) and value
                 {
                     U8();
                     int n = U8();
                     if (n == 0) return null;
                     var b = Take(n);
-                    return type switch
-                    {
-                        0x26 => n == 1 ? b[0].ToString(Inv) : n == 2 ? BitConverter.ToInt16(b).ToString(Inv)
-                              : n == 4 ? BitConverter.ToInt32(b).ToString(Inv) : BitConverter.ToInt64(b).ToString(Inv),
-                        0x68 => b[0] != 0 ? "1" : "0",
-                        0x6D => FloatText(n, b),
-                        0x6E => MoneyText(b),
-                        0x6F => DateTimeText(b),
-                        _ => new Guid(b).ToString(),
-                    };
+                    return n == 1 ? b[0].ToString(Inv) : n == 2 ? BitConverter.ToInt16(b).ToString(Inv)
+                         : n == 4 ? BitConverter.ToInt32(b).ToString(Inv) : BitConverter.ToInt64(b).ToString(Inv);
                 }
-            case 0x6A: case 0x6C: // DECIMALN / NUMERICN
+            case 0x6C: // NUMERICN, as SqlClient sends a decimal
                 {
                     U8(); U8(); int scale = U8();
                     int n = U8();
@@ -218,39 +184,14 @@ sealed class TdsReader(byte[] d, int p)
                     string s = scale == 0 ? digits : digits[..^scale] + "." + digits[^scale..];
                     return pos ? s : "-" + s;
                 }
-            case 0x28: // DATEN
-                {
-                    int n = U8();
-                    return n == 0 ? null : DateOnly.FromDayNumber((int)LE(Take(3))).ToString("yyyy-MM-dd", Inv);
-                }
-            case 0x29: case 0x2A: case 0x2B: // TIMEN, DATETIME2N, DATETIMEOFFSETN
-                {
-                    int scale = U8();
-                    int n = U8();
-                    if (n == 0) return null;
-                    int tlen = scale <= 2 ? 3 : scale <= 4 ? 4 : 5;
-                    var time = TimeSpan.FromTicks((long)LE(Take(tlen)) * (long)Math.Pow(10, 7 - scale));
-                    if (type == 0x29) return time.ToString("c", Inv);
-                    var dt = DateTime.MinValue.AddDays(LE(Take(3))) + time;
-                    if (type == 0x2A) return dt.ToString("yyyy-MM-dd HH:mm:ss.fffffff", Inv);
-                    int offset = (short)U16(); // value is UTC, offset in minutes
-                    return new DateTimeOffset(dt.AddMinutes(offset), TimeSpan.FromMinutes(offset)).ToString("yyyy-MM-dd HH:mm:ss.fffffffzzz", Inv);
-                }
-            case 0xE7: case 0xEF: case 0xA7: case 0xAF: case 0xA5: case 0xAD: // (N)VARCHAR, (N)CHAR, VARBINARY, BINARY
+            case 0xE7: // NVARCHAR
                 {
                     int max = U16();
-                    if (type is not (0xA5 or 0xAD)) Take(5); // collation
+                    Take(5); // collation
                     byte[] b;
                     if (max == 0xFFFF) b = ReadPlp();
                     else { int n = U16(); b = n == 0xFFFF ? null : Take(n); }
-                    return Text(type, b);
-                }
-            case 0x63: case 0x23: case 0x22: // NTEXT, TEXT, IMAGE
-                {
-                    I32();
-                    if (type != 0x22) Take(5);
-                    int n = I32();
-                    return Text(type, n < 0 ? null : Take(n));
+                    return b == null ? null : Encoding.Unicode.GetString(b);
                 }
             default:
                 throw new NotSupportedException($"parameter TDS type 0x{type:X2} is not supported by the stand-in");
@@ -264,29 +205,5 @@ sealed class TdsReader(byte[] d, int p)
         var ms = new MemoryStream();
         for (int n = I32(); n != 0; n = I32()) ms.Write(Take(n));
         return ms.ToArray();
-    }
-
-    static string Text(int type, byte[] b) => b == null ? null : type switch
-    {
-        0xE7 or 0xEF or 0x63 => Encoding.Unicode.GetString(b),
-        0xA5 or 0xAD or 0x22 => "\\x" + Convert.ToHexString(b),  // bytea hex input
-        _ => Encoding.Latin1.GetString(b),
-    };
-
-    static string FloatText(int n, byte[] b) => n == 4 ? BitConverter.ToSingle(b).ToString("R", Inv) : BitConverter.ToDouble(b).ToString("R", Inv);
-
-    static string MoneyText(byte[] b)
-    {
-        long v = b.Length == 4 ? BitConverter.ToInt32(b) : (long)((ulong)BitConverter.ToUInt32(b, 0) << 32 | BitConverter.ToUInt32(b, 4));
-        return (v / 10000m).ToString(Inv);
-    }
-
-    static string DateTimeText(byte[] b)
-    {
-        var epoch = new DateTime(1900, 1, 1);
-        DateTime dt = b.Length == 4
-            ? epoch.AddDays(BitConverter.ToUInt16(b, 0)).AddMinutes(BitConverter.ToUInt16(b, 2))
-            : epoch.AddDays(BitConverter.ToInt32(b, 0)).AddTicks((long)Math.Round(BitConverter.ToUInt32(b, 4) * (TimeSpan.TicksPerSecond / 300.0)));
-        return dt.ToString("yyyy-MM-dd HH:mm:ss.fff", Inv);
     }
 }

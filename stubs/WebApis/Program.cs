@@ -15,11 +15,11 @@ while (true)
     var ctx = await listener.GetContextAsync();
     _ = Task.Run(() =>
     {
-        string body, type = "text/plain; charset=utf-8";
+        string body = "", type = "text/plain; charset=utf-8";
         int status = 200;
         var path = ctx.Request.Url.AbsolutePath;
         if (path == "/wa/send" && ctx.Request.HttpMethod == "POST")
-            body = whatsapp.Send(new StreamReader(ctx.Request.InputStream).ReadToEnd());
+            whatsapp.Send(new StreamReader(ctx.Request.InputStream).ReadToEnd());
         else if (path == "/wa/last")
             body = whatsapp.Last(ctx.Request.QueryString["recipient"] ?? "");
         else if (path == "/maps/api/geocode/xml")

@@ -1,6 +1,6 @@
 // Stand-in for the WhatsApp messaging API: takes the form the site posts
-// (secret, recipient, message, account, type, shortener), keeps every message,
-// and answers the last message sent to a number at /wa/last?recipient=NUMBER.
+// (secret, recipient, message, account, type, shortener), keeps the last message
+// sent to each number and answers it at /wa/last?recipient=NUMBER.
 using System.Collections.Concurrent;
 using System.Web;
 
@@ -8,7 +8,7 @@ public class WhatsApp
 {
     readonly ConcurrentDictionary<string, string> last = new ConcurrentDictionary<string, string>();
 
-    public string Send(string form)
+    public void Send(string form)
     {
         // the site does not encode the form's values: split on the field names it sends, in its order
         var fields = new Dictionary<string, string>();
@@ -24,7 +24,6 @@ public class WhatsApp
         var message = fields.GetValueOrDefault("message", "");
         last[Normalize(recipient)] = message;
         Console.WriteLine("whatsapp to " + recipient + ": " + message);
-        return "{\"status\":200,\"message\":\"WhatsApp message has been queued for sending!\"}";
     }
 
     public string Last(string recipient) => last.GetValueOrDefault(Normalize(recipient), "");
