@@ -16,7 +16,7 @@ public class AdminCatalogTests
         return row.QuerySelectorAll("a").First(a => a.TextContent.Trim() == label).GetAttribute("href");
     }
 
-    static string Field(Browser b, string id) => b.Doc.QuerySelector("[id$='_" + id + "']") switch
+    static string Field(Browser b, string id) => b.Element(id) switch
     {
         AngleSharp.Html.Dom.IHtmlInputElement i => i.Value,
         AngleSharp.Html.Dom.IHtmlTextAreaElement t => t.Value,

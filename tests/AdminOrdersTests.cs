@@ -11,10 +11,10 @@ public class AdminOrdersTests
     static decimal Money(string label) => decimal.Parse(label.Replace("₹", "").Trim());
 
     static string Val(Browser b, string id) =>
-        b.Doc.QuerySelector("[id$='_" + id + "']")?.GetAttribute("value") ?? "";
+        b.Element(id)?.GetAttribute("value") ?? "";
 
     static List<(string value, string text)> Options(Browser b, string id) =>
-        b.Doc.QuerySelectorAll("[id$='_" + id + "'] option").Select(o => (o.GetAttribute("value"), o.TextContent.Trim())).ToList();
+        b.Element(id)?.QuerySelectorAll("option").Select(o => (o.GetAttribute("value"), o.TextContent.Trim())).ToList() ?? new();
 
     static string User(string mob, string pin = "700001", string address = "1 Lake Road")
     {

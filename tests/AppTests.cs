@@ -47,7 +47,7 @@ public class AppTests
     }
 
 
-    static bool Shown(Browser b, string id) => b.Doc.GetElementById(id) != null || b.Doc.QuerySelector("[id$='_" + id + "']") != null;
+    static bool Shown(Browser b, string id) => b.Element(id) != null;
 
     [Fact]
     public void KnownMobileSetsCookieAndOpensDashboard()

@@ -82,7 +82,7 @@ public class Browser
     public string Text(string id) => Element(id)?.TextContent.Trim();
 
     /// The element whose id is given, or whose rendered id ends with it (inside a master: ctl00_ContentPlaceHolder1_id).
-    AngleSharp.Dom.IElement Element(string id) => Doc.GetElementById(id) ?? Doc.QuerySelectorAll("[id$='_" + id + "']").FirstOrDefault();
+    public AngleSharp.Dom.IElement Element(string id) => Doc.GetElementById(id) ?? Doc.QuerySelectorAll("[id$='_" + id + "']").FirstOrDefault();
 
     /// Pages through the list whose id is given (its DataPager's links) until found holds; false when no page has it.
     public bool FindInList(string list, Func<Browser, bool> found)
