@@ -30,7 +30,7 @@ public class AdminCatalogTests
     static void Crud(string page, string table, string idCol, string nameBox, string nameCol, string statusCol, bool remark)
     {
         var name = table == "addpincode" ? Num(6) : Word("T");
-        var b = new Browser().Get("/admin/" + page);
+        var b = Browser.Admin().Get("/admin/" + page);
         var add = new Dictionary<string, string> { [nameBox] = name, ["drpstatus"] = "Active" };
         if (remark) add["txtremark"] = "first";
         b.Post("Button2", add);
@@ -63,7 +63,7 @@ public class AdminCatalogTests
         var pins = Enumerable.Range(0, 11).Select(_ => NewPincode()).ToList();
         try
         {
-            var b = new Browser().Get("/admin/addpincode.aspx");
+            var b = Browser.Admin().Get("/admin/addpincode.aspx");
             Assert.DoesNotContain(pins[0], b.Html);
             var page2 = b.Doc.QuerySelectorAll("[id$='_DataPager1'] a").First(a => a.TextContent.Trim() == "2").GetAttribute("href");
             b.Post(null, eventTarget: page2.Split('\'')[1]);
@@ -78,7 +78,7 @@ public class AdminCatalogTests
     {
         var name = Word("Pkg");
         var desc = "<p>Hair <b>and</b> skin</p>";
-        var b = new Browser().Get("/admin/package.aspx");
+        var b = Browser.Admin().Get("/admin/package.aspx");
         Assert.Null(b.Doc.QuerySelector("[id$='_txtpackagename']"));
         b.Post("Button1");
         b.Post("Button2", new() { ["txtpackagename"] = name, ["txtamount"] = "499", ["drpstatus"] = "Active", ["txtdesc"] = desc });
@@ -134,7 +134,7 @@ public class AdminCatalogTests
         var sid1 = NewService(s1);
         var sid2 = NewService(s2);
 
-        var b = new Browser().Get("/admin/package.aspx");
+        var b = Browser.Admin().Get("/admin/package.aspx");
         b.Get(Link(b, pname, "Services"));
         Assert.Equal(pname, b.Text("lblpackage"));
         b.Post("btnsave", new() { ["drpservice"] = sid1, ["txtremark"] = "r1" });
@@ -160,7 +160,7 @@ public class AdminCatalogTests
         var pid = NewPackage(pname);
         var pin = NewPincode();
 
-        var b = new Browser().Get("/admin/pintopackage.aspx");
+        var b = Browser.Admin().Get("/admin/pintopackage.aspx");
         b.Post("Button2", new() { ["drppackage"] = pid, ["drppincode"] = pin, ["txtremark"] = "r1" });
         Assert.Contains(pname, b.Html);
         var id = (string)One("select ptopid from pintopackage where packageid=@p and packagename=@n and pincode=@c", ("p", pid), ("n", pname), ("c", pin));
@@ -180,7 +180,7 @@ public class AdminCatalogTests
         var sp = NewSp();
         var pin = NewPincode();
 
-        var b = new Browser().Get("/admin/pintosp.aspx");
+        var b = Browser.Admin().Get("/admin/pintosp.aspx");
         b.Post("Button2", new() { ["drpsp"] = sp.id, ["drppincode"] = pin, ["txtremark"] = "r1" });
         Assert.Contains(sp.name, b.Html);
         var id = (string)One("select ptospid from pintosp where spid=@s and spname=@n and spmob=@m and pincode=@c", ("s", sp.id), ("n", sp.name), ("m", sp.mob), ("c", pin));
@@ -201,7 +201,7 @@ public class AdminCatalogTests
         var sname = Word("Svc");
         var sid = NewService(sname);
 
-        var b = new Browser().Get("/admin/servicetosp.aspx");
+        var b = Browser.Admin().Get("/admin/servicetosp.aspx");
         b.Post("Button2", new() { ["drpsp"] = sp.mob, ["drpservice"] = sid, ["drpstatus"] = "Active", ["txtremark"] = "r1" });
         Assert.Contains(sname, b.Html);
         var id = (string)One("select stospid from servicetosp where spid=@m and spname=@n and serviceid=@s and servicename=@sn and sstatus='Active'",
@@ -228,7 +228,7 @@ public class AdminCatalogTests
             ("b", Word("b")), ("u", uid), ("p", pid));
 
         var before = Convert.ToInt64(One("select count(*) from packages"));
-        var b = new Browser().Get("/admin/dashboard.aspx");
+        var b = Browser.Admin().Get("/admin/dashboard.aspx");
         var after = Convert.ToInt64(One("select count(*) from packages"));
         var shown = long.Parse(b.Text("lbltotpackages"));
         Assert.InRange(shown, Math.Min(before, after), Math.Max(before, after));

@@ -20,12 +20,13 @@ public class AdminLoginTests
     }
 
     [Fact]
-    public void AWrongPasswordStaysOnTheLoginPage()
+    public void AWrongPasswordStaysOnTheLoginPageAndOpensNoOtherPage()
     {
         var mail = NewAdmin();
         var b = new Browser().Get("/admin/login.aspx");
         b.Post("Button1", new() { ["txtmail"] = mail, ["txtpass"] = "wrong" });
         Assert.EndsWith("/admin/login.aspx", b.Url);
         Assert.Null(b.Cookie("admininfo"));
+        Assert.EndsWith("/admin/login.aspx", b.Get("/admin/dashboard.aspx").Url);
     }
 }

@@ -60,20 +60,20 @@ public class AdminOrdersTests
     {
         var mob = Mob();
         var uid = User(mob, "711" + R.Next(100, 999), "22 Park Street");
-        var pid = Package(500, "Facial" + uid);
-        var b = new Browser().Get("/admin/allbookings.aspx").Post("Button1");
+        var pid = Package(500, "Facial & Spa " + uid);
+        var b = Browser.Admin().Get("/admin/allbookings.aspx").Post("Button1");
         b.Post(null, new() { ["drpuser"] = uid }, "drpuser");
         Assert.Equal("22 Park Street", b.Text("txtadd"));
         Assert.StartsWith("711", Val(b, "txtpin"));
         Assert.Contains(Options(b, "drppackage"), o => o.value == pid);
 
         b.Post(null, new() { ["drppackage"] = pid }, "drppackage");
-        var service = Options(b, "drpservice").Single(o => o.text == "Facial" + uid);
+        var service = Options(b, "drpservice").Single(o => o.text == "Facial & Spa " + uid);
         b.Post("Button2", new() { ["drpservice"] = service.value, ["txtmob"] = mob, ["txtmail"] = "a@example.com" });
 
         Assert.Equal("Pending", Q("select bookingstatus from bookedpackage where userid=@u and packageid=@p and serviceid=@s", ("u", uid), ("p", pid), ("s", service.value)));
         Assert.Equal("1", Q("select count(*) from taskstatus t join bookedpackage b on b.bookid=t.bookid where b.userid=@u", ("u", uid)));
-        Assert.Contains("Your Booking for package : Pack" + pid, WhatsApp.Last(mob));
+        Assert.Contains("Your Booking for package : Pack" + pid + " and Service : Facial & Spa " + uid + ", for Date", WhatsApp.Last(mob));
         Assert.Contains("Pack" + pid, b.Html);
     }
 
@@ -94,7 +94,7 @@ public class AdminOrdersTests
         var uid = User(mob);
         var pid = Package(400);
         var bid = Booking(uid, mob, pid);
-        var b = new Browser().Get($"/admin/allbookings.aspx?exe=edit&bookid={bid}&userid={uid}");
+        var b = Browser.Admin().Get($"/admin/allbookings.aspx?exe=edit&bookid={bid}&userid={uid}");
         Assert.Equal("Old Road", b.Text("txtadd"));
         Assert.Equal("Pack" + pid, Options(b, "drppackage")[0].text);
         var date = DateTime.Today.AddDays(4).ToString("yyyy-MM-dd");
@@ -111,7 +111,7 @@ public class AdminOrdersTests
         var mob = Mob();
         var uid = User(mob);
         var bid = Booking(uid, mob, Package(400));
-        new Browser().Get($"/admin/allbookings.aspx?exe=delete&bookid={bid}&userid={uid}").Post("Button4");
+        Browser.Admin().Get($"/admin/allbookings.aspx?exe=delete&bookid={bid}&userid={uid}").Post("Button4");
         Assert.Equal("0", Q("select count(*) from bookedpackage where bookid=@b", ("b", bid)));
         Assert.Equal("0", Q("select count(*) from taskstatus where bookid=@b", ("b", bid)));
     }
@@ -125,7 +125,7 @@ public class AdminOrdersTests
         var subscribed = Package(200);
         Subscription(uid, mob, subscribed, "Active");
         for (int i = 0; i < 5; i++) Booking(uid, mob, other);
-        var b = new Browser().Get("/admin/allbookings.aspx").Post("Button1");
+        var b = Browser.Admin().Get("/admin/allbookings.aspx").Post("Button1");
         b.Post(null, new() { ["drpuser"] = uid }, "drpuser");
         Assert.Equal(new[] { "0", subscribed }, Options(b, "drppackage").Select(o => o.value));
     }
@@ -138,7 +138,7 @@ public class AdminOrdersTests
         var mob = Mob();
         var uid = User(mob);
         var pid = Package(250);
-        var b = new Browser().Get("/admin/subscription.aspx").Post("Button1");
+        var b = Browser.Admin().Get("/admin/subscription.aspx").Post("Button1");
         b.Post(null, new() { ["drpuser"] = uid }, "drpuser");
         Assert.Equal(mob, Val(b, "txtmob"));
         b.Post(null, new() { ["drppackage"] = pid }, "drppackage");
@@ -156,7 +156,7 @@ public class AdminOrdersTests
         var uid = User(mob);
         var pid = Package(300);
         var sid = Subscription(uid, mob, pid, "Pending", 300, 1);
-        var b = new Browser().Get("/admin/subscription.aspx");
+        var b = Browser.Admin().Get("/admin/subscription.aspx");
         Assert.Contains($"subscription.aspx?exe=edit&subscriptionid={sid}&userid={uid}", b.Html);
         b.Get($"/admin/subscription.aspx?exe=edit&subscriptionid={sid}&userid={uid}");
         Assert.Equal("300.00", Val(b, "txtamount"));
@@ -172,7 +172,7 @@ public class AdminOrdersTests
         var mob = Mob();
         var uid = User(mob);
         var sid = Subscription(uid, mob, Package(300), "Pending");
-        new Browser().Get($"/admin/subscription.aspx?exe=delete&subscriptionid={sid}&userid={uid}").Post("Button4");
+        Browser.Admin().Get($"/admin/subscription.aspx?exe=delete&subscriptionid={sid}&userid={uid}").Post("Button4");
         Assert.Equal("0", Q("select count(*) from subscription where subscriptionid=@s", ("s", sid)));
     }
 
@@ -187,7 +187,7 @@ public class AdminOrdersTests
     // Approves through the page: the delivery person's box posted back with the chosen mobile, then Button5.
     static void Approve(string sid, string uid, (string first, string mob) dboy)
     {
-        var b = new Browser().Get($"/admin/subscription.aspx?exe=apv&subscriptionid={sid}&userid={uid}");
+        var b = Browser.Admin().Get($"/admin/subscription.aspx?exe=apv&subscriptionid={sid}&userid={uid}");
         b.Post(null, new() { ["txtdboy"] = dboy.first, ["hfdboymob"] = dboy.mob }, "txtdboy");
         Assert.Equal(dboy.first + "Kumar", Val(b, "txtdboy"));
         Assert.Equal(dboy.mob, Val(b, "txtdboymob"));
@@ -198,7 +198,7 @@ public class AdminOrdersTests
     public void GetdboyPageMethodOffersDeliveryPersonsByNameOrMobile()
     {
         var dboy = DeliveryPerson();
-        var page = new Browser().Get("/admin/subscription.aspx?exe=apv&subscriptionid=none&userid=none");
+        var page = Browser.Admin().Get("/admin/subscription.aspx?exe=apv&subscriptionid=none&userid=none");
         Assert.Contains("PageMethods.getdboy", page.Html);
         foreach (var prefix in new[] { dboy.first[..8].ToLower(), dboy.mob })
         {
@@ -231,7 +231,7 @@ public class AdminOrdersTests
         var sid = Subscription(uid, mob, pid, "Approved");
         var dboyMob = Mob();
         Collection(sid, uid, mob, pid, dboyMob);
-        var b = new Browser().Get("/admin/apvsubs.aspx");
+        var b = Browser.Admin().Get("/admin/apvsubs.aspx");
         Assert.Contains($"apvsubs.aspx?exe=view&subscriptionid={sid}&userid={uid}", b.Html);
         b.Get($"/admin/apvsubs.aspx?exe=view&subscriptionid={sid}&userid={uid}");
         Assert.Equal("Pack" + pid, b.Text("lblpackage"));
@@ -249,7 +249,7 @@ public class AdminOrdersTests
         var sid = Subscription(uid, mob, pid, "Approved");
         var dboyMob = Mob();
         var colid = Collection(sid, uid, mob, pid, dboyMob, 900);
-        var b = new Browser().Get("/admin/subspaycol.aspx");
+        var b = Browser.Admin().Get("/admin/subspaycol.aspx");
         Assert.Contains($"subspaycol.aspx?exe=view&colid={colid}&dboymob={dboyMob}", b.Html);
         b.Get($"/admin/subspaycol.aspx?exe=view&colid={colid}&dboymob={dboyMob}");
         Assert.Equal("900.00", Val(b, "txtamount"));
@@ -269,7 +269,7 @@ public class AdminOrdersTests
         var sid = Subscription(uid, mob, Package(300), "Cooling");
         Db.Exec("update subscription set startdate=now() + interval '7 days', enddate=now() + interval '3 months' where subscriptionid=@s", ("s", sid));
         string Status() => Q("select substatus from subscription where subscriptionid=@s", ("s", sid));
-        var check = new Browser().Get("/admin/checksubscription.aspx");
+        var check = Browser.Admin().Get("/admin/checksubscription.aspx");
 
         check.Post("Button1");
         Assert.Equal("Cooling", Status());
@@ -293,7 +293,7 @@ public class AdminOrdersTests
         var pid = Package(300);
         Db.Exec("insert into payments(userid, mob, packageid, amount, paytype, paydate) values (@u, @m, @p, 321, 'Cod', now())",
             ("u", uid), ("m", mob), ("p", pid));
-        var row = new Browser().Get("/admin/payments.aspx").Doc.QuerySelectorAll("tr").FirstOrDefault(r => r.TextContent.Contains(mob));
+        var row = Browser.Admin().Get("/admin/payments.aspx").Doc.QuerySelectorAll("tr").FirstOrDefault(r => r.TextContent.Contains(mob));
         Assert.NotNull(row);
         Assert.Contains("Cust" + uid, row.TextContent);
         Assert.Contains("Pack" + pid, row.TextContent);
@@ -308,7 +308,7 @@ public class AdminOrdersTests
         var ubillid = Id("ub");
         Db.Exec("insert into userbilltoadmin(ubillid, bookid, userid, packageid, totamount, amount, paystatus, paytype, paydate) values (@b, 'bk1', @u, @p, 1000, 850, 'Processing', 'Cod', now())",
             ("b", ubillid), ("u", uid), ("p", pid));
-        var b = new Browser().Get("/admin/paybilltoadmin.aspx");
+        var b = Browser.Admin().Get("/admin/paybilltoadmin.aspx");
         decimal collected = Money(b.Text("lbltotcolamount")), commission = Money(b.Text("lblcom"));
         var link = $"paybilltoadmin.aspx?exe=edit&packageid={pid}&userid={uid}&ubillid={ubillid}";
         Assert.Contains(link, b.Html);
@@ -334,10 +334,10 @@ public class AdminOrdersTests
         var waiting = Id("sb");
         Db.Exec("insert into spbilltoadmin(spbillid, bookid, userid, packageid, spmob, amount, amtstatus) values (@b, 'bk', 'u', @p, @m, 640, 'Pending'), (@w, 'bk2', 'u', @p, @m, 0, 'Waiting')",
             ("b", spbillid), ("w", waiting), ("p", pid), ("m", spmob));
-        var b = new Browser().Get("/admin/paybilltosp.aspx");
+        var b = Browser.Admin().Get("/admin/paybilltosp.aspx");
         var link = $"paybilltosp.aspx?exe=edit&packageid={pid}&spmob={spmob}&amount=640.00&spbillid={spbillid}";
         Assert.True(b.FindInList("lvacbill", x => x.Html.Contains(link)));
-        Assert.True(new Browser().Get("/admin/paybilltosp.aspx").FindInList("lvacnexttopay", x => x.Text("div1").Contains(waiting)));
+        Assert.True(Browser.Admin().Get("/admin/paybilltosp.aspx").FindInList("lvacnexttopay", x => x.Text("div1").Contains(waiting)));
         b.Get("/admin/" + link);
         Assert.Equal("Prov" + spmob, b.Text("lblspna"));
         b.Post("Button2", new() { ["txttransid"] = "UTR" + spbillid, ["txtremark"] = "neft" });
@@ -362,7 +362,7 @@ public class AdminOrdersTests
         var solved = Suggestion("Solved");
         // with no Pending suggestion the first list is empty (Mono's ListView once lost the rows bound after it)
         Db.Exec("update suggestion set suggstatus='Processing' where suggstatus='Pending'");
-        var b = new Browser().Get("/admin/suggestion.aspx");
+        var b = Browser.Admin().Get("/admin/suggestion.aspx");
         Assert.DoesNotContain("Idea " + solved, b.Html);
         Assert.Equal(new[] { "Processing", "Pending", "Solved" }, Options(b, "drpsearch").Skip(1).Select(o => o.text));
         b.Post(null, new() { ["drpsearch"] = "Solved" }, "drpsearch");
@@ -373,7 +373,7 @@ public class AdminOrdersTests
     public void SuggestionShownGetsTheChosenStatus()
     {
         var sugid = Suggestion("Pending");
-        var b = new Browser().Get("/admin/suggestion.aspx");
+        var b = Browser.Admin().Get("/admin/suggestion.aspx");
         Assert.Contains($"suggestion.aspx?exe=show&sugid={sugid}", b.Html);
         b.Get($"/admin/suggestion.aspx?exe=show&sugid={sugid}");
         Assert.Equal("Idea " + sugid, b.Text("txtshow"));
@@ -385,7 +385,7 @@ public class AdminOrdersTests
     public void SuggestionDeleted()
     {
         var sugid = Suggestion("Pending");
-        new Browser().Get($"/admin/suggestion.aspx?exe=delete&sugid={sugid}").Post("Button2");
+        Browser.Admin().Get($"/admin/suggestion.aspx?exe=delete&sugid={sugid}").Post("Button2");
         Assert.Equal("0", Q("select count(*) from suggestion where sugid=@g", ("g", sugid)));
     }
 }

@@ -29,11 +29,15 @@ public class AdminPeopleClinicTests
 
     static Browser ProviderForm(string mob, string name, string pin, string catoid, string file)
     {
-        var b = new Browser().Get("/admin/serviceprovider.aspx").Post("Button1");
+        var b = Browser.Admin().Get("/admin/serviceprovider.aspx").Post("Button1");
         return b.Post("Button2", V("drpbusinesscato", catoid, "txtproviderna", name, "txtmob", mob, "txtmail", name + "@x.in",
                 "drppincode", pin, "txtadd", "1 Road", "txtpasscode", "4321", "drpcomtype", "Percentage", "txtcommission", "10", "drpuserstatus", "Active"),
             files: new() { ["upprovider"] = (file, new byte[] { 1, 2, 3 }) });
     }
+
+    /// A drop-down's option texts, the selected one marked with *.
+    static string Options(Browser b, string id) =>
+        string.Join("|", b.Element(id).QuerySelectorAll("option").Select(o => (o.HasAttribute("selected") ? "*" : "") + o.TextContent));
 
     static string Otp(string mob) => Regex.Match(WhatsApp.Last(mob), @"(\d{4})\s*$").Groups[1].Value;
 
@@ -51,8 +55,9 @@ public class AdminPeopleClinicTests
         Assert.Equal(cato, Str("select catoname from serviceprovider where spmob=@m", ("m", mob)));
         Assert.Equal(pin, Str("select sppin from serviceprovider where spmob=@m", ("m", mob)));
         Assert.Equal("Active", Str("select spstatus from serviceprovider where spmob=@m", ("m", mob)));
-        Assert.Equal("/admin/photo/SP/Sppic/" + file, Str("select sphoto from serviceprovider where spmob=@m", ("m", mob)));
-        Assert.True(File.Exists(Web("admin/photo/SP/Sppic/" + file)));
+        var photo = Str("select sphoto from serviceprovider where spmob=@m", ("m", mob));
+        Assert.Matches("^/admin/photo/SP/Sppic/[0-9a-f]{32}_" + file + "$", photo);
+        Assert.True(File.Exists(Web(photo[1..])));
         Assert.Equal(pin, Str("select a.pincode from useraddress a join serviceprovider s on s.spid=a.userid where s.spmob=@m", ("m", mob)));
         Assert.Contains("You are added as Service Provider", WhatsApp.Last("+91" + mob));
         Assert.Contains(name, b.Html);
@@ -86,7 +91,7 @@ public class AdminPeopleClinicTests
     {
         var (pin, catoid, cato) = Setup();
         string mob = Mob(), spid = InsertProvider(mob, pin, catoid, cato);
-        var b = new Browser().Get("/admin/serviceprovider.aspx?exe=edit&spid=" + spid);
+        var b = Browser.Admin().Get("/admin/serviceprovider.aspx?exe=edit&spid=" + spid);
         b.Post("Button3", V("txtproviderna", "New name", "drpuserstatus", "Active"));
 
         Assert.Equal("New name", Str("select spname from serviceprovider where spid=@id", ("id", spid)));
@@ -100,26 +105,35 @@ public class AdminPeopleClinicTests
     {
         var (pin, catoid, cato) = Setup();
         string spid = InsertProvider(Mob(), pin, catoid, cato);
-        new Browser().Get("/admin/serviceprovider.aspx?exe=delete&spid=" + spid).Post("Button4");
+        Browser.Admin().Get("/admin/serviceprovider.aspx?exe=delete&spid=" + spid).Post("Button4");
 
         Assert.Equal(0L, Db.Scalar("select count(*) from serviceprovider where spid=@id", ("id", spid)));
         Assert.Equal(0L, Db.Scalar("select count(*) from useraddress where userid=@id", ("id", spid)));
     }
 
     [Fact]
-    public void UserIsAddedWithPhotoAndWelcomed()
+    public void UserIsAddedWithPhotoAndWelcomedAndAnotherPhotoOfTheSameNameKeepsIt()
     {
         var (pin, _, _) = Setup();
         string mob = Mob(), file = "u" + mob + ".png";
-        var b = new Browser().Get("/admin/alluser.aspx").Post("Button1");
-        b.Post("Button2", V("txtfname", "Asha", "txtlname", "Rao", "txtmob", mob, "txtmail", mob + "@x.in", "txtdob", "2000-01-02",
-                "drpgender", "Female", "drpbloodgroup", "O+", "drppincode", pin, "txtadd", "2 Street", "txtpass", "pw"),
-            files: new() { ["AjaxFileUpload1"] = (file, new byte[] { 1, 2, 3 }) });
+        Browser Add(string m, byte[] photo)
+        {
+            var form = Browser.Admin().Get("/admin/alluser.aspx").Post("Button1");
+            return form.Post("Button2", V("txtfname", "Asha", "txtlname", "Rao", "txtmob", m, "txtmail", m + "@x.in", "txtdob", "2000-01-02",
+                    "drpgender", "Female", "drpbloodgroup", "O+", "drppincode", pin, "txtadd", "2 Street", "txtpass", "pw"),
+                files: new() { ["AjaxFileUpload1"] = (file, photo) });
+        }
+        var b = Add(mob, new byte[] { 1, 2, 3 });
 
         Assert.EndsWith("/admin/alluser.aspx", b.Url);
-        Assert.Equal("/admin/photo/userpic/" + file + "|Female|O+|User|Active",
-            Str("select photo||'|'||gender||'|'||trim(bloodgroups)||'|'||usertype||'|'||userstatus from userdtls where mob=@m", ("m", mob)));
-        Assert.True(File.Exists(Web("admin/photo/userpic/" + file)));
+        Assert.Equal("Female|O+|User|Active",
+            Str("select gender||'|'||trim(bloodgroups)||'|'||usertype||'|'||userstatus from userdtls where mob=@m", ("m", mob)));
+        var photo = Str("select photo from userdtls where mob=@m", ("m", mob));
+        Assert.Matches("^/admin/photo/userpic/[0-9a-f]{32}_" + file + "$", photo);
+        string mob2 = Mob();
+        Add(mob2, new byte[] { 4, 5 });
+        Assert.Equal(3, new FileInfo(Web(photo[1..])).Length);
+        Assert.Equal(2, new FileInfo(Web(Str("select photo from userdtls where mob=@m", ("m", mob2))[1..])).Length);
         Assert.Equal(pin, Str("select a.pincode from useraddress a join userdtls u on u.userid=a.userid where u.mob=@m", ("m", mob)));
         Assert.Contains("Now You are our FRIEND", WhatsApp.Last(mob));
     }
@@ -138,7 +152,9 @@ public class AdminPeopleClinicTests
     {
         var (pin, _, _) = Setup();
         string uid = InsertUser(Mob(), pin);
-        new Browser().Get("/admin/alluser.aspx?exe=edit&userid=" + uid).Post("Button3", V("txtfname", "Newname", "drpgender", "Male"));
+        var b = Browser.Admin().Get("/admin/alluser.aspx?exe=edit&userid=" + uid);
+        Assert.Equal("Select Gender|Male|*Female", Options(b, "drpgender"));
+        b.Post("Button3", V("txtfname", "Newname", "drpgender", "Male"));
 
         Assert.Equal("Newname|Male|18-30|B+|/admin/photo/userpic/p.jpg",
             Str("select fname||'|'||gender||'|'||agegroup||'|'||trim(bloodgroups)||'|'||photo from userdtls where userid=@id", ("id", uid)));
@@ -150,7 +166,7 @@ public class AdminPeopleClinicTests
     {
         var (pin, _, _) = Setup();
         string uid = InsertUser(Mob(), pin);
-        new Browser().Get("/admin/alluser.aspx?exe=delete&userid=" + uid).Post("Button4");
+        Browser.Admin().Get("/admin/alluser.aspx?exe=delete&userid=" + uid).Post("Button4");
 
         Assert.Equal(0L, Db.Scalar("select count(*) from userdtls where userid=@id", ("id", uid)));
         Assert.Equal(0L, Db.Scalar("select count(*) from useraddress where userid=@id", ("id", uid)));
@@ -164,7 +180,7 @@ public class AdminPeopleClinicTests
     public void ClinicIsCreatedAndItsMessageShownOnce()
     {
         string name = Tag();
-        var b = new Browser().Get("/admin/createClinic.aspx");
+        var b = Browser.Admin().Get("/admin/createClinic.aspx");
         b.Post("btnSubmit", V("txtClinicName", name, "txtPincode", "411001", "txtCity", "Pune", "txtWhatsapp", "9000000001",
             "txtRegistrationDate", "2024-01-15", "ddstatus", "Active", "chkNABL", "on"));
 
@@ -181,7 +197,8 @@ public class AdminPeopleClinicTests
     {
         string name = Tag();
         int sl = InsertClinic(name, "Inactive");
-        var b = new Browser().Get("/admin/createClinic.aspx?exe=edit&id=" + sl);
+        var b = Browser.Admin().Get("/admin/createClinic.aspx?exe=edit&id=" + sl);
+        Assert.Equal("Select Status|Active|*Inactive", Options(b, "ddstatus"));
         Assert.Equal(name, b.Doc.QuerySelector("[id$='txtClinicName']").GetAttribute("value"));
         Assert.True(b.Doc.QuerySelector("[id$='chkNABL']").HasAttribute("checked"));
         b.Post("btnupdtdate", V("txtCity", "Mumbai", "ddstatus", "Active"));
@@ -197,17 +214,24 @@ public class AdminPeopleClinicTests
         string tag = Tag(), other = Tag();
         InsertClinic("Lab " + tag + " Care");
         InsertClinic("Lab " + other);
-        var b = new Browser().Get("/admin/AllClinic.aspx").Post("btnsearch", V("txtsearchname", tag.ToUpper()));
+        var b = Browser.Admin().Get("/admin/AllClinic.aspx").Post("btnsearch", V("txtsearchname", tag.ToUpper()));
 
         Assert.Contains("Lab " + tag + " Care", b.Html);
         Assert.DoesNotContain(other, b.Html);
+
+        // the search holds on the list's next page
+        for (int i = 0; i < 10; i++) InsertClinic("Lab " + tag + " " + i);
+        b.Post("btnsearch", V("txtsearchname", tag));
+        var page2 = b.Doc.QuerySelectorAll("a").First(a => a.TextContent.Trim() == "2" && a.GetAttribute("href").Contains("$lvClinic$"));
+        b.Post(null, eventTarget: page2.GetAttribute("href").Split('\'')[1]);
+        Assert.Equal(new[] { "Lab " + tag + " 9" }, b.Doc.QuerySelectorAll("a[href^='createClinic.aspx?exe=edit']").Select(a => a.Closest("tr").QuerySelector("td").TextContent.Trim()));
     }
 
     [Fact]
     public void ClinicIsDeletedAfterConfirming()
     {
         int sl = InsertClinic(Tag());
-        var b = new Browser().Get("/admin/AllClinic.aspx?exe=delete&id=" + sl).Post("btnDelete");
+        var b = Browser.Admin().Get("/admin/AllClinic.aspx?exe=delete&id=" + sl).Post("btnDelete");
 
         Assert.Equal(0L, Db.Scalar("select count(*) from clinic where sl=@sl", ("sl", sl)));
         Assert.Contains("Clinic Succesfully Deleted", b.Text("lblemsg"));
@@ -220,7 +244,7 @@ public class AdminPeopleClinicTests
     public void TestMasterIsAdded()
     {
         string shortname = Tag();
-        var b = new Browser().Get("/admin/testmaster.aspx")
+        var b = Browser.Admin().Get("/admin/testmaster.aspx")
             .Post("btnsuccess", V("txttestname", "Blood sugar", "txttestdescription", "fasting", "txttestshortname", shortname));
 
         Assert.Contains(shortname + " Sucessfully  Inserted", b.Text("lblsmsg"));
@@ -232,7 +256,7 @@ public class AdminPeopleClinicTests
     public void TestMasterIsEditedKeepingItsStatus()
     {
         int sl = InsertTest("Lipid", Tag());
-        var b = new Browser().Get("/admin/testmaster.aspx?exe=edit&sl=" + sl);
+        var b = Browser.Admin().Get("/admin/testmaster.aspx?exe=edit&sl=" + sl);
         Assert.Equal("Lipid", b.Doc.QuerySelector("[id$='txttestname']").GetAttribute("value"));
         b.Post("btnupdate", V("txttestname", "Lipid profile"));
 
@@ -243,7 +267,7 @@ public class AdminPeopleClinicTests
     public void TestMasterIsDeletedAfterConfirming()
     {
         int sl = InsertTest("Urine", Tag());
-        new Browser().Get("/admin/testmaster.aspx?exe=delete&sl=" + sl).Post("btnDelete");
+        Browser.Admin().Get("/admin/testmaster.aspx?exe=delete&sl=" + sl).Post("btnDelete");
         Assert.Equal(0L, Db.Scalar("select count(*) from testmaster where sl=@sl", ("sl", sl)));
     }
 
@@ -253,12 +277,14 @@ public class AdminPeopleClinicTests
         string a = Tag(), c = Tag(), word = Tag();
         InsertTest("Full " + word + " count", a);
         InsertTest("Other", c);
-        var b = new Browser().Get("/admin/testmaster.aspx").Post("btnsearch", V("txtsearchtest", a));
+        var b = Browser.Admin().Get("/admin/testmaster.aspx").Post("btnsearch", V("txtsearchtest", a));
         Assert.Contains(a, b.Html);
         Assert.DoesNotContain(c, b.Html);
         b.Post("btnsearch", V("txtsearchtest", word));
         Assert.Contains(a, b.Html);
         Assert.DoesNotContain(c, b.Html);
+        b.Post("btnsearch", V("txtsearchtest", "Full"));
+        Assert.Contains(a, b.Html);
     }
 
     static int InsertClinicTest(int clinic, string name, string shortname) => Convert.ToInt32(Db.Scalar(
@@ -270,13 +296,19 @@ public class AdminPeopleClinicTests
     {
         string clinic = Tag(), shortname = Tag();
         int csl = InsertClinic(clinic);
-        var b = new Browser().Get("/admin/AssignTest.aspx").Post("btnsuccess", V("ddloadclinic", csl.ToString(),
+        var b = Browser.Admin().Get("/admin/AssignTest.aspx").Post("btnsuccess", V("ddloadclinic", csl.ToString(),
             "txttest", "Thyroid", "txttestprice", "600", "txtofferprice", "450", "txttestdescription", "T3 T4", "txttestshortname", shortname));
 
         Assert.Contains(shortname + " Sucessfully  Inserted", b.Text("lblsmsg"));
         Assert.Equal(csl + "|" + clinic + "|Thyroid|600.00|450.00|Active",
             Str("select clinicid||'|'||clinicname||'|'||testname||'|'||testprice||'|'||discount||'|'||status from clinictest where testshort=@s", ("s", shortname)));
         Assert.Contains(shortname, b.Html);
+
+        string big = Tag();
+        b.Post("btnsuccess", V("ddloadclinic", csl.ToString(), "txttest", "Thyroid", "txttestprice", "100000000000000000000", "txtofferprice", "450", "txttestshortname", big));
+        Assert.Contains(big + " not Inserted", b.Text("lblemsg"));
+        Assert.Null(b.Text("lblsmsg"));
+        Assert.Equal(0L, Db.Scalar("select count(*) from clinictest where testshort=@s", ("s", big)));
     }
 
     [Fact]
@@ -284,8 +316,12 @@ public class AdminPeopleClinicTests
     {
         string clinic = Tag(), shortname = Tag();
         int csl = InsertClinic(clinic), sl = InsertClinicTest(csl, "Vit D", Tag());
-        var b = new Browser().Get("/admin/AssignTest.aspx?exe=edit&sl=" + sl);
+        var b = Browser.Admin().Get("/admin/AssignTest.aspx?exe=edit&sl=" + sl);
         Assert.Equal(csl.ToString(), b.Doc.QuerySelector("[id$='ddloadclinic'] option[selected]").GetAttribute("value"));
+        Assert.Equal("Vit D|500.00|400.00", string.Join("|", new[] { "txttest", "txttestprice", "txtofferprice" }.Select(id => b.Element(id).GetAttribute("value"))));
+        b.Post("btnupdate", V("txttestprice", "100000000000000000000"));
+        Assert.Contains("not Updated", b.Text("lblemsg"));
+        Assert.Equal("Vit D|500.00", Str("select testname||'|'||testprice from clinictest where sl=@sl", ("sl", sl)));
         b.Post("btnupdate", V("txttest", "Vitamin D", "txttestprice", "900", "txtofferprice", "700", "txttestshortname", shortname));
         Assert.Equal(csl + "|" + clinic + "|Vitamin D|900.00|700.00|desc",
             Str("select clinicid||'|'||clinicname||'|'||testname||'|'||testprice||'|'||discount||'|'||testdescription from clinictest where sl=@sl", ("sl", sl)));
@@ -295,7 +331,7 @@ public class AdminPeopleClinicTests
     public void ClinicTestIsDeletedAfterConfirming()
     {
         int sl = InsertClinicTest(InsertClinic(Tag()), "Iron", Tag());
-        new Browser().Get("/admin/AssignTest.aspx?exe=delete&sl=" + sl).Post("btnDelete");
+        Browser.Admin().Get("/admin/AssignTest.aspx?exe=delete&sl=" + sl).Post("btnDelete");
         Assert.Equal(0L, Db.Scalar("select count(*) from clinictest where sl=@sl", ("sl", sl)));
     }
 
@@ -306,7 +342,7 @@ public class AdminPeopleClinicTests
         int csl = InsertClinic(Tag());
         int sl = InsertClinicTest(csl, "Iron", a);
         InsertClinicTest(csl, "Zinc", c);
-        var b = new Browser().Get("/admin/AssignTest.aspx").Post("btnsearch", V("txtsearchtest", a));
+        var b = Browser.Admin().Get("/admin/AssignTest.aspx").Post("btnsearch", V("txtsearchtest", a));
         Assert.Contains(a, b.Html);
         Assert.DoesNotContain(c, b.Html);
         Assert.NotNull(b.Doc.QuerySelector("a[href='AssignTest.aspx?exe=edit&sl=" + sl + "']"));

@@ -52,6 +52,11 @@ public class AppRecordsTests
         Assert.Equal("Pending", b.Text("lblstatus"));
         Assert.Equal("Lake Road 5", b.Text("lbladd"));
         Assert.Equal("751001", b.Text("lblpin"));
+
+        var (_, other) = SignedIn();
+        string theirs = Uniq("B");
+        Db.Exec("insert into bookedpackage (bookid, mob, packagename, useradd, bookingstatus, bookeddate, bookfor) values (@id, @m, 'Theirs', 'Hill Road 9', 'Pending', now(), now())", ("id", theirs), ("m", other));
+        Assert.DoesNotContain("Hill Road 9", b.Get("serviceslip.aspx?bookid=" + theirs + "&mob=" + other).Html);
     }
 
     [Fact]
@@ -82,6 +87,10 @@ public class AppRecordsTests
         Assert.Equal(package, b.Text("lblpackagename"));
         Assert.Equal("Asha Roy", b.Text("lblusername"));
         Assert.Equal("1500", b.Text("lblamount"));
+
+        var (_, other) = SignedIn();
+        Db.Exec("insert into subscription (subscriptionid, mob, username, packagename, duration, amount, substatus) values (@id, @m, 'Ravi Sen', 'Theirs', 3, 900, 'Active')", ("id", subid + "x"), ("m", other));
+        Assert.DoesNotContain("Ravi Sen", b.Get("transactionslip.aspx?remark2=" + subid + "x&mob=" + other).Html);
     }
 
     [Fact]

@@ -26,7 +26,7 @@ public class AppTests
     static (string id, string name, string sid) Package(string pin, decimal amount = 250)
     {
         var pid = Id("p");
-        var name = "Pack " + pid;
+        var name = "Pack & Care " + pid;
         var sid = Id("s");
         Db.Exec("insert into packages(packageid,packagename,amount,packagestatus,packagedesc) values(@i,@n,@a,'Active','Care at home')", ("i", pid), ("n", name), ("a", amount));
         Db.Exec("insert into pintopackage(ptopid,packageid,packagename,pincode) values(@t,@i,@n,@p)", ("t", Id("t")), ("i", pid), ("n", name), ("p", pin));
@@ -78,6 +78,9 @@ public class AppTests
         Assert.False(Shown(b, "Button3"));
         b.Post("Button1");                                      // locate: the map box opens
         Assert.True(Shown(b, "Button3"));
+        b.Post("Button3");                                      // no position found: nothing filled in
+        Assert.Equal("", b.Doc.GetElementById("txtpin").GetAttribute("value") ?? "");
+        b.Post("Button1");
         b.Post("Button3", new() { ["hflang"] = "22.5960", ["hflong"] = "88.2640" });
         Assert.Equal("711101", b.Doc.GetElementById("txtpin").GetAttribute("value"));
         Assert.Contains("Howrah", b.Doc.GetElementById("txtadd").TextContent);
@@ -135,7 +138,7 @@ public class AppTests
         Assert.False(Shown(b, "dibmodal"));
         Assert.Equal("Processing", Db.Scalar("select paystatus from userbilltoadmin where ubillid=@i", ("i", bill)));
         Assert.Equal("COD", Db.Scalar("select paytype from userbilltoadmin where ubillid=@i", ("i", bill)));
-        var admin = new Browser().Get("/admin/paybilltoadmin.aspx");
+        var admin = Browser.Admin().Get("/admin/paybilltoadmin.aspx");
         Assert.Contains("ubillid=" + bill, admin.Html);
     }
 
@@ -218,6 +221,12 @@ public class AppTests
         var otp = Otp(mob);
         b.Post("Button1", new() { ["txtotp"] = otp == "1000" ? "1001" : "1000" });
         Assert.EndsWith("/app/booking.aspx", b.Url);
+
+        // no OTP sent: an empty box does not pass, nor does the payment page open
+        var q = "?packagename=x&packageid=" + p.id + "&bookfor=2030-01-01&serviceid=" + p.sid + "&servicename=Haircut";
+        b.Get("serviceotp.aspx" + q).Post("Button1", new() { ["txtotp"] = "" });
+        Assert.EndsWith("/app/booking.aspx", b.Url);
+        Assert.EndsWith("/app/booking.aspx", b.Get("servicepayment.aspx" + q).Url);
         Assert.Equal(0L, Db.Scalar("select count(*) from bookedpackage where mob=@m", ("m", mob)));
     }
 
@@ -242,6 +251,7 @@ public class AppTests
         var b = SubscriptionToOtp(mob, p);
         b.Post("Button1", new() { ["txtotp"] = Otp(mob) });
         Assert.Contains("/app/subspay.aspx", b.Url);
+        b.Get(b.Url.Replace("amount=900", "amount=1"));         // the price is the package's, whatever the address says
         Assert.Equal("900", b.Text("lblamount"));
         Assert.Equal(p.name, b.Text("lblpackagena"));
         b.Post("Button1");
@@ -256,10 +266,16 @@ public class AppTests
     {
         var mob = Mob(); var pin = Pin();
         User(mob, pin);
-        var b = SubscriptionToOtp(mob, Package(pin, 300));
+        var p = Package(pin, 300);
+        var b = SubscriptionToOtp(mob, p);
         var otp = Otp(mob);
         b.Post("Button1", new() { ["txtotp"] = otp == "1000" ? "1001" : "1000" });
         Assert.EndsWith("/app/subscription.aspx", b.Url);
+
+        var q = "?packagename=x&packageid=" + p.id + "&duration=3&amount=900&remark=r";
+        b.Get("subsotp.aspx" + q).Post("Button1", new() { ["txtotp"] = "" });
+        Assert.EndsWith("/app/subscription.aspx", b.Url);
+        Assert.EndsWith("/app/subscription.aspx", b.Get("subspay.aspx" + q).Url);
         Assert.Equal(0L, Db.Scalar("select count(*) from subscription where mob=@m", ("m", mob)));
     }
 }

@@ -32,8 +32,10 @@ public class HandlerTests
     }
 
     [Fact]
-    public void VoterUploadRefusesANameLeadingOutOfItsFolder()
+    public void VoterUploadRefusesANameLeadingOutOfItsFolderOrAFileThatIsNoImage()
     {
+        Assert.Equal("", Upload("/NorbeRix/LP/dropzone/voterupload.ashx?bid=78", "card.aspx"));
+        Assert.False(File.Exists(Web("LP/photos/voter/Adhaar78.aspx")));
         Assert.Equal("", Upload("/NorbeRix/LP/dropzone/voterupload.ashx?bid=/../../../escaped", "card.png"));
         Assert.False(File.Exists(Web("escaped.png")));
         Assert.False(File.Exists(Web("LP/escaped.png")));

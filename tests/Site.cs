@@ -23,6 +23,16 @@ public class Browser
         http = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = true }) { Timeout = TimeSpan.FromMinutes(3) };
     }
 
+    static readonly Lazy<string> AdminMail = new(() =>
+    {
+        var mail = "admin" + Guid.NewGuid().ToString("N")[..8] + "@example.com";
+        Db.Exec("insert into userdtls (userid, fname, mail, pass, usertype, userstatus) values ('0', 'Admin', @mail, 'secret', 'Admin', 'Active')", ("mail", mail));
+        return mail;
+    });
+
+    /// A browser signed in to the back office.
+    public static Browser Admin() => new Browser().Get("/admin/login.aspx").Post("Button1", new() { ["txtmail"] = AdminMail.Value, ["txtpass"] = "secret" });
+
     public Browser Get(string path) => Load(http.GetAsync(new Uri(new Uri(Url ?? Root), path)).Result);
 
     /// Posts the page's form back with its fields (hidden, text, checked boxes, selected options),

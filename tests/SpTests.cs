@@ -95,9 +95,11 @@ public class SpTests
     }
 
     [Fact]
-    public void PanelWithoutSignInOrAfterSignOutGoesToLogin()
+    public void PanelWithoutSignInOrPasscodeOrAfterSignOutGoesToLogin()
     {
         Assert.EndsWith("/SP/login.aspx", new Browser().Get("/SP/dashboard.aspx").Url);
+        var mobileOnly = new Browser().Get("/SP/login.aspx").Post("Button1", new() { ["txtmob"] = NewSp().Mob });
+        Assert.EndsWith("/SP/login.aspx", mobileOnly.Get("dashboard.aspx").Url);
         var b = SignIn(NewSp());
         b.Get(b.Doc.QuerySelectorAll("a").First(a => a.TextContent.Trim() == "Sign out").GetAttribute("href"));
         Assert.EndsWith("/SP/login.aspx", b.Get("dashboard.aspx").Url);
@@ -174,6 +176,23 @@ public class SpTests
     }
 
     [Fact]
+    public void AnotherProvidersBookingIsNeitherShownNorBilled()
+    {
+        var other = NewSp();
+        var c = NewCustomer(other);
+        string pending = Book(other, c), delivered = Book(other, c, status: "Delivered");
+        Db.Exec("insert into spbilltoadmin(spbillid, bookid, userid, packageid, spmob, amtstatus) values ('x' || @b, @b, @u, @p, @m, 'Waiting')",
+            ("b", delivered), ("u", c.UserId), ("p", c.PackageId), ("m", other.Mob));
+        var b = SignIn(NewSp());
+
+        Assert.EndsWith("/SP/tasks.aspx", b.Get("taskdetails.aspx?" + Q(pending, c)).Url);
+        Assert.DoesNotContain(c.Mob, b.Get("viewcompletedtask.aspx?" + Q(delivered, c)).Html);
+        b.Get("success.aspx?" + Q(delivered, c)).Post("Button2", new() { ["txtamount"] = "900" });
+        Assert.Equal("Waiting", Db.Scalar("select amtstatus from spbilltoadmin where bookid=@b", ("b", delivered)));
+        Assert.Equal(0L, Db.Scalar("select count(*) from userbilltoadmin where bookid=@b", ("b", delivered)));
+    }
+
+    [Fact]
     public void TaskGoesFromPendingToDeliveredAndItsBillReachesCustomerAndBackOffice()
     {
         var sp = NewSp();
@@ -233,7 +252,7 @@ public class SpTests
 
         // the back office's payouts list the bill as Pending
         var billid = (string)Db.Scalar("select spbillid from spbilltoadmin where bookid=@b and userid=@u", ("b", bid), ("u", c.UserId));
-        var admin = new Browser().Get("/admin/paybilltosp.aspx");
+        var admin = Browser.Admin().Get("/admin/paybilltosp.aspx");
         AngleSharp.Dom.IElement Row(Browser x) => x.Doc.QuerySelectorAll("tr").FirstOrDefault(tr => tr.QuerySelector("a[href*='spbillid=" + billid + "']") != null);
         Assert.True(admin.FindInList("lvacbill", x => Row(x) != null), "bill " + billid + " not among the admin's pending payouts");
         Assert.Contains("500", Row(admin).TextContent);

@@ -25,7 +25,10 @@ namespace Cosmetics.SP
 
 
 
-            sms.sppanelcookies();
+            if (spinforeq == null)
+            {
+                Response.Redirect("login.aspx");
+            }
 
             if (!IsPostBack)
             {
@@ -63,6 +66,7 @@ namespace Cosmetics.SP
 
             if (pass == txtotp.Text.Trim())
             {
+                Session["spmob"] = spinforeq.Values["mob"];
 
                 Response.Redirect("dashboard.aspx");
             }

@@ -42,12 +42,17 @@ namespace Cosmetics.SP
         {
 
             dbconn();
-            com = new SqlCommand("update spbilltoadmin set amount=@amount,amtstatus='Pending' where bookid=@bookid and packageid=@packageid and userid=@userid", con);
+            com = new SqlCommand("update spbilltoadmin set amount=@amount,amtstatus='Pending' where bookid=@bookid and packageid=@packageid and userid=@userid and spmob=@mob", con);
             com.Parameters.AddWithValue("@amount", Convert.ToString(txtamount.Text.Trim()));
             com.Parameters.AddWithValue("@bookid", Convert.ToString(Request.QueryString["bookid"]) ?? "");
             com.Parameters.AddWithValue("@packageid", Convert.ToString(Request.QueryString["packageid"]) ?? "");
             com.Parameters.AddWithValue("@userid", Convert.ToString(Request.QueryString["userid"]) ?? "");
-            com.ExecuteNonQuery();
+            com.Parameters.AddWithValue("@mob", Convert.ToString(spinforeq.Values["mob"]) ?? "");
+            if (com.ExecuteNonQuery() == 0)
+            {
+                con.Close();
+                return;
+            }
 
             SqlCommand cmd = new SqlCommand();
             cmd = new SqlCommand("prcuserbilltoadmin", con);

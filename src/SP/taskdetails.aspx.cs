@@ -53,9 +53,10 @@ namespace Cosmetics.SP
         void getdata()
         {
             dbconn();
-            com = new SqlCommand("select * from bookedpackage where bookid=@bookid and userid=@userid ", con);
+            com = new SqlCommand("select * from bookedpackage where bookid=@bookid and userid=@userid and EXISTS (SELECT pincode FROM pintosp WHERE pintosp.pincode = bookedpackage.pincode and spmob=@mob)", con);
             com.Parameters.AddWithValue("@bookid", Convert.ToString(Request.QueryString["bookid"]) ?? "");
             com.Parameters.AddWithValue("@userid", Convert.ToString(Request.QueryString["userid"]) ?? "");
+            com.Parameters.AddWithValue("@mob", Convert.ToString(spinforeq.Values["mob"]) ?? "");
 
             dr = com.ExecuteReader();
 
@@ -71,6 +72,11 @@ namespace Cosmetics.SP
                 lblbookfor.Text = (Convert.ToString(dr["bookfor"]).Substring(0,10));
                 lblpin.Text = Convert.ToString(dr["pincode"]);
                 lbladd.Text = Convert.ToString(dr["useradd"]);
+            }
+            if (!dr.HasRows)
+            {
+                con.Close();
+                Response.Redirect("tasks.aspx");
             }
             dr.Close();
 

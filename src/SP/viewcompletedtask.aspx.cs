@@ -31,7 +31,8 @@ namespace Cosmetics.SP
             dbconn();
             com = new SqlCommand("select * from bookedpackage where bookid=@bookid and " +
                 "userid=@userid " +
-                "and packageid=@packageid ", con);
+                "and packageid=@packageid and EXISTS (SELECT pincode FROM pintosp WHERE pintosp.pincode = bookedpackage.pincode and spmob=@mob)", con);
+            com.Parameters.AddWithValue("@mob", Convert.ToString(spinforeq.Values["mob"]) ?? "");
             com.Parameters.AddWithValue("@bookid", Convert.ToString(Request.QueryString["bookid"]) ?? "");
             com.Parameters.AddWithValue("@userid", Convert.ToString(Request.QueryString["userid"]) ?? "");
             com.Parameters.AddWithValue("@packageid", Convert.ToString(Request.QueryString["packageid"]) ?? "");

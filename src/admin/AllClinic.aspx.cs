@@ -33,6 +33,7 @@ namespace Cosmetics.admin
         }
         protected void Page_Load(object sender, EventArgs e)
         {
+            sms.chkcookies();
             if (!IsPostBack)
             {
                 BindListView();
@@ -128,6 +129,7 @@ namespace Cosmetics.admin
                         }
                     }
                 }
+                conn.Close();
 
 
             }
@@ -151,7 +153,8 @@ namespace Cosmetics.admin
             condb();
             using (SqlCommand cmd = new SqlCommand())
             {
-                cmd.CommandText = "SELECT distinct * from Clinic order by SL asc ";
+                cmd.CommandText = "SELECT distinct * from Clinic where ClinicName like @search order by SL asc ";
+                cmd.Parameters.AddWithValue("@search", "%" + txtsearchname.Text + "%");
                 cmd.Connection = conn;
                 using (SqlDataAdapter sda = new SqlDataAdapter(cmd))
                 {

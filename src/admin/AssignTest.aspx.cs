@@ -104,6 +104,8 @@ namespace Cosmetics.admin
                     {
                         // Handle exceptions
                         Console.WriteLine("Error: " + ex.Message);
+                        Session["emsg"] = txttestshortname.Text + " not Deleted : " + ex.Message;
+                        Response.Redirect("AssignTest.aspx");
                     }
                     finally
                     {
@@ -113,8 +115,6 @@ namespace Cosmetics.admin
                 }
 
             }
-            // The message is set and the redirect made whether or not the delete succeeded,
-            // because the catch only writes to the console.
             Session["smsg"] = txttestshortname.Text + " Sucessfully  Deleted with your Consent ";
             Response.Redirect("AssignTest.aspx");
         
@@ -136,10 +136,12 @@ namespace Cosmetics.admin
                 dr = com.ExecuteReader();
                 while (dr.Read())
                 {
-                    ddloadclinic.Text = Convert.ToString(dr["clinicname"]);
-                    // SelectedValue must match a bound clinic SL; a clinic that is no longer
-                    // active is not in the list, and setting it throws.
-                    ddloadclinic.SelectedValue = Convert.ToString(dr["clinicid"]);
+                    ddloadclinic.SelectedIndex = ddloadclinic.Items.IndexOf(ddloadclinic.Items.FindByText(Convert.ToString(dr["clinicname"])));
+                    // Only bound (active) clinics can be selected; for another one the prompt stays.
+                    ddloadclinic.SelectedIndex = ddloadclinic.Items.IndexOf(ddloadclinic.Items.FindByValue(Convert.ToString(dr["clinicid"])));
+                    txttest.Text = Convert.ToString(dr["testname"]);
+                    txttestprice.Text = Convert.ToString(dr["testprice"]);
+                    txtofferprice.Text = Convert.ToString(dr["discount"]);
                     txttestdescription.Text = Convert.ToString(dr["testdescription"]);
                     txttestshortname.Text = Convert.ToString(dr["testshort"]);
                     ddstatus.Text = Convert.ToString(dr["status"]);
@@ -238,6 +240,8 @@ namespace Cosmetics.admin
                     {
                         // Handle exceptions
                         Console.WriteLine("Error: " + ex.Message);
+                        Session["emsg"] = txttestshortname.Text + " not Inserted : " + ex.Message;
+                        Response.Redirect("AssignTest.aspx");
                     }
                     finally
                     {
@@ -247,7 +251,6 @@ namespace Cosmetics.admin
                 }
 
             }
-            // Set even when the insert failed inside the try.
             Session["smsg"] = txttestshortname.Text + " Sucessfully  Inserted . ";
             Response.Redirect("AssignTest.aspx");
 
@@ -288,6 +291,8 @@ namespace Cosmetics.admin
                     {
                         // Handle exceptions
                         Console.WriteLine("Error: " + ex.Message);
+                        Session["emsg"] = txttestshortname.Text + " not Updated : " + ex.Message;
+                        Response.Redirect("AssignTest.aspx?exe=edit&sl=" + Request.QueryString["sl"]);
                     }
                     finally
                     {
@@ -310,10 +315,8 @@ namespace Cosmetics.admin
                 dbconn();
                 using (SqlCommand cmd = new SqlCommand())
                 {
-                    // The pattern puts a space on each side of the term, so "x" matches only where
-                    // it stands between spaces inside testname; an exact testshort match is the
-                    // other way to match.
-                    cmd.CommandText = "SELECT * from clinictest where testshort=@search or  testname like '% ' + @search + ' %'  order by sl desc ";
+                    // Matches the exact short name, or a testname holding the term as a whole word.
+                    cmd.CommandText = "SELECT * from clinictest where testshort=@search or  (' ' + testname + ' ') like '% ' + @search + ' %'  order by sl desc ";
                     cmd.Parameters.AddWithValue("@search", txtsearchtest.Text);
                     cmd.Connection = con;
                     using (SqlDataAdapter sda = new SqlDataAdapter(cmd))

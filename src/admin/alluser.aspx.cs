@@ -76,7 +76,7 @@ namespace Cosmetics.admin
 
         protected void picupload(object sender, AjaxFileUploadEventArgs e)
         {
-            string filename = System.IO.Path.GetFileName(e.FileName);
+            string filename = Guid.NewGuid().ToString("N") + "_" + System.IO.Path.GetFileName(e.FileName);
             if (!MimeMapping.GetMimeMapping(filename).StartsWith("image/", StringComparison.OrdinalIgnoreCase))
             {
                 return;
@@ -146,7 +146,7 @@ namespace Cosmetics.admin
                 while (dr.Read())
                 {
                     drpusertype.SelectedValue = Convert.ToString(dr["usertype"]).Trim();
-                    drpgender.SelectedItem.Text = Convert.ToString(dr["gender"]).Trim();
+                    drpgender.SelectedIndex = drpgender.Items.IndexOf(drpgender.Items.FindByValue(Convert.ToString(dr["gender"]).Trim()));
                     txtfname.Text = Convert.ToString(dr["fname"]).Trim();
                     txtlname.Text = Convert.ToString(dr["lname"]).Trim();
                     txtmob.Text = Convert.ToString(dr["mob"]).Trim();
@@ -193,7 +193,7 @@ namespace Cosmetics.admin
                 while (dr.Read())
                 {
                     drpusertype.SelectedValue = Convert.ToString(dr["usertype"]).Trim();
-                    drpgender.SelectedItem.Text = Convert.ToString(dr["gender"]).Trim();
+                    drpgender.SelectedIndex = drpgender.Items.IndexOf(drpgender.Items.FindByValue(Convert.ToString(dr["gender"]).Trim()));
                     txtfname.Text = Convert.ToString(dr["fname"]).Trim();
                     txtlname.Text = Convert.ToString(dr["lname"]).Trim();
                     txtmob.Text = Convert.ToString(dr["mob"]).Trim();

@@ -78,9 +78,7 @@ namespace Cosmetics.admin
                     txtState.Text = Convert.ToString(dr["state"]);
                     txtWhatsapp.Text = Convert.ToString(dr["Whatsapp"]);
                  
-                    // This changes the text of the selected item in place rather than selecting
-                    // another item, so each item's value is left as it was.
-                    ddstatus.SelectedItem.Text = Convert.ToString(dr["status"]);
+                    ddstatus.SelectedIndex = ddstatus.Items.IndexOf(ddstatus.Items.FindByValue(Convert.ToString(dr["status"])));
                 
 
                }

@@ -188,7 +188,7 @@ namespace Cosmetics.admin
             if (Request.QueryString["exe"] == "modal")
             {
                 divservicemodal.Visible = true;
-                lblpackage.Text = Convert.ToString(Request.QueryString["packagename"].Trim());
+                lblpackage.Text = Server.HtmlEncode(Convert.ToString(Request.QueryString["packagename"].Trim()));
             }
         }
 

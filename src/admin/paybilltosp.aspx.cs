@@ -131,7 +131,7 @@ namespace Cosmetics.admin
 
                 dr.Close();
                 con.Close();
-                lblamount.Text = Convert.ToString(Request.QueryString["amount"]);
+                lblamount.Text = Server.HtmlEncode(Convert.ToString(Request.QueryString["amount"]));
 
                 Button2.Visible = true;
             }

@@ -110,7 +110,7 @@ namespace Cosmetics.admin
                 while(dr.Read())
                 {
                     txtremark.Text = Convert.ToString(dr["remark"]).Trim();
-                    drppackage.SelectedValue = Convert.ToString(dr["packageid"]).Trim();
+                    drppackage.SelectedIndex = drppackage.Items.IndexOf(drppackage.Items.FindByValue(Convert.ToString(dr["packageid"]).Trim()));
                     drppackage.SelectedItem.Text = Convert.ToString(dr["packagename"]).Trim();
                     drppincode.SelectedItem.Text = Convert.ToString(dr["pincode"]).Trim();
                 }

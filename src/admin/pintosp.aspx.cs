@@ -110,8 +110,8 @@ namespace Cosmetics.admin
                 while (dr.Read())
                 {
                     txtremark.Text = Convert.ToString(dr["remark"]).Trim();
-                    drpsp.SelectedItem.Text = Convert.ToString(dr["spname"]).Trim();                
-                    drpsp.SelectedValue = Convert.ToString(dr["spid"]).Trim();
+                    drpsp.SelectedIndex = drpsp.Items.IndexOf(drpsp.Items.FindByText(Convert.ToString(dr["spname"]).Trim()));
+                    drpsp.SelectedIndex = drpsp.Items.IndexOf(drpsp.Items.FindByValue(Convert.ToString(dr["spid"]).Trim()));
                     drppincode.SelectedItem.Text = Convert.ToString(dr["pincode"]).Trim();
                 }
                 dr.Close();

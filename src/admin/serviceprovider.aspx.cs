@@ -342,31 +342,31 @@ namespace Cosmetics.admin
         }
         protected void picupload(object sender, AjaxControlToolkit.AjaxFileUploadEventArgs e)
         {
-            string filename = Path.GetFileName(e.FileName);
+            string filename = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(e.FileName);
             upprovider.SaveAs(Server.MapPath("/admin/photo/SP/Sppic/" + filename));
             Session["sppic"] = "/admin/photo/SP/Sppic/" + filename.Trim();
         }
         protected void dlupload(object sender, AjaxControlToolkit.AjaxFileUploadEventArgs e)
         {
-            string filename = Path.GetFileName(e.FileName);
+            string filename = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(e.FileName);
             updl.SaveAs(Server.MapPath("/admin/photo/SP/DL/" + filename));
             Session["spdl"] = "/admin/photo/SP/DL/" + filename.Trim();
         }
         protected void tradeupload(object sender, AjaxControlToolkit.AjaxFileUploadEventArgs e)
         {
-            string filename = Path.GetFileName(e.FileName);
+            string filename = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(e.FileName);
             uptl.SaveAs(Server.MapPath("/admin/photo/SP/Trade/" + filename));
             Session["sptl"] = "/admin/photo/SP/Trade/" + filename.Trim();
         }
         protected void panupload(object sender, AjaxControlToolkit.AjaxFileUploadEventArgs e)
         {
-            string filename = Path.GetFileName(e.FileName);
+            string filename = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(e.FileName);
             uppan.SaveAs(Server.MapPath("/admin/photo/SP/Pan/" + filename));
             Session["sppan"] = "/admin/photo/SP/Pan/" + filename.Trim();
         }
         protected void aadharupload(object sender, AjaxControlToolkit.AjaxFileUploadEventArgs e)
         {
-            string filename = Path.GetFileName(e.FileName);
+            string filename = Guid.NewGuid().ToString("N") + "_" + Path.GetFileName(e.FileName);
             upaadhar.SaveAs(Server.MapPath("/admin/photo/SP/Aadhar/" + filename));
             Session["aadhar"] = "/admin/photo/SP/Aadhar/" + filename.Trim();
         }

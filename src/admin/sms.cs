@@ -30,8 +30,8 @@ namespace Cosmetics.admin
             StringBuilder postData = new StringBuilder();
 
             postData.AppendFormat("secret={0}", apikey);
-            postData.AppendFormat("&recipient={0}", mobile);
-            postData.AppendFormat("&message={0}", message);
+            postData.AppendFormat("&recipient={0}", HttpUtility.UrlEncode(mobile));
+            postData.AppendFormat("&message={0}", HttpUtility.UrlEncode(message));
             postData.AppendFormat("&account={0}", (ConfigurationManager.AppSettings["waapiacid"]));
             postData.AppendFormat("&type={0}", (ConfigurationManager.AppSettings["waapitype"]));
             postData.AppendFormat("&shortener={0}", 0);
@@ -74,6 +74,10 @@ namespace Cosmetics.admin
             HttpCookie admininfo = new HttpCookie("admininfo");
             admininfo = HttpContext.Current.Request.Cookies["admininfo"];
 
+            if (admininfo == null)
+            {
+                HttpContext.Current.Response.Redirect("login.aspx");
+            }
 
             return a;
 
@@ -106,7 +110,7 @@ namespace Cosmetics.admin
             admininfo = HttpContext.Current.Request.Cookies["spinfo"];
 
 
-            if (admininfo == null)
+            if (admininfo == null || Convert.ToString(HttpContext.Current.Session["spmob"]) != admininfo.Values["mob"])
             {
                 HttpContext.Current.Response.Redirect("login.aspx");
             }

@@ -197,10 +197,9 @@ namespace Cosmetics.admin
                 dbconn();
                 using (SqlCommand cmd = new SqlCommand())
                 {
-                    // Matches the exact short name, or a name containing the text with a space on
-                    // both sides. For example, "skin" matches "dry skin test" but not "skin test",
-                    // since the pattern needs a leading space.
-                    cmd.CommandText = "SELECT * from testmaster where testshort=@search or  testname like '% ' + @search + ' %'  order by sl desc ";
+                    // Matches the exact short name, or a name holding the text as a whole word,
+                    // e.g. "skin" matches "dry skin test" and "skin test".
+                    cmd.CommandText = "SELECT * from testmaster where testshort=@search or  (' ' + testname + ' ') like '% ' + @search + ' %'  order by sl desc ";
                     cmd.Parameters.AddWithValue("@search", txtsearchtest.Text ?? string.Empty);
                     cmd.Connection = con;
                     using (SqlDataAdapter sda = new SqlDataAdapter(cmd))

@@ -203,7 +203,7 @@ namespace Cosmetics.app
         {
             executewaapi();
 
-            Response.Redirect("serviceotp.aspx?packagename=" + drppackage.SelectedItem.Text.Trim() + "&packageid=" + drppackage.SelectedValue.ToString().Trim() + "&bookfor=" + txtdate.Text.Trim() + "&serviceid=" + drpservice.SelectedValue.ToString().Trim() + " &servicename=" + drpservice.SelectedItem.Text.ToString().Trim());
+            Response.Redirect("serviceotp.aspx?packagename=" + Server.UrlEncode(drppackage.SelectedItem.Text.Trim()) + "&packageid=" + Server.UrlEncode(drppackage.SelectedValue.ToString().Trim()) + "&bookfor=" + Server.UrlEncode(txtdate.Text.Trim()) + "&serviceid=" + Server.UrlEncode(drpservice.SelectedValue.ToString().Trim()) + "&servicename=" + Server.UrlEncode(drpservice.SelectedItem.Text.ToString().Trim()));
         }
         protected void drppackage_SelectedIndexChanged(object sender, EventArgs e)
         {

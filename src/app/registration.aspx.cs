@@ -37,6 +37,10 @@ namespace Cosmetics.app
             XmlDocument doc = new XmlDocument();
             doc.Load(url);
             XmlNodeList node = doc.SelectNodes("/GeocodeResponse/result");
+            if (node.Count == 0)
+            {
+                return postalCode;
+            }
             txtadd.Text = node[0]["formatted_address"].InnerText.Trim();
 
             var xmlElm = doc["GeocodeResponse"]["result"].ChildNodes;

@@ -36,7 +36,7 @@ namespace Cosmetics.app
 
         public void btconotp(object sender, EventArgs e)
         {
-            if (Convert.ToString(Session["otp"]) != txtotp.Text.Trim())
+            if (Session["otp"] == null || Convert.ToString(Session["otp"]) != txtotp.Text.Trim())
             {
                 Session.Remove("otp");
                 Response.Redirect("booking.aspx");
@@ -44,7 +44,8 @@ namespace Cosmetics.app
             else
             {
                 Session.Remove("otp");
-                Response.Redirect("servicepayment.aspx?packagename=" + Request.QueryString["packagename"]+ " &packageid=" + Request.QueryString["packageid"] + " &bookfor=" + Request.QueryString["bookfor"] + "&serviceid=" + Request.QueryString["serviceid"] + "&servicename=" + Request.QueryString["servicename"] + "  ");
+                Session["otpok"] = "1";
+                Response.Redirect("servicepayment.aspx?packagename=" + Server.UrlEncode(Request.QueryString["packagename"]) + "&packageid=" + Server.UrlEncode(Request.QueryString["packageid"]) + "&bookfor=" + Server.UrlEncode(Request.QueryString["bookfor"]) + "&serviceid=" + Server.UrlEncode(Request.QueryString["serviceid"]) + "&servicename=" + Server.UrlEncode(Request.QueryString["servicename"]));
             }
         }
     }

@@ -24,8 +24,12 @@ namespace Cosmetics.app
         protected void Page_Load(object sender, EventArgs e)
         {
             sms.userpanelcookies();
-            lblservicena.Text = Convert.ToString(Request.QueryString["packagename"]);
-            lblbookfor.Text = Convert.ToString(Request.QueryString["bookfor"]);
+            if (Session["otpok"] == null)
+            {
+                Response.Redirect("booking.aspx");
+            }
+            lblservicena.Text = Server.HtmlEncode(Convert.ToString(Request.QueryString["packagename"]));
+            lblbookfor.Text = Server.HtmlEncode(Convert.ToString(Request.QueryString["bookfor"]));
             getdata();
         }
 
@@ -85,6 +89,7 @@ namespace Cosmetics.app
             cmd.Parameters.AddWithValue("@exetype ", "insert");
             cmd.ExecuteNonQuery();
             con.Close();
+            Session.Remove("otpok");
 
 
             sms.sendwamsg("+91" + Convert.ToString(userinforeq.Values["mob"]).Trim(), " Congrats !! " + Convert.ToString(username.Trim()) + " , Your Booking for package : " + Convert.ToString(Request.QueryString["packagename"]).Trim()+ ", for Date : " + Convert.ToString(Request.QueryString["bookfor"]).Trim() +" successfully done.");

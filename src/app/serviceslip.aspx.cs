@@ -35,7 +35,7 @@ namespace Cosmetics.app
             dbconn();
             com = new SqlCommand("select * from bookedpackage where bookid=@bookid and mob=@mob ", con);
             com.Parameters.AddWithValue("@bookid", Convert.ToString(Request.QueryString["bookid"]) ?? "");
-            com.Parameters.AddWithValue("@mob", Convert.ToString(Request.QueryString["mob"]) ?? "");
+            com.Parameters.AddWithValue("@mob", Convert.ToString(userinforeq.Values["mob"]).Trim());
             dr = com.ExecuteReader();
             while (dr.Read())
             {

@@ -156,7 +156,7 @@ namespace Cosmetics.app
         protected void Button2_Click(object sender, EventArgs e)
         {
             executewaapi();
-            Response.Redirect("subsotp.aspx?packagename=" + drppackage.SelectedItem.Text.ToString().Trim() + "&packageid=" + drppackage.SelectedValue.ToString().Trim() + "&duration=" + drpduration.SelectedValue.ToString().Trim() + "&amount=" + txtamount.Text.ToString().Trim() + "&remark=" + Convert.ToString(txtremark.Text).ToString().Trim()  + "&type=subs");
+            Response.Redirect("subsotp.aspx?packagename=" + Server.UrlEncode(drppackage.SelectedItem.Text.ToString().Trim()) + "&packageid=" + Server.UrlEncode(drppackage.SelectedValue.ToString().Trim()) + "&duration=" + Server.UrlEncode(drpduration.SelectedValue.ToString().Trim()) + "&amount=" + Server.UrlEncode(txtamount.Text.ToString().Trim()) + "&remark=" + Server.UrlEncode(Convert.ToString(txtremark.Text).ToString().Trim())  + "&type=subs");
         }
     }
 }

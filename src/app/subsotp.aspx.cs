@@ -36,7 +36,7 @@ namespace Cosmetics.app
 
         public void btconotp(object sender, EventArgs e)
         {
-            if (Convert.ToString(Session["otp"]) != txtotp.Text.Trim())
+            if (Session["otp"] == null || Convert.ToString(Session["otp"]) != txtotp.Text.Trim())
             {
                 Session.Remove("otp");
                 Response.Redirect("subscription.aspx");
@@ -44,7 +44,8 @@ namespace Cosmetics.app
             else
             {
                 Session.Remove("otp");
-                Response.Redirect("subspay.aspx?packagename=" + Request.QueryString["packagename"] + " &packageid=" + Request.QueryString["packageid"] + " &duration=" + Request.QueryString["duration"] + " &amount=" + Request.QueryString["amount"] + " &remark=" + Request.QueryString["remark"]);
+                Session["otpok"] = "1";
+                Response.Redirect("subspay.aspx?packagename=" + Server.UrlEncode(Request.QueryString["packagename"]) + "&packageid=" + Server.UrlEncode(Request.QueryString["packageid"]) + "&duration=" + Server.UrlEncode(Request.QueryString["duration"]) + "&amount=" + Server.UrlEncode(Request.QueryString["amount"]) + "&remark=" + Server.UrlEncode(Request.QueryString["remark"]));
             }
         }
     }

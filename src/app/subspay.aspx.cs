@@ -19,15 +19,19 @@ namespace Cosmetics.app
         HttpCookie userinfo = new HttpCookie("userinfo");
         HttpCookie userinforeq = HttpContext.Current.Request.Cookies["userinfo"];
 
-        String username, userid, email;
+        String username, userid, email, amount;
        
         protected void Page_Load(object sender, EventArgs e)
         {
             sms.userpanelcookies();
+            if (Session["otpok"] == null)
+            {
+                Response.Redirect("subscription.aspx");
+            }
 
-            lblamount.Text = Convert.ToString(Request.QueryString["amount"]);
-            lblpackagena.Text = Convert.ToString(Request.QueryString["packagename"]);
+            lblpackagena.Text = Server.HtmlEncode(Convert.ToString(Request.QueryString["packagename"]));
             getdata();
+            lblamount.Text = amount;
         }
 
         public void dbconn()
@@ -49,6 +53,10 @@ namespace Cosmetics.app
               email = Convert.ToString(dr["mail"]) ;
             }
             dr.Close();
+            // the price is the package's, times the months chosen
+            com = new SqlCommand("select amount from packages where packageid=@packageid", con);
+            com.Parameters.AddWithValue("@packageid", Convert.ToString(Request.QueryString["packageid"]).Trim());
+            amount = Convert.ToString(Convert.ToInt32(com.ExecuteScalar()) * Convert.ToInt32(Convert.ToString(Request.QueryString["duration"]).Trim()));
             con.Close();
         }
 
@@ -68,16 +76,17 @@ namespace Cosmetics.app
             com.Parameters.AddWithValue("@mob ", Convert.ToString(userinforeq.Values["mob"]).Trim());
             com.Parameters.AddWithValue("@mail ", Convert.ToString(email).Trim());
             com.Parameters.AddWithValue("@duration ", Convert.ToString(Request.QueryString["duration"]).Trim());
-            com.Parameters.AddWithValue("@amount ", Convert.ToString(Request.QueryString["amount"]).Trim());
+            com.Parameters.AddWithValue("@amount ", amount);
             com.Parameters.AddWithValue("@remark ", Convert.ToString(Request.QueryString["remark"]).Trim());
             com.Parameters.AddWithValue("@cool ", Convert.ToString(ConfigurationManager.AppSettings["cool"]));
             com.Parameters.AddWithValue("@exetype ", "insert");
             com.ExecuteNonQuery();
             con.Close();
+            Session.Remove("otpok");
 
             //wa msg
             sms.sendwamsg("+91" + Convert.ToString(userinforeq.Values["mob".Trim()]).Trim(),
-             " Congrats !! " + username.Trim() + " , Your Subscription for package : " + Convert.ToString(Request.QueryString["packagename"]).Trim() + ", of dureation " + Convert.ToString(Request.QueryString["duration"]).Trim() + " months, amount of ₹" + Convert.ToString(Request.QueryString["amount"]).Trim() + " successfully done.");
+             " Congrats !! " + username.Trim() + " , Your Subscription for package : " + Convert.ToString(Request.QueryString["packagename"]).Trim() + ", of dureation " + Convert.ToString(Request.QueryString["duration"]).Trim() + " months, amount of ₹" + amount + " successfully done.");
 
             Response.Redirect("success.aspx");
         }

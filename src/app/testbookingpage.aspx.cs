@@ -54,7 +54,9 @@ namespace Cosmetics.app
                 con.Close();
             }
             catch (Exception ex)
-            { }
+            {
+                con.Close();
+            }
         }
 
         private void loadbyQS()

@@ -35,7 +35,7 @@ namespace Cosmetics.app
             dbconn();
             com = new SqlCommand("select * from subscription where subscriptionid=@remark2 and mob=@mob ", con);
             com.Parameters.AddWithValue("@remark2", Convert.ToString(Request.QueryString["remark2"]));
-            com.Parameters.AddWithValue("@mob", Convert.ToString(Request.QueryString["mob"]));
+            com.Parameters.AddWithValue("@mob", Convert.ToString(userinforeq.Values["mob"]).Trim());
             dr = com.ExecuteReader();
             while (dr.Read())
             {
@@ -44,11 +44,12 @@ namespace Cosmetics.app
                 lblmob.Text = Convert.ToString(dr["mob"]);
             }
             dr.Close();
+            con.Close();
 
             dbconn();
             com = new SqlCommand("select * from useraccount where remark2=@remark2 and mob=@mob ", con);
             com.Parameters.AddWithValue("@remark2", Convert.ToString(Request.QueryString["remark2"]));
-            com.Parameters.AddWithValue("@mob", Convert.ToString(Request.QueryString["mob"]));
+            com.Parameters.AddWithValue("@mob", Convert.ToString(userinforeq.Values["mob"]).Trim());
             dr = com.ExecuteReader();
             while (dr.Read())
             {

@@ -10,18 +10,9 @@ public class WhatsApp
 
     public void Send(string form)
     {
-        // the site does not encode the form's values: split on the field names it sends, in its order
-        var fields = new Dictionary<string, string>();
-        foreach (var part in form.Split('&'))
-        {
-            int eq = part.IndexOf('=');
-            if (eq > 0 && new[] { "secret", "recipient", "message", "account", "type", "shortener" }.Contains(part[..eq]))
-                fields[part[..eq]] = part[(eq + 1)..];
-            else if (fields.ContainsKey("message"))
-                fields["message"] += "&" + part;
-        }
-        var recipient = fields.GetValueOrDefault("recipient", "").Trim();
-        var message = fields.GetValueOrDefault("message", "");
+        var fields = HttpUtility.ParseQueryString(form);
+        var recipient = (fields["recipient"] ?? "").Trim();
+        var message = fields["message"] ?? "";
         last[Normalize(recipient)] = message;
         Console.WriteLine("whatsapp to " + recipient + ": " + message);
     }

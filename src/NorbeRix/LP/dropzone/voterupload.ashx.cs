@@ -20,7 +20,7 @@ namespace NorbeRix.LP.dropzone
                 HttpPostedFile file = context.Request.Files[s];
                 string fileName = file.FileName;
                 string fileExtension = file.ContentType;
-                if (!string.IsNullOrEmpty(fileName))
+                if (!string.IsNullOrEmpty(fileName) && MimeMapping.GetMimeMapping(fileName).StartsWith("image/", StringComparison.OrdinalIgnoreCase))
                 {
                     fileExtension = Path.GetExtension(fileName);
                     fname = "Adhaar" + HttpContext.Current.Request.QueryString["bid"] + fileExtension;
