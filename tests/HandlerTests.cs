@@ -34,6 +34,7 @@ public class HandlerTests
     [Fact]
     public void VoterUploadRefusesANameLeadingOutOfItsFolderOrAFileThatIsNoImage()
     {
+        File.Delete(Web("LP/photos/voter/Adhaar78.aspx"));
         Assert.Equal("", Upload("/NorbeRix/LP/dropzone/voterupload.ashx?bid=78", "card.aspx"));
         Assert.False(File.Exists(Web("LP/photos/voter/Adhaar78.aspx")));
         Assert.Equal("", Upload("/NorbeRix/LP/dropzone/voterupload.ashx?bid=/../../../escaped", "card.png"));

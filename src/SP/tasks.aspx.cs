@@ -54,6 +54,7 @@ namespace Cosmetics.SP
             }
             catch (Exception ex)
             {
+                con.Close();
 
 
             }

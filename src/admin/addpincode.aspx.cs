@@ -65,7 +65,9 @@ namespace Cosmetics.admin
                 con.Close();
             }
             catch (Exception ex)
-            { }
+            {
+                con.Close();
+            }
         }
 
         private void showdata()

@@ -72,6 +72,7 @@ namespace Cosmetics.admin
             }
             catch (Exception ex)
             {
+                con.Close();
 
             }
 

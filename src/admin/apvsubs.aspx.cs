@@ -66,6 +66,7 @@ namespace Cosmetics.admin
                 }
                 catch(Exception)
                 {
+                    con.Close();
                   
                 }
         }

@@ -64,6 +64,7 @@ namespace Cosmetics.admin
             }
             catch (Exception ex)
             {
+                con.Close();
             }
         }
   /// <summary>

@@ -210,6 +210,7 @@ namespace Cosmetics.admin
         public string getusername(string uid)
         {
             dbconn();
+            username = "";
             string query = "select fname from userdtls where userid=@userid";
             com = new SqlCommand(query, con);
             com.Parameters.AddWithValue("@userid", uid ?? "");
@@ -229,6 +230,7 @@ namespace Cosmetics.admin
         public string getpackagename(string pid)
         {
             dbconn();
+            packagename = "";
             string query = "select packagename from packages where packageid=@packageid";
             com = new SqlCommand(query, con);
             com.Parameters.AddWithValue("@packageid", pid ?? "");

@@ -64,6 +64,7 @@ namespace Cosmetics.admin
             }
             catch (Exception ex)
             {
+                con.Close();
 
             }
         }
@@ -246,6 +247,7 @@ namespace Cosmetics.admin
             }
             catch (Exception ex)
             {
+                con.Close();
 
             }
         }

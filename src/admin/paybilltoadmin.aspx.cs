@@ -58,6 +58,7 @@ namespace Cosmetics.admin
             }
             catch (Exception ex)
             {
+                con.Close();
 
             }
         }
@@ -109,6 +110,7 @@ namespace Cosmetics.admin
         public string getpackage(string pid)
         {
             dbconn();
+            package = "";
             string query = "select packagename from packages where packageid=@packageid";
             com = new SqlCommand(query, con);
             com.Parameters.AddWithValue("@packageid", pid ?? "");
@@ -128,6 +130,7 @@ namespace Cosmetics.admin
         public string getuser(string uid)
         {
             dbconn();
+            user = "";
             string query = "select fname,lname from userdtls where userid=@userid";
             com = new SqlCommand(query, con);
             com.Parameters.AddWithValue("@userid", uid ?? "");
@@ -147,6 +150,7 @@ namespace Cosmetics.admin
         public string getusermob(string uid)
         {
             dbconn();
+            mob = "";
             string query = "select mob from userdtls where userid=@userid";
             com = new SqlCommand(query, con);
             com.Parameters.AddWithValue("@userid", uid ?? "");

@@ -75,6 +75,7 @@ namespace Cosmetics.admin
         public string getpackage(string pid)
         {
             dbconn();
+            package = "";
             string pack = "select packagename from packages where packageid=@packageid";
             com = new SqlCommand(pack, con);
             com.Parameters.AddWithValue("@packageid", pid ?? string.Empty);
@@ -92,6 +93,7 @@ namespace Cosmetics.admin
         public string getsp(string spid)
         {
             dbconn();
+            sp = "";
             string pack = "select spname from serviceprovider where spmob=@spmob";
             com = new SqlCommand(pack, con);
             com.Parameters.AddWithValue("@spmob", spid ?? string.Empty);

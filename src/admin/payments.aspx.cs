@@ -67,6 +67,7 @@ namespace Cosmetics.admin
         public string getusername(string uid)
         {
             dbconn();
+            username = "";
             string pack = "select fname from userdtls where userid=@userid";
             com = new SqlCommand(pack, con);
             com.Parameters.AddWithValue("@userid", uid ?? string.Empty);
@@ -83,6 +84,7 @@ namespace Cosmetics.admin
         public string getpackagename(string pid)
         {
             dbconn();
+            packagename = "";
             string pack = "select packagename from packages where packageid=@packageid";
             com = new SqlCommand(pack, con);
             com.Parameters.AddWithValue("@packageid", pid ?? string.Empty);

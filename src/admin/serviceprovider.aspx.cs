@@ -67,7 +67,9 @@ namespace Cosmetics.admin
                 con.Close();
             }
             catch (Exception ex)
-            { }
+            {
+                con.Close();
+            }
         }
         protected void btadduser(object sender, EventArgs e)
         {

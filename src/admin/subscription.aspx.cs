@@ -73,6 +73,7 @@ namespace Cosmetics.admin
             }
             catch (Exception ex)
             {
+                con.Close();
             }
       
         }

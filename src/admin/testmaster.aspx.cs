@@ -142,6 +142,7 @@ namespace Cosmetics.admin
             }
             catch (Exception)
             {
+                con.Close();
 
             }
         }
@@ -219,6 +220,7 @@ namespace Cosmetics.admin
             }
             catch (Exception)
             {
+                con.Close();
 
             }
         }

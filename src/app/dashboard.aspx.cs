@@ -61,6 +61,7 @@ namespace Cosmetics.app
             }
             catch (Exception ex)
             {
+                con.Close();
 
 
             }
@@ -122,6 +123,7 @@ namespace Cosmetics.app
             }
             catch (Exception ex)
             {
+                con.Close();
 
 
             }

@@ -56,6 +56,7 @@ namespace Cosmetics.app
             }
             catch (Exception)
             {
+                con.Close();
             }
         }
     }
