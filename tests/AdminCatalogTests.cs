@@ -65,8 +65,7 @@ public class AdminCatalogTests
         {
             var b = Browser.Admin().Get("/admin/addpincode.aspx");
             Assert.DoesNotContain(pins[0], b.Html);
-            var page2 = b.Doc.QuerySelectorAll("[id$='_DataPager1'] a").First(a => a.TextContent.Trim() == "2").GetAttribute("href");
-            b.Post(null, eventTarget: page2.Split('\'')[1]);
+            Assert.True(b.GoToPage("lvacpin", 2));
             Assert.Contains(pins[0], b.Html);
             Assert.DoesNotContain(pins[10], b.Html);
         }

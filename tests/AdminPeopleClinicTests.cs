@@ -222,8 +222,7 @@ public class AdminPeopleClinicTests
         // the search holds on the list's next page
         for (int i = 0; i < 10; i++) InsertClinic("Lab " + tag + " " + i);
         b.Post("btnsearch", V("txtsearchname", tag));
-        var page2 = b.Doc.QuerySelectorAll("a").First(a => a.TextContent.Trim() == "2" && a.GetAttribute("href").Contains("$lvClinic$"));
-        b.Post(null, eventTarget: page2.GetAttribute("href").Split('\'')[1]);
+        Assert.True(b.GoToPage("lvClinic", 2));
         Assert.Equal(new[] { "Lab " + tag + " 9" }, b.Doc.QuerySelectorAll("a[href^='createClinic.aspx?exe=edit']").Select(a => a.Closest("tr").QuerySelector("td").TextContent.Trim()));
     }
 

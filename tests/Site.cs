@@ -23,12 +23,15 @@ public class Browser
         http = new HttpClient(new HttpClientHandler { CookieContainer = Cookies, AllowAutoRedirect = true }) { Timeout = TimeSpan.FromMinutes(3) };
     }
 
-    static readonly Lazy<string> AdminMail = new(() =>
+    /// A new active back-office admin with the password "secret"; its mail.
+    public static string NewAdmin()
     {
         var mail = "admin" + Guid.NewGuid().ToString("N")[..8] + "@example.com";
         Db.Exec("insert into userdtls (userid, fname, mail, pass, usertype, userstatus) values ('0', 'Admin', @mail, 'secret', 'Admin', 'Active')", ("mail", mail));
         return mail;
-    });
+    }
+
+    static readonly Lazy<string> AdminMail = new(NewAdmin);
 
     /// A browser signed in to the back office.
     public static Browser Admin() => new Browser().Get("/admin/login.aspx").Post("Button1", new() { ["txtmail"] = AdminMail.Value, ["txtpass"] = "secret" });
@@ -98,11 +101,16 @@ public class Browser
     public bool FindInList(string list, Func<Browser, bool> found)
     {
         for (int page = 2; !found(this); page++)
-        {
-            var next = Doc.QuerySelectorAll("a").FirstOrDefault(a => a.TextContent.Trim() == page.ToString() && (a.GetAttribute("href") ?? "").Contains("$" + list + "$"));
-            if (next == null) return false;
-            Post(null, eventTarget: next.GetAttribute("href").Split('\'')[1]);
-        }
+            if (!GoToPage(list, page)) return false;
+        return true;
+    }
+
+    /// Opens the given page of the list whose id is given, through its DataPager's link; false when there is none.
+    public bool GoToPage(string list, int page)
+    {
+        var link = Doc.QuerySelectorAll("a").FirstOrDefault(a => a.TextContent.Trim() == page.ToString() && (a.GetAttribute("href") ?? "").Contains("$" + list + "$"));
+        if (link == null) return false;
+        Post(null, eventTarget: link.GetAttribute("href").Split('\'')[1]);
         return true;
     }
 
