@@ -30,7 +30,7 @@ namespace Cosmetics.SP
             {
         
 
-                loastasks();
+                loadtasks();
              
             }
         }
@@ -44,7 +44,7 @@ namespace Cosmetics.SP
         }
 
 
-        void loastasks()
+        void loadtasks()
         {
             try
             {

@@ -28,7 +28,7 @@ namespace Cosmetics.SP
             {
                 getdata();
 
-                loastasks();
+                loadtasks();
                 passcodemodal();
             }
         }
@@ -42,7 +42,7 @@ namespace Cosmetics.SP
         }
 
 
-        void loastasks()
+        void loadtasks()
         {
             try
             {

@@ -25,8 +25,7 @@ namespace Cosmetics.SP
         SqlCommand com;
         SqlConnection con;
         SqlDataReader dr;
-        int f;
-        string p;
+        int count;
         public string otpstring;
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -54,12 +53,12 @@ namespace Cosmetics.SP
 
             while (dr.Read())
             {
-                f = Convert.ToInt32(dr["count"]);
+                count = Convert.ToInt32(dr["count"]);
             }
             dr.Close();
             con.Close();
 
-            if (f > 0)
+            if (count > 0)
             {
                 spinfo["mob"] = txtmob.Text.Trim();
                 spinfo.Expires = DateTime.Now.AddDays(365);
@@ -103,20 +102,20 @@ namespace Cosmetics.SP
 
             string link = ConfigurationManager.AppSettings["waapiurl"];
 
-            HttpWebRequest encryptionResponse =
+            HttpWebRequest request =
             (HttpWebRequest)WebRequest.Create(link);
             UTF8Encoding utfencoding = new UTF8Encoding();
             byte[] convertdata = utfencoding.GetBytes(postData.ToString());
-            encryptionResponse.Method = "POST";
-            encryptionResponse.ContentType = "application/x-www-form-urlencoded";
-            encryptionResponse.ContentLength = convertdata.Length;
-            using (var stream = encryptionResponse.GetRequestStream())
+            request.Method = "POST";
+            request.ContentType = "application/x-www-form-urlencoded";
+            request.ContentLength = convertdata.Length;
+            using (var stream = request.GetRequestStream())
             {
                 stream.Write(convertdata, 0, convertdata.Length);
             }
-            HttpWebResponse response = (HttpWebResponse)encryptionResponse.GetResponse();
+            HttpWebResponse response = (HttpWebResponse)request.GetResponse();
             StreamReader responselinkreader = new StreamReader(response.GetResponseStream());
-            string encryptmessage = responselinkreader.ReadToEnd();
+            string result = responselinkreader.ReadToEnd();
             responselinkreader.Close();
             response.Close();
 

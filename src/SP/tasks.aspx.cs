@@ -20,7 +20,7 @@ namespace Cosmetics.SP
             Cosmetics.admin.sms.sppanelcookies();
             if (!IsPostBack)
             {
-                loastasks();
+                loadtasks();
             }
         }
 
@@ -29,7 +29,7 @@ namespace Cosmetics.SP
             con = new SqlConnection(Convert.ToString(ConfigurationManager.ConnectionStrings["cs"]));
             con.Open();
         }
-        void loastasks()
+        void loadtasks()
         {
             try
             {

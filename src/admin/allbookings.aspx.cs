@@ -16,7 +16,7 @@ namespace Cosmetics.admin
         SqlConnection con;
         SqlDataReader dr;
         DateTime currdate; DateTime enddate;
-        short f;
+        short countservice;
         public short cb; public short cs;
 
         protected void Page_Load(object sender, EventArgs e)
@@ -336,12 +336,12 @@ namespace Cosmetics.admin
                 dr = com.ExecuteReader();
                 while (dr.Read())
                 {
-                    f = Convert.ToInt16(dr["countservice"]);
+                    countservice = Convert.ToInt16(dr["countservice"]);
                 }
                 dr.Close();
                 con.Close();
 
-                if (f >= 5)
+                if (countservice >= 5)
                 {
                     loadsubspackage();
                 }

@@ -71,8 +71,7 @@ namespace Cosmetics.admin
         public static string chkcookies()
         {
             string a = "0";
-            HttpCookie admininfo = new HttpCookie("admininfo");
-            admininfo = HttpContext.Current.Request.Cookies["admininfo"];
+            HttpCookie admininfo = HttpContext.Current.Request.Cookies["admininfo"];
 
             if (admininfo == null)
             {
@@ -87,12 +86,11 @@ namespace Cosmetics.admin
         public static string userpanelcookies()
         {
             string a = "0";
-            HttpCookie admininfo = new HttpCookie("userinfo");
-            admininfo = HttpContext.Current.Request.Cookies["userinfo"];
+            HttpCookie userinfo = HttpContext.Current.Request.Cookies["userinfo"];
 
 
 
-            if (admininfo == null)
+            if (userinfo == null)
             {
                 HttpContext.Current.Response.Redirect("startup.aspx");
             }
@@ -106,11 +104,10 @@ namespace Cosmetics.admin
         public static string sppanelcookies()
         {
             string a = "0";
-            HttpCookie admininfo = new HttpCookie("spinfo");
-            admininfo = HttpContext.Current.Request.Cookies["spinfo"];
+            HttpCookie spinfo = HttpContext.Current.Request.Cookies["spinfo"];
 
 
-            if (admininfo == null || Convert.ToString(HttpContext.Current.Session["spmob"]) != admininfo.Values["mob"])
+            if (spinfo == null || Convert.ToString(HttpContext.Current.Session["spmob"]) != spinfo.Values["mob"])
             {
                 HttpContext.Current.Response.Redirect("login.aspx");
             }

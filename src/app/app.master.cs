@@ -18,7 +18,7 @@ namespace Cosmetics.app
         public string userimg;
         public string userid;
         public string bg;
-        short f;
+        short countdue;
         string pid;
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -35,8 +35,8 @@ namespace Cosmetics.app
         void getimg()
         {
             dbconn();
-            string UHome = "select * from userdtls where mob=@mob";
-            com = new SqlCommand(UHome, con);
+            string query = "select * from userdtls where mob=@mob";
+            com = new SqlCommand(query, con);
             com.Parameters.AddWithValue("@mob", Convert.ToString(userinforeq.Values["mob"].Trim()));
             dr = com.ExecuteReader();
             while (dr.Read())
@@ -115,11 +115,11 @@ namespace Cosmetics.app
             dr = com.ExecuteReader();
             while (dr.Read())
             {
-                f = Convert.ToInt16(dr["countdue"]);
+                countdue = Convert.ToInt16(dr["countdue"]);
             }
             dr.Close();
             con.Close();
-            if (f > 0)
+            if (countdue > 0)
             {
                 dibmodal.Visible = true;
             }

@@ -22,7 +22,7 @@ namespace Cosmetics.app
         HttpCookie userinforeq = HttpContext.Current.Request.Cookies["userinfo"];
         DateTime currdate;
         DateTime enddate;
-        short f;
+        short countservice;
         string userid;
         public string otpstring;
         protected void Page_Load(object sender, EventArgs e)
@@ -121,11 +121,11 @@ namespace Cosmetics.app
                 dr = com.ExecuteReader();
                 while (dr.Read())
                 {
-                    f = Convert.ToInt16(dr["countservice"]);
+                    countservice = Convert.ToInt16(dr["countservice"]);
                 }
                 dr.Close();
                 con.Close();
-                if (f >= 5)
+                if (countservice >= 5)
                 {
                     loadsubspackage();
                 }

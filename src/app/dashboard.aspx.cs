@@ -161,8 +161,8 @@ namespace Cosmetics.app
         public string getimg(string uid)
         {
             dbconn();
-            string UHome = "select gender from userdtls where userid=@userid";
-            com = new SqlCommand(UHome, con);
+            string query = "select gender from userdtls where userid=@userid";
+            com = new SqlCommand(query, con);
             com.Parameters.AddWithValue("@userid", uid ?? "");
             dr = com.ExecuteReader();
             while (dr.Read())

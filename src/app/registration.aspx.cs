@@ -44,11 +44,11 @@ namespace Cosmetics.app
             txtadd.Text = node[0]["formatted_address"].InnerText.Trim();
 
             var xmlElm = doc["GeocodeResponse"]["result"].ChildNodes;
-            foreach (XmlElement ssss in xmlElm)
+            foreach (XmlElement component in xmlElm)
             {
-                if (ssss.Name == "address_component" && ssss["type"].InnerText == "postal_code")
+                if (component.Name == "address_component" && component["type"].InnerText == "postal_code")
                 {
-                    postalCode = ssss["long_name"].InnerText;
+                    postalCode = component["long_name"].InnerText;
                     break;
                 }
             }
