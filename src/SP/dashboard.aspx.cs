@@ -120,7 +120,7 @@ namespace Cosmetics.SP
             dbconn();
             com = new SqlCommand("update serviceprovider set passcode =@passcode where spmob=@mob", con);
             com.Parameters.AddWithValue("@passcode", txtpasscode.Text.Trim());
-            com.Parameters.AddWithValue("@mob", Convert.ToString(spinforeq.Values["mob".Trim()]) ?? "");
+            com.Parameters.AddWithValue("@mob", Convert.ToString(spinforeq.Values["mob"]) ?? "");
             com.ExecuteNonQuery();
             con.Close();
             Response.Redirect("dashboard.aspx");

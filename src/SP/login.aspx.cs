@@ -88,7 +88,6 @@ namespace Cosmetics.SP
 
             string key = ConfigurationManager.AppSettings["waapikey"];
             string num = txtmob.Text.Trim();
-            string url = ConfigurationManager.AppSettings["waapiurl"];
             string msg = HttpUtility.UrlEncode("Hi otp for login in " + ConfigurationManager.AppSettings["appname"] + " as Service Provider is," + otpstring);
             StringBuilder postData = new StringBuilder();
             postData.AppendFormat("secret={0}", key);

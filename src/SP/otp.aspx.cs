@@ -53,7 +53,7 @@ namespace Cosmetics.SP
         {
             dbconn();
             com = new SqlCommand("select passcode from serviceprovider where spmob=@mob", con);
-            com.Parameters.AddWithValue("@mob", Convert.ToString(spinforeq.Values["mob".Trim()]) ?? "");
+            com.Parameters.AddWithValue("@mob", Convert.ToString(spinforeq.Values["mob"]) ?? "");
 
             dr = com.ExecuteReader();
 

@@ -57,9 +57,9 @@ namespace Cosmetics.SP
             SqlCommand cmd = new SqlCommand();
             cmd = new SqlCommand("prcuserbilltoadmin", con);
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@bookid ", Convert.ToString(Request.QueryString["bookid".Trim()]));
-            cmd.Parameters.AddWithValue("@userid ", Convert.ToString(Request.QueryString["userid".Trim()]));
-            cmd.Parameters.AddWithValue("@packageid ", Convert.ToString(Request.QueryString["packageid".Trim()]));
+            cmd.Parameters.AddWithValue("@bookid ", Convert.ToString(Request.QueryString["bookid"]));
+            cmd.Parameters.AddWithValue("@userid ", Convert.ToString(Request.QueryString["userid"]));
+            cmd.Parameters.AddWithValue("@packageid ", Convert.ToString(Request.QueryString["packageid"]));
             cmd.Parameters.AddWithValue("@amount ", Convert.ToString(txtamount.Text).Trim());
             cmd.Parameters.AddWithValue("@billby ", Convert.ToString(spinforeq.Values["mob"]).Trim());
             cmd.Parameters.AddWithValue("@exetype ", "insert");
@@ -77,14 +77,14 @@ namespace Cosmetics.SP
 
             dbconn();
             com = new SqlCommand("select mob,fname,lname from userdtls where userid=@userid", con);
-            com.Parameters.AddWithValue("@userid", Convert.ToString(Request.QueryString["userid".Trim()]) ?? "");
+            com.Parameters.AddWithValue("@userid", Convert.ToString(Request.QueryString["userid"]) ?? "");
 
             dr = com.ExecuteReader();
 
             while (dr.Read())
             {
-                phn = Convert.ToString(dr["mob".Trim()]);
-                na = Convert.ToString(dr["fname".Trim()]) + Convert.ToString(dr["lname".Trim()]);
+                phn = Convert.ToString(dr["mob"]);
+                na = Convert.ToString(dr["fname"]) + Convert.ToString(dr["lname"]);
             }
             dr.Close();
             con.Close();

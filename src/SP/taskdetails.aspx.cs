@@ -110,8 +110,8 @@ namespace Cosmetics.SP
 
             while (dr.Read())
             {
-                lat = Convert.ToString(dr["lat".Trim()]);
-                longg = Convert.ToString(dr["long".Trim()]);
+                lat = Convert.ToString(dr["lat"]);
+                longg = Convert.ToString(dr["long"]);
             }
             dr.Close();
 
@@ -207,9 +207,9 @@ namespace Cosmetics.SP
             SqlCommand cmd = new SqlCommand();
             cmd = new SqlCommand("prcspbilltoadmin", con);
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@bookid ", Convert.ToString(Request.QueryString["bookid".Trim()]));
-            cmd.Parameters.AddWithValue("@userid ", Convert.ToString(Request.QueryString["userid".Trim()]));
-            cmd.Parameters.AddWithValue("@packageid ", Convert.ToString(Request.QueryString["packageid".Trim()]));
+            cmd.Parameters.AddWithValue("@bookid ", Convert.ToString(Request.QueryString["bookid"]));
+            cmd.Parameters.AddWithValue("@userid ", Convert.ToString(Request.QueryString["userid"]));
+            cmd.Parameters.AddWithValue("@packageid ", Convert.ToString(Request.QueryString["packageid"]));
             cmd.Parameters.AddWithValue("@spmob ", Convert.ToString(spinforeq.Values["mob"]).Trim());
             cmd.Parameters.AddWithValue("@exetype ", "insert");
 

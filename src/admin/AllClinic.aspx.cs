@@ -110,7 +110,6 @@ namespace Cosmetics.admin
             {
 
                 condb();
-                string connectionString = ConfigurationManager.ConnectionStrings["cs"].ConnectionString;
                 using (SqlConnection conn = new SqlConnection(ConfigurationManager.ConnectionStrings["cs"].ConnectionString))
                 {
                     using (SqlCommand cmd = new SqlCommand("SELECT  * from Clinic where ClinicName like @search ", conn))

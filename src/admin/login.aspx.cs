@@ -32,27 +32,25 @@ namespace Cosmetics.admin
 
         protected void btlogin(object sender, EventArgs e)
         {
+            dbconn();
+            com = new SqlCommand("select isnull(count(sl),0) as logincount from userdtls where mail=@mail and pass=@pass and usertype='Admin' and userstatus='Active'", con);
+            com.Parameters.AddWithValue("@mail", txtmail.Text.Trim());
+            com.Parameters.AddWithValue("@pass", txtpass.Text.Trim());
+            dr = com.ExecuteReader();
+
+            while (dr.Read())
             {
-                dbconn();
-                com = new SqlCommand("select isnull(count(sl),0) as logincount from userdtls where mail=@mail and pass=@pass and usertype='Admin' and userstatus='Active'", con);
-                com.Parameters.AddWithValue("@mail", txtmail.Text.Trim());
-                com.Parameters.AddWithValue("@pass", txtpass.Text.Trim());
-                dr = com.ExecuteReader();
+                logincount = Convert.ToInt32(dr["logincount"]);
+            }
+            dr.Close();
+            con.Close();
 
-                while (dr.Read())
-                {
-                    logincount = Convert.ToInt32(dr["logincount"]);
-                }
-                dr.Close();
-                con.Close();
-
-                if (logincount > 0)
-                {
-                    admininfo["mail"] = txtmail.Text.Trim();
-                    admininfo.Expires = DateTime.Now.AddDays(1);
-                    Response.Cookies.Add(admininfo);
-                    Response.Redirect("dashboard.aspx");
-                }
+            if (logincount > 0)
+            {
+                admininfo["mail"] = txtmail.Text.Trim();
+                admininfo.Expires = DateTime.Now.AddDays(1);
+                Response.Cookies.Add(admininfo);
+                Response.Redirect("dashboard.aspx");
             }
         }
 

@@ -99,7 +99,7 @@ namespace Cosmetics.admin
                 while (dr.Read())
                 {
                     lblamount.Text = Convert.ToString(dr["totamount"]).Trim();
-                    lbldelidate.Text = Convert.ToString(dr["paydate"].ToString().Substring(0, 10)).Trim();
+                    lbldelidate.Text = Convert.ToString(dr["paydate"]).Substring(0, 10).Trim();
                 }
                 dr.Close();
                 con.Close();

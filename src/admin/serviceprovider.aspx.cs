@@ -384,8 +384,7 @@ namespace Cosmetics.admin
             string accessToken = System.Configuration.ConfigurationManager.AppSettings["waapikey"];
             string phoneNumber = txtmob.Text.Trim();  
 
-            string apiUrl = System.Configuration.ConfigurationManager.AppSettings["waapiurl"];
-            string message = "Hi" + txtproviderna.Text.Trim() + " OTP for Confirming your registration as Service Provider in " +Convert.ToString(System.Configuration.ConfigurationManager.AppSettings["appname"] + " Your OTP is," + otpstring);
+            string message = "Hi" + txtproviderna.Text.Trim() + " OTP for Confirming your registration as Service Provider in " + System.Configuration.ConfigurationManager.AppSettings["appname"] + " Your OTP is," + otpstring;
 
             string encodedMessage = System.Web.HttpUtility.UrlEncode(message);
             // Constructing the request body

@@ -169,7 +169,7 @@ namespace Cosmetics.admin
             SqlCommand cmd = new SqlCommand();
             cmd = new SqlCommand("prcservices", con);
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@serviceid ", Convert.ToString(Convert.ToString(Request.QueryString["serviceid"])).Trim());
+            cmd.Parameters.AddWithValue("@serviceid ", Convert.ToString(Request.QueryString["serviceid"]).Trim());
 
             cmd.Parameters.AddWithValue("@servicename ", Convert.ToString(txtservice.Text).Trim());
             cmd.Parameters.AddWithValue("@servicestatus ", Convert.ToString(drpstatus.SelectedItem.Text).Trim());
@@ -187,7 +187,7 @@ namespace Cosmetics.admin
             SqlCommand cmd = new SqlCommand();
             cmd = new SqlCommand("prcservices", con);
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@serviceid ", Convert.ToString(Convert.ToString(Request.QueryString["serviceid"])).Trim());
+            cmd.Parameters.AddWithValue("@serviceid ", Convert.ToString(Request.QueryString["serviceid"]).Trim());
 
             cmd.Parameters.AddWithValue("@servicename ", Convert.ToString(txtservice.Text).Trim());
             cmd.Parameters.AddWithValue("@servicestatus ", Convert.ToString(drpstatus.SelectedItem.Text).Trim());

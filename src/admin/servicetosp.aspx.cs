@@ -185,7 +185,7 @@ namespace Cosmetics.admin
             SqlCommand cmd = new SqlCommand();
             cmd = new SqlCommand("prcservicetosp", con);
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@stospid ", Convert.ToString(Convert.ToString(Request.QueryString["stospid"])).Trim());
+            cmd.Parameters.AddWithValue("@stospid ", Convert.ToString(Request.QueryString["stospid"]).Trim());
             cmd.Parameters.AddWithValue("@serviceid ", Convert.ToString(drpservice.SelectedValue).Trim());
 
             cmd.Parameters.AddWithValue("@servicename ", Convert.ToString(drpservice.SelectedItem.Text).Trim());
@@ -208,7 +208,7 @@ namespace Cosmetics.admin
             SqlCommand cmd = new SqlCommand();
             cmd = new SqlCommand("prcservicetosp", con);
             cmd.CommandType = CommandType.StoredProcedure;
-            cmd.Parameters.AddWithValue("@stospid ", Convert.ToString(Convert.ToString(Request.QueryString["stospid"])).Trim());
+            cmd.Parameters.AddWithValue("@stospid ", Convert.ToString(Request.QueryString["stospid"]).Trim());
 
 
             cmd.Parameters.AddWithValue("@serviceid ", Convert.ToString(drpservice.SelectedValue).Trim());

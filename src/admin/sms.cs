@@ -23,15 +23,12 @@ namespace Cosmetics.admin
         {
 
             string apikey = ConfigurationManager.AppSettings["waapikey"];
-            string mobile = mob;
-            string url = (ConfigurationManager.AppSettings["waapiurl"]);
-            string message = msg;
 
             StringBuilder postData = new StringBuilder();
 
             postData.AppendFormat("secret={0}", apikey);
-            postData.AppendFormat("&recipient={0}", HttpUtility.UrlEncode(mobile));
-            postData.AppendFormat("&message={0}", HttpUtility.UrlEncode(message));
+            postData.AppendFormat("&recipient={0}", HttpUtility.UrlEncode(mob));
+            postData.AppendFormat("&message={0}", HttpUtility.UrlEncode(msg));
             postData.AppendFormat("&account={0}", (ConfigurationManager.AppSettings["waapiacid"]));
             postData.AppendFormat("&type={0}", (ConfigurationManager.AppSettings["waapitype"]));
             postData.AppendFormat("&shortener={0}", 0);

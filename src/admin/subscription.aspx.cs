@@ -139,7 +139,7 @@ namespace Cosmetics.admin
                     drpduration.SelectedValue = Convert.ToString(dr["duration"]).Trim();
                     txtamount.Text = Convert.ToString(dr["amount"]).Trim();
                     txtmail.Text = Convert.ToString(dr["mail"]).Trim();
-                    txtmob.Text = Convert.ToString(dr["mob".Trim()]);
+                    txtmob.Text = Convert.ToString(dr["mob"]);
                     txtremark.Text = Convert.ToString(dr["remark"]).Trim();
                 }
                 dr.Close();
@@ -167,7 +167,7 @@ namespace Cosmetics.admin
                     drpduration.SelectedValue = Convert.ToString(dr["duration"]).Trim();
                     txtamount.Text = Convert.ToString(dr["amount"]).Trim();
                     txtmail.Text = Convert.ToString(dr["mail"]).Trim();
-                    txtmob.Text = Convert.ToString(dr["mob".Trim()]);
+                    txtmob.Text = Convert.ToString(dr["mob"]);
                     txtremark.Text = Convert.ToString(dr["remark"]).Trim();
                 }
                 dr.Close();

@@ -97,7 +97,7 @@ namespace Cosmetics.admin
                 // If several rows share the sugid, the last one read wins.
                 while (dr.Read())
                 {
-                    txtshow.Text = Convert.ToString(dr["sugdesc".Trim()]);
+                    txtshow.Text = Convert.ToString(dr["sugdesc"]);
 
                 }
                 dr.Close();
@@ -117,7 +117,7 @@ namespace Cosmetics.admin
                 dr = com.ExecuteReader();
                 while (dr.Read())
                 {
-                    txtshow.Text = Convert.ToString(dr["sugdesc".Trim()]);
+                    txtshow.Text = Convert.ToString(dr["sugdesc"]);
 
                 }
                 dr.Close();

@@ -42,7 +42,7 @@ namespace Cosmetics.admin
                 SqlCommand com = new SqlCommand("sp_manage_testmaster", con);
                 com.CommandType = CommandType.StoredProcedure;
                 com.Parameters.AddWithValue("@exetype", "DELETE");
-                com.Parameters.AddWithValue("@testid", Request.QueryString["sl"].ToString().Trim());
+                com.Parameters.AddWithValue("@testid", Request.QueryString["sl"].Trim());
                 com.Parameters.AddWithValue("@testname", txttestname.Text.Trim());
                 com.Parameters.AddWithValue("@testdescription", txttestdescription.Text.Trim());
                 com.Parameters.AddWithValue("@testshort", txttestshortname.Text.Trim());
@@ -113,7 +113,7 @@ namespace Cosmetics.admin
 
 
         /// <summary>
-        /// Errors are swallowed and leave the list empty. The connection stays open on that path.
+        /// Errors are swallowed and leave the list empty.
         /// </summary>
         void loadalltest()
         {
@@ -178,7 +178,7 @@ namespace Cosmetics.admin
                 com.Parameters.AddWithValue("@exetype", "UPDATE");
                 // Reads the id from the query string as it stood when the page was loaded in edit
                 // mode; without it this line throws.
-                com.Parameters.AddWithValue("@testid", Request.QueryString["sl"].ToString().Trim());
+                com.Parameters.AddWithValue("@testid", Request.QueryString["sl"].Trim());
                 com.Parameters.AddWithValue("@testname", txttestname.Text.Trim());
                 com.Parameters.AddWithValue("@testdescription", txttestdescription.Text.Trim());
                 com.Parameters.AddWithValue("@testshort", txttestshortname.Text.Trim());

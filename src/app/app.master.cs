@@ -78,7 +78,7 @@ namespace Cosmetics.app
             com = new SqlCommand(" select isnull(count(sl),0) as countpackages from packages "
                 + "where EXISTS (select packageid from pintopackage where packages.packageid= pintopackage.packageid" +
                 " and pincode=@pin) " + "AND packagestatus='Active'", con);
-            com.Parameters.AddWithValue("@pin", userinforeq.Values["pin".Trim()] ?? "");
+            com.Parameters.AddWithValue("@pin", userinforeq.Values["pin"] ?? "");
             dr = com.ExecuteReader();
             while (dr.Read())
             {

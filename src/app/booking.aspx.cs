@@ -48,7 +48,7 @@ namespace Cosmetics.app
             {
                 using (SqlCommand cmd = new SqlCommand("SELECT * FROM packages WHERE packagestatus='Active' " +
                     "and EXISTS (select * from pintopackage where pintopackage.packageid = packages.packageid" +
-                    " and" + " pincode=@pin) "))
+                    " and pincode=@pin) "))
                 {
                     cmd.Parameters.AddWithValue("@pin", Convert.ToString(userinforeq.Values["pin"].Trim()));
                     cmd.CommandType = CommandType.Text;
@@ -69,7 +69,7 @@ namespace Cosmetics.app
             con = new SqlConnection(Convert.ToString(ConfigurationManager.ConnectionStrings["cs"]));
             using (con)
             {
-                using (SqlCommand cmd = new SqlCommand("select distinct packageid,packagename " + "from subscription where userid=@userid and substatus='Active'"))
+                using (SqlCommand cmd = new SqlCommand("select distinct packageid,packagename from subscription where userid=@userid and substatus='Active'"))
                 {
                     cmd.Parameters.AddWithValue("@userid", Convert.ToString(userid) ?? "");
                     cmd.CommandType = CommandType.Text;
@@ -171,7 +171,6 @@ namespace Cosmetics.app
             Session["otp"] = otpstring;
             string apikey = ConfigurationManager.AppSettings["waapikey"];
             string mob = "91" + Convert.ToString(userinforeq.Values["mob"].Trim()).Trim();
-            string waapiurl = ConfigurationManager.AppSettings["waapiurl"];
             string message = HttpUtility.UrlEncode("Hi this OTP from " + ConfigurationManager.AppSettings["appname"] + " for book your service : " + drppackage.SelectedItem.Text.Trim() + " , for : " + txtdate.Text.Trim() + " this otp is needed : " + otpstring);
             StringBuilder postdata = new StringBuilder();
             postdata.AppendFormat("secret={0}", apikey);
@@ -203,7 +202,7 @@ namespace Cosmetics.app
         {
             executewaapi();
 
-            Response.Redirect("serviceotp.aspx?packagename=" + Server.UrlEncode(drppackage.SelectedItem.Text.Trim()) + "&packageid=" + Server.UrlEncode(drppackage.SelectedValue.ToString().Trim()) + "&bookfor=" + Server.UrlEncode(txtdate.Text.Trim()) + "&serviceid=" + Server.UrlEncode(drpservice.SelectedValue.ToString().Trim()) + "&servicename=" + Server.UrlEncode(drpservice.SelectedItem.Text.ToString().Trim()));
+            Response.Redirect("serviceotp.aspx?packagename=" + Server.UrlEncode(drppackage.SelectedItem.Text.Trim()) + "&packageid=" + Server.UrlEncode(drppackage.SelectedValue.Trim()) + "&bookfor=" + Server.UrlEncode(txtdate.Text.Trim()) + "&serviceid=" + Server.UrlEncode(drpservice.SelectedValue.Trim()) + "&servicename=" + Server.UrlEncode(drpservice.SelectedItem.Text.Trim()));
         }
         protected void drppackage_SelectedIndexChanged(object sender, EventArgs e)
         {

@@ -20,8 +20,8 @@ namespace Cosmetics.app
         protected void Page_Load(object sender, EventArgs e)
         {
             Cosmetics.admin.sms.userpanelcookies();
-            hfmob.Value = Convert.ToString(userinforeq.Values["mob".Trim()]);
-            hfpin.Value = Convert.ToString(userinforeq.Values["pin".Trim()]);
+            hfmob.Value = Convert.ToString(userinforeq.Values["mob"]);
+            hfpin.Value = Convert.ToString(userinforeq.Values["pin"]);
             if (!IsPostBack)
             {
                 showdata();
@@ -109,7 +109,7 @@ namespace Cosmetics.app
                 {
                     cmd.CommandText = "select * from packages where EXISTS (select packageid from pintopackage where packages.packageid= pintopackage.packageid" +
                 " and pincode=@pin) " + "AND packagestatus='Active'";
-                    cmd.Parameters.AddWithValue("@pin", userinforeq.Values["pin".Trim()] ?? "");
+                    cmd.Parameters.AddWithValue("@pin", userinforeq.Values["pin"] ?? "");
                     cmd.Connection = con;
                     using (SqlDataAdapter sda = new SqlDataAdapter(cmd))
                     {

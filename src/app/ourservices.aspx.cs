@@ -42,7 +42,7 @@ namespace Cosmetics.app
                 using (SqlCommand cmd = new SqlCommand())
                 {
                     cmd.CommandText = "select * from packages where EXISTS (select packageid from pintopackage where packages.packageid= pintopackage.packageid and pincode=@pin) AND packagestatus='Active'";
-                    cmd.Parameters.AddWithValue("@pin", userinforeq.Values["pin".Trim()] ?? "");
+                    cmd.Parameters.AddWithValue("@pin", userinforeq.Values["pin"] ?? "");
                     cmd.Connection = con;
                     using (SqlDataAdapter sda = new SqlDataAdapter(cmd))
                     {

@@ -92,7 +92,7 @@ namespace Cosmetics.app
             Session.Remove("otpok");
 
 
-            sms.sendwamsg("+91" + Convert.ToString(userinforeq.Values["mob"]).Trim(), " Congrats !! " + Convert.ToString(username.Trim()) + " , Your Booking for package : " + Convert.ToString(Request.QueryString["packagename"]).Trim()+ ", for Date : " + Convert.ToString(Request.QueryString["bookfor"]).Trim() +" successfully done.");
+            sms.sendwamsg("+91" + Convert.ToString(userinforeq.Values["mob"]).Trim(), " Congrats !! " + username.Trim() + " , Your Booking for package : " + Convert.ToString(Request.QueryString["packagename"]).Trim()+ ", for Date : " + Convert.ToString(Request.QueryString["bookfor"]).Trim() +" successfully done.");
 
             Response.Redirect("success2.aspx");
         }

@@ -43,8 +43,8 @@ namespace Cosmetics.app
                 lblpackagename.Text = Convert.ToString(dr["packagename"]);
                 lblusername.Text = Convert.ToString(dr["username"]);
                 lblmob.Text = Convert.ToString(dr["mob"]);
-                lblbookdate.Text = Convert.ToString(dr["bookeddate"].ToString().Substring(0, 10));
-                lblbookfor.Text = Convert.ToString(dr["bookfor"].ToString().Substring(0, 10));
+                lblbookdate.Text = Convert.ToString(dr["bookeddate"]).Substring(0, 10);
+                lblbookfor.Text = Convert.ToString(dr["bookfor"]).Substring(0, 10);
                 lbladd.Text = Convert.ToString(dr["useradd"]);
                 lblpin.Text = Convert.ToString(dr["pincode"]);
             }

@@ -117,7 +117,6 @@ namespace Cosmetics.app
 
             string waapikey = ConfigurationManager.AppSettings["waapikey"];
             string waapimobile = "91" + Convert.ToString(userinforeq.Values["mob"].Trim()).Trim();
-            string waapiurl = ConfigurationManager.AppSettings["waapiurl"];
             string waapimsg = HttpUtility.UrlEncode("Hi! FRIEND validate OTP, " + otpstring + " to subscribe : " + drppackage.SelectedItem.Text.Trim() + " , for : " + drpduration.SelectedValue.Trim() + " Months, amount payable : ₹" + txtamount.Text.Trim() + " You will receive information of collection person.");
 
 
@@ -156,7 +155,7 @@ namespace Cosmetics.app
         protected void Button2_Click(object sender, EventArgs e)
         {
             executewaapi();
-            Response.Redirect("subsotp.aspx?packagename=" + Server.UrlEncode(drppackage.SelectedItem.Text.ToString().Trim()) + "&packageid=" + Server.UrlEncode(drppackage.SelectedValue.ToString().Trim()) + "&duration=" + Server.UrlEncode(drpduration.SelectedValue.ToString().Trim()) + "&amount=" + Server.UrlEncode(txtamount.Text.ToString().Trim()) + "&remark=" + Server.UrlEncode(Convert.ToString(txtremark.Text).ToString().Trim())  + "&type=subs");
+            Response.Redirect("subsotp.aspx?packagename=" + Server.UrlEncode(drppackage.SelectedItem.Text.Trim()) + "&packageid=" + Server.UrlEncode(drppackage.SelectedValue.Trim()) + "&duration=" + Server.UrlEncode(drpduration.SelectedValue.Trim()) + "&amount=" + Server.UrlEncode(txtamount.Text.Trim()) + "&remark=" + Server.UrlEncode(Convert.ToString(txtremark.Text).Trim())  + "&type=subs");
         }
     }
 }

@@ -85,7 +85,7 @@ namespace Cosmetics.app
             Session.Remove("otpok");
 
             //wa msg
-            sms.sendwamsg("+91" + Convert.ToString(userinforeq.Values["mob".Trim()]).Trim(),
+            sms.sendwamsg("+91" + Convert.ToString(userinforeq.Values["mob"]).Trim(),
              " Congrats !! " + username.Trim() + " , Your Subscription for package : " + Convert.ToString(Request.QueryString["packagename"]).Trim() + ", of dureation " + Convert.ToString(Request.QueryString["duration"]).Trim() + " months, amount of ₹" + amount + " successfully done.");
 
             Response.Redirect("success.aspx");

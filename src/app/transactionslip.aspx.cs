@@ -53,8 +53,8 @@ namespace Cosmetics.app
             dr = com.ExecuteReader();
             while (dr.Read())
             {
-                lbltrandate.Text = (Convert.ToString(dr["trandate"]).ToString()).Substring(0,10) ;
-                lblamount.Text = (Convert.ToString(dr["dr"])).ToString().Remove((Convert.ToString(dr["dr"])).ToString().Length-3,3) ;
+                lbltrandate.Text = Convert.ToString(dr["trandate"]).Substring(0,10) ;
+                lblamount.Text = Convert.ToString(dr["dr"]).Remove(Convert.ToString(dr["dr"]).Length-3,3) ;
             }
             dr.Close();
             con.Close();
