@@ -16,8 +16,8 @@ namespace Cosmetics.admin
         SqlConnection con;
         SqlDataReader dr;
         DateTime currdate; DateTime enddate;
-        short countservice;
-        public short cb; public short cs;
+        short bookingcount;
+        public short countbookings; public short countservice;
 
         protected void Page_Load(object sender, EventArgs e)
         {
@@ -336,12 +336,12 @@ namespace Cosmetics.admin
                 dr = com.ExecuteReader();
                 while (dr.Read())
                 {
-                    countservice = Convert.ToInt16(dr["countservice"]);
+                    bookingcount = Convert.ToInt16(dr["countservice"]);
                 }
                 dr.Close();
                 con.Close();
 
-                if (countservice >= 5)
+                if (bookingcount >= 5)
                 {
                     loadsubspackage();
                 }
@@ -381,7 +381,7 @@ namespace Cosmetics.admin
             dr = com.ExecuteReader();
             while (dr.Read())
             {
-                cb = Convert.ToInt16(dr["countbookings"]);
+                countbookings = Convert.ToInt16(dr["countbookings"]);
 
             }
             dr.Close();
@@ -391,7 +391,7 @@ namespace Cosmetics.admin
             dr = com.ExecuteReader();
             while (dr.Read())
             {
-                cs = Convert.ToInt16(dr["countservice"]);
+                countservice = Convert.ToInt16(dr["countservice"]);
             }
             dr.Close();
             con.Close();

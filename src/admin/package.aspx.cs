@@ -37,8 +37,8 @@ namespace Cosmetics.admin
 
         protected void opc1(object sender, PagePropertiesChangingEventArgs e)
         {
-            DataPager u1_DataPager = (DataPager)lvacpackages.FindControl("DataPager1");
-            u1_DataPager.SetPageProperties(e.StartRowIndex, e.MaximumRows, false);
+            DataPager pager1 = (DataPager)lvacpackages.FindControl("DataPager1");
+            pager1.SetPageProperties(e.StartRowIndex, e.MaximumRows, false);
             loadpackages();
         }
 
@@ -219,8 +219,8 @@ namespace Cosmetics.admin
 
         protected void opc2(object sender, PagePropertiesChangingEventArgs e)
         {
-            DataPager u2_DataPager = (DataPager)lvacptos.FindControl("DataPager1");
-            u2_DataPager.SetPageProperties(e.StartRowIndex, e.MaximumRows, false);
+            DataPager pager2 = (DataPager)lvacptos.FindControl("DataPager1");
+            pager2.SetPageProperties(e.StartRowIndex, e.MaximumRows, false);
             loadptoservice();
         }
 

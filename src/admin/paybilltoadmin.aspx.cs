@@ -31,8 +31,8 @@ namespace Cosmetics.admin
 
         protected void opc1(object sender, System.Web.UI.WebControls.PagePropertiesChangingEventArgs e)
         {
-            System.Web.UI.WebControls.DataPager u1_DataPager = (System.Web.UI.WebControls.DataPager)lvacuserbill.FindControl("DataPager1");
-            u1_DataPager.SetPageProperties(e.StartRowIndex, e.MaximumRows, false);
+            System.Web.UI.WebControls.DataPager pager1 = (System.Web.UI.WebControls.DataPager)lvacuserbill.FindControl("DataPager1");
+            pager1.SetPageProperties(e.StartRowIndex, e.MaximumRows, false);
             loaduserbill();
         }
 

@@ -22,7 +22,7 @@ namespace Cosmetics.app
         HttpCookie userinforeq = HttpContext.Current.Request.Cookies["userinfo"];
         DateTime currdate;
         DateTime enddate;
-        short countservice;
+        short bookingcount;
         string userid;
         public string otpstring;
         protected void Page_Load(object sender, EventArgs e)
@@ -121,11 +121,11 @@ namespace Cosmetics.app
                 dr = com.ExecuteReader();
                 while (dr.Read())
                 {
-                    countservice = Convert.ToInt16(dr["countservice"]);
+                    bookingcount = Convert.ToInt16(dr["countservice"]);
                 }
                 dr.Close();
                 con.Close();
-                if (countservice >= 5)
+                if (bookingcount >= 5)
                 {
                     loadsubspackage();
                 }

@@ -13,8 +13,8 @@ namespace Cosmetics.app
         private SqlCommand com;
         private SqlConnection con;
         private SqlDataReader dr;
-        int f;
-        string p;
+        int count;
+        string pincode;
 
         HttpCookie userinfo = new HttpCookie("userinfo");
         HttpCookie userinforeq = System.Web.HttpContext.Current.Request.Cookies["userinfo"];
@@ -41,12 +41,12 @@ namespace Cosmetics.app
             dr = com.ExecuteReader();
             while (dr.Read())
             {
-                f = Convert.ToInt32(dr["count"]);
+                count = Convert.ToInt32(dr["count"]);
             }
             dr.Close();
             con.Close();
 
-            if(f > 0)
+            if(count > 0)
             {
                 
                 dbconn();
@@ -55,12 +55,12 @@ namespace Cosmetics.app
                 dr = com.ExecuteReader();
                 while (dr.Read())
                 {
-                    p = Convert.ToString(dr["pincode"]);
+                    pincode = Convert.ToString(dr["pincode"]);
                 }
                 dr.Close();
                 con.Close();
                 userinfo["mob"] = txtmob.Text.Trim();
-                userinfo["pin"] = p.Trim();
+                userinfo["pin"] = pincode.Trim();
                 userinfo.Expires = DateTime.Now.AddYears(1);
                 Response.Cookies.Add(userinfo);
                 Response.Redirect("dashboard.aspx");
