@@ -24,8 +24,8 @@ namespace Cosmetics.admin
             {
                 BindClinicDropdown();
                 loadalltest();
-                // Runs after the dropdown is bound, so the edit branch can set SelectedValue on
-                // items that already exist.
+                // Runs after the dropdown is bound, so the edit branch can select items that
+                // already exist.
                 loadbyQS();
             }
         }
@@ -128,8 +128,8 @@ namespace Cosmetics.admin
             if (Request.QueryString["exe"] == "edit")
             {
                 dbconn();
-                string qrry = "select * from clinictest where sl=@sl";
-                com = new SqlCommand(qrry, con);
+                string query = "select * from clinictest where sl=@sl";
+                com = new SqlCommand(query, con);
                 // A missing "sl" is sent as an empty string, so no row matches and the form stays
                 // blank.
                 com.Parameters.AddWithValue("@sl", Request.QueryString["sl"] ?? "");

@@ -51,8 +51,8 @@ namespace Cosmetics.admin
                 btnSubmit.Visible = false;
                 btnupdtdate.Visible = true;
                 condb();
-                string qrry = "select * from clinic where sl=@id";
-                cmd = new SqlCommand(qrry, conn);
+                string query = "select * from clinic where sl=@id";
+                cmd = new SqlCommand(query, conn);
                 // Here the key comes from "id", not "sl" as on AssignTest.
                 cmd.Parameters.AddWithValue("@id", Request.QueryString["id"] ?? "");
                 dr = cmd.ExecuteReader();

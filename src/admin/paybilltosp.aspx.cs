@@ -76,8 +76,8 @@ namespace Cosmetics.admin
         {
             dbconn();
             package = "";
-            string pack = "select packagename from packages where packageid=@packageid";
-            com = new SqlCommand(pack, con);
+            string query = "select packagename from packages where packageid=@packageid";
+            com = new SqlCommand(query, con);
             com.Parameters.AddWithValue("@packageid", pid ?? string.Empty);
             dr = com.ExecuteReader();
             while (dr.Read())
@@ -94,8 +94,8 @@ namespace Cosmetics.admin
         {
             dbconn();
             sp = "";
-            string pack = "select spname from serviceprovider where spmob=@spmob";
-            com = new SqlCommand(pack, con);
+            string query = "select spname from serviceprovider where spmob=@spmob";
+            com = new SqlCommand(query, con);
             com.Parameters.AddWithValue("@spmob", spid ?? string.Empty);
             dr = com.ExecuteReader();
             while (dr.Read())

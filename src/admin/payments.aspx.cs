@@ -68,8 +68,8 @@ namespace Cosmetics.admin
         {
             dbconn();
             username = "";
-            string pack = "select fname from userdtls where userid=@userid";
-            com = new SqlCommand(pack, con);
+            string query = "select fname from userdtls where userid=@userid";
+            com = new SqlCommand(query, con);
             com.Parameters.AddWithValue("@userid", uid ?? string.Empty);
             dr = com.ExecuteReader();
             while (dr.Read())
@@ -85,8 +85,8 @@ namespace Cosmetics.admin
         {
             dbconn();
             packagename = "";
-            string pack = "select packagename from packages where packageid=@packageid";
-            com = new SqlCommand(pack, con);
+            string query = "select packagename from packages where packageid=@packageid";
+            com = new SqlCommand(query, con);
             com.Parameters.AddWithValue("@packageid", pid ?? string.Empty);
             dr = com.ExecuteReader();
             while (dr.Read())

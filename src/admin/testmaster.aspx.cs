@@ -63,8 +63,8 @@ namespace Cosmetics.admin
             if (Request.QueryString["exe"] == "edit")
             {
                 dbconn();
-                string qur = "select * from testmaster where sl=@sl";
-                com = new SqlCommand(qur, con);
+                string query = "select * from testmaster where sl=@sl";
+                com = new SqlCommand(query, con);
                 com.Parameters.AddWithValue("@sl", Request.QueryString["sl"] ?? string.Empty);
                 dr = com.ExecuteReader();
                 while (dr.Read())
